@@ -1,0 +1,11 @@
+namespace PrintSet6.Data.Object.Wpf
+{
+    /// <summary>
+    /// Numbering starts at 1, so the default value 0 matches no member.
+    /// </summary>
+    public enum ImageStatus
+    {
+        Resident = 1,
+        CustomerDownloaded = 2,
+    }
+}
