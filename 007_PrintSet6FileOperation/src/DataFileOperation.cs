@@ -41,6 +41,23 @@ public class DataFileOperation : IDataFileOperation
     }
 
     /// <summary>
+    /// Records in the device's data file whether the printer's data must be fetched again; the rest
+    /// of the file is kept.
+    /// </summary>
+    public void WriteFetchPrinterData(bool isRequired)
+    {
+        var filePath = FileHelper.GetDeviceDataFilePath(_deviceId, true);
+        var printSetXml = new FileInfo(filePath).Length > 0 ? FileHelper.ReadXmlFile(filePath) : new XElement("PrintSet");
+        if (printSetXml.Element("FetchPrinterData") == null)
+        {
+            printSetXml.Add(new XElement("FetchPrinterData"));
+        }
+
+        printSetXml.Element("FetchPrinterData").SetAttributeValue("IsRequired", isRequired);
+        printSetXml.Save(filePath);
+    }
+
+    /// <summary>
     /// The With* methods clear the other two connection fields, so at most one of the three setters
     /// adds a ConnectionInfo. The existing one is replaced rather than duplicated.
     /// </summary>
@@ -115,7 +132,7 @@ public class DataFileOperation : IDataFileOperation
             return;
         }
         
-        var settingsXml = FileHelper.ReadXmlFile(FileHelper.GetFilePath("Settings.xml"));
+        var settingsXml = FileHelper.ReadXmlFile(FileHelper.GetFilePath("settings.xml"));
         var language = settingsXml.Descendants("Language").FirstOrDefault()?.Value ?? string.Empty;
         connectionInfo.SetAttributeValue("DeviceSchemaLanguage", language);
     }

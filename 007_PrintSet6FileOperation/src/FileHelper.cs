@@ -636,7 +636,7 @@ public static void UpdateSupportedPrintersXml(string modelName)
 
     if (!existingModels.Contains(modelName))
     {
-        xmlDoc.Element("SupportedPrinterModel")?.Add(new XElement("PrinterModel", modelName));
+        xmlDoc.Element("SupportedPrinterModel")?.Add(new XElement("PrinterModel", new XElement("Model", modelName)));
         xmlDoc.Save(filePath);
         _log.Info($"Added new printer model to SupportedPrinterModel.xml: {modelName}");
     }

@@ -201,5 +201,71 @@ namespace PrintSet6.Resources {
                 return ResourceManager.GetString("YouHadSuccessfullyCompletedThe", resourceCulture);
             }
         }
+        
+        public static string HCDDevice_Update_UseAPWizardToReconnect {
+            get {
+                return ResourceManager.GetString("HCDDevice_Update_UseAPWizardToReconnect", resourceCulture);
+            }
+        }
+        
+        public static string HCDUpdate_MsgBody_ChangeCommandLanguagePart2 {
+            get {
+                return ResourceManager.GetString("HCDUpdate_MsgBody_ChangeCommandLanguagePart2", resourceCulture);
+            }
+        }
+        
+        public static string HCDUpdate_MsgBody_ChangeCommandLanguagePart3 {
+            get {
+                return ResourceManager.GetString("HCDUpdate_MsgBody_ChangeCommandLanguagePart3", resourceCulture);
+            }
+        }
+        
+        public static string MainPage_Menu_AddFont {
+            get {
+                return ResourceManager.GetString("MainPage_Menu_AddFont", resourceCulture);
+            }
+        }
+        
+        public static string MainPage_Menu_AddImage {
+            get {
+                return ResourceManager.GetString("MainPage_Menu_AddImage", resourceCulture);
+            }
+        }
+        
+        public static string MainPage_Menu_AddPrinter {
+            get {
+                return ResourceManager.GetString("MainPage_Menu_AddPrinter", resourceCulture);
+            }
+        }
+        
+        public static string MainPage_Menu_PQWizard {
+            get {
+                return ResourceManager.GetString("MainPage_Menu_PQWizard", resourceCulture);
+            }
+        }
+        
+        public static string MainPage_Menu_Preferences {
+            get {
+                return ResourceManager.GetString("MainPage_Menu_Preferences", resourceCulture);
+            }
+        }
+        
+        public static string MainPage_Menu_UpgradeFirmware {
+            get {
+                return ResourceManager.GetString("MainPage_Menu_UpgradeFirmware", resourceCulture);
+            }
+        }
+        
+        public static string MainPage_Menu_WSWizard {
+            get {
+                return ResourceManager.GetString("MainPage_Menu_WSWizard", resourceCulture);
+            }
+        }
+        
+        public static string MainPage_Tree_Printers {
+            get {
+                return ResourceManager.GetString("MainPage_Tree_Printers", resourceCulture);
+            }
+        }
     }
 }

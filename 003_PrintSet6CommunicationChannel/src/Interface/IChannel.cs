@@ -9,7 +9,9 @@ namespace PrintSet6.Communication.Channel.Interface
         { get; }
         Task<bool> ConnectAsync();
         Task<bool> SendAsync(string data);
-        Task<StringBuilder> ReadAsync(CancellationToken cancellationToken,int timeOutInSeconds=60);
+        Task<StringBuilder> ReadAsync(CancellationToken cancellationToken = default,int timeOutInSeconds=60);
+        bool ReadByteByByteEnabled { get; set; }
+        Task<StringBuilder> ReadBytebyByteAsync(CancellationToken cancellationToken);
         bool Disconnect();
         IChannel WithPattern(string pattern);
         Task<bool> SendByteAsync(byte[] data);

@@ -25,6 +25,7 @@ namespace PrintSet6.Communication.Channel.Network
         public CommunicationType CommunicationType { get { return CommunicationType.ETHERNET; } }
         public bool IsSecure { get; private set; }
         public DateTime? LastCommunicatedTime { get; private set; }
+        public bool ReadByteByByteEnabled { get; set; }
         public NetworkConnectionInfo ConnectionInfo { get; }
         public bool IsConnected
         {

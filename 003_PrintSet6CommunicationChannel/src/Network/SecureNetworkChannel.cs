@@ -3,6 +3,7 @@ using PrintSet6.AutoDiscovery.NMap.Helper;
 using PrintSet6.Communication.Channel.Interface;
 using PrintSet6.Custom.Exception.Common;
 using PrintSet6.Data.Object.Common;
+using PrintSet6.Data.Object.Enums;
 using PrintSet6.Resources;
 using System;
 using System.Diagnostics;
@@ -23,6 +24,8 @@ namespace PrintSet6.Communication.Channel.Network
         private TcpClient _tcpClient;
         private NetworkConnectionInfo _connectionInfo;
         bool IChannel.ReadByteByByteEnabled { get; set; }
+        public CommunicationType CommunicationType { get { return CommunicationType.ETHERNET; } }
+        public DateTime? LastCommunicatedTime { get; private set; }
         private readonly ILog _log = LogManager.GetLogger(typeof(SecureNetworkChannel));
         private int TimeOutConstant = 50;
 

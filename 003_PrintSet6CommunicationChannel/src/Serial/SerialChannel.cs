@@ -19,6 +19,7 @@ namespace PrintSet6.Communication.Channel.Serial
 
         public CommunicationType CommunicationType { get { return CommunicationType.SERIAL; } }
         public DateTime? LastCommunicatedTime { get; private set; }
+        public bool ReadByteByByteEnabled { get; set; }
 
         public SerialChannel(SerialConnectionInfo connectionInfo)
         {

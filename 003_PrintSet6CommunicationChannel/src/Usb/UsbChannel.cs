@@ -23,6 +23,7 @@ namespace PrintSet6.Communication.Channel.Usb
         private int _processId;
         public CommunicationType CommunicationType { get { return CommunicationType.USB; } }
         public DateTime? LastCommunicatedTime { get; private set; }
+        public bool ReadByteByByteEnabled { get; set; }
 
         public UsbChannel(string printerName)
         {
@@ -126,7 +127,7 @@ namespace PrintSet6.Communication.Channel.Usb
             StringBuilder dataToRecieved = new StringBuilder();
             try
             {
-                XElement document = FileHelper.ReadXmlFile(FileHelper.GetFilePath("Settings.xml"));
+                XElement document = FileHelper.ReadXmlFile(FileHelper.GetFilePath("settings.xml"));
                 string language = document.Descendants("Language").FirstOrDefault().Value;
                 cancellationToken.ThrowIfCancellationRequested();
                 if (_id >= 0)

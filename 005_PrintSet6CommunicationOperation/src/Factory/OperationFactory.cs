@@ -79,9 +79,7 @@ namespace PrintSet6.Communication.Operation.Factory
                     return operation;
                 this._operationContainer.Remove(key: this._connectionInfo.ToString());
             }
-            var newOperation = _connectionInfo.NetworkInfo.Secure
-                ? new Operation(networkChannel: new SecureNetworkChannel(networkInfo: _connectionInfo.NetworkInfo), connectionInfo: _connectionInfo)
-                : new Operation(networkChannel: new UnsecureNetworkChannel(networkInfo: _connectionInfo.NetworkInfo), connectionInfo: _connectionInfo);
+            var newOperation = new Operation(channel: new NetworkChannel(connectionInfo: _connectionInfo.NetworkInfo), connectionInfo: _connectionInfo);
             // Only established operations are cached; a failed connect returns null and caches
             // nothing, so the next call tries again.
             if (await newOperation.EstablishAsync(cancellationToken: default))
@@ -103,7 +101,7 @@ namespace PrintSet6.Communication.Operation.Factory
             {
                 return operation;
             }
-            var usbOperation = new Operation(usbChannel: new UsbChannel(windowsPrinterName: this._connectionInfo.UsbInfo.WindowsPrinterName), connectionInfo: _connectionInfo);
+            var usbOperation = new Operation(channel: new UsbChannel(printerName: this._connectionInfo.UsbInfo.WindowsPrinterName), connectionInfo: _connectionInfo);
             if (await usbOperation.EstablishAsync(cancellationToken: default))
             {
                 this._operationContainer.Add(key: this._connectionInfo.ToString(), value: usbOperation);
@@ -122,7 +120,7 @@ namespace PrintSet6.Communication.Operation.Factory
             {
                 return operation;
             }
-            var serialOperation = new Operation(serialChannel: new SerialChannel(serialInfo: this._connectionInfo.SerialInfo), connectionInfo: this._connectionInfo);
+            var serialOperation = new Operation(channel: new SerialChannel(connectionInfo: this._connectionInfo.SerialInfo), connectionInfo: this._connectionInfo);
             if (await serialOperation.EstablishAsync(cancellationToken: default))
             {
                 // This checks the key again before adding, so a serial entry added while the

@@ -104,7 +104,7 @@ namespace PrintSet6.Communication.Operation.Helper
                 var fileContentToWrite = isTrimming ? content.ToString().Trim() : content.ToString();
                 // WriteAllText replaces any earlier content of the temp file for this type rather
                 // than appending to it.
-                System.IO.File.WriteAllText(path: FileHelper.GetTempFile(fileInfoType: fileInfoType), contents: fileContentToWrite);
+                System.IO.File.WriteAllText(path: FileHelper.GetTempFile(type: fileInfoType), contents: fileContentToWrite);
             }
             catch (Exception ex)
             {
@@ -440,7 +440,7 @@ namespace PrintSet6.Communication.Operation.Helper
         {
             // Reads the STATUS_XML temp file, so a GetFiles reply must have been written there
             // first; each direct File child becomes one alias.
-            return XElement.Parse(text: System.IO.File.ReadAllText(path: FileHelper.GetTempFile(fileInfoType: FileInfoType.STATUS_XML))).Elements(name: "File")
+            return XElement.Parse(text: System.IO.File.ReadAllText(path: FileHelper.GetTempFile(type: FileInfoType.STATUS_XML))).Elements(name: "File")
              .Select(selector: (file) =>
              {
                  return new Alias

@@ -13,4 +13,5 @@ public interface IDataFileOperation
     IDataFileOperation WihtUsbInfo(FileUsbConnectionInfo info);
     IDataFileOperation WithSerialInfo(FileSerialConnectionInfo info);
     void Execute();
+    void WriteFetchPrinterData(bool isRequired);
 }

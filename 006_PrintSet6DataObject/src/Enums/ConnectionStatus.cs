@@ -1,0 +1,14 @@
+namespace PrintSet6.Data.Object.Enums
+{
+    public enum ConnectionStatus
+    {
+        Connected,
+        MultipleJobs,
+        Printing,
+        Disconnected,
+        Unknown,
+        Error,
+        Warning,
+        Retry
+    }
+}
