@@ -1,0 +1,64 @@
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
+using PrintSet6.AutoDiscovery.NMap.Helper;
+using PrintSet6.Communication.Operation.Factory;
+using PrintSet6.Data.Object.Common;
+using PrintSet6.Data.Object.Enums;
+using Xunit;
+
+namespace PrintSet6.Tests;
+
+public class ChannelTests
+{
+    [Fact]
+    public void SnmpQueryReadsTheSecureStatusFromAnAgent()
+    {
+        var conf = Path.Combine(Path.GetTempPath(), "snmpd.conf");
+        System.IO.File.WriteAllText(conf, $"rocommunity public 127.0.0.1\noverride {NetworkHelper.SecureStatusOid} octet_str \"Enabled\"\n");
+        using var snmpd = Process.Start(new ProcessStartInfo("snmpd", $"-f -Lo -C -c {conf} udp:127.0.0.1:161")
+        { RedirectStandardOutput = true, RedirectStandardError = true });
+        try
+        {
+            string status = null;
+            for (var i = 0; i < 20 && status == null; i++)
+            {
+                try { status = NetworkHelper.GetPrinterSecureStatus(NetworkHelper.SNMPQuery("public", "127.0.0.1")); }
+                catch (Exception) { Thread.Sleep(250); }
+            }
+            Assert.Equal("Enabled", status);
+        }
+        finally
+        {
+            snmpd.Kill();
+        }
+    }
+
+    [Fact]
+    public void SnmpQueryWithNoAnswerTimesOut()
+    {
+        using var silent = new UdpClient(new IPEndPoint(IPAddress.Parse("127.0.0.2"), 161));
+        var watch = Stopwatch.StartNew();
+        Assert.Throws<TimeoutException>(() => NetworkHelper.SNMPQuery("public", "127.0.0.2"));
+        Assert.InRange(watch.Elapsed.TotalSeconds, 2, 6);
+    }
+
+    [Fact]
+    public void OnlyIPv6LiteralsAreIPv6()
+    {
+        Assert.True(NetworkHelper.IsValidIPv6Address("fe80::1"));
+        Assert.False(NetworkHelper.IsValidIPv6Address("127.0.0.1"));
+    }
+
+    [Fact]
+    public async Task UsbConnectionFailsCleanlyHere()
+    {
+        var operation = await OperationFactory.Instance.Reset().WithConnectionInfo(new ConnectionInfo
+        {
+            DeviceId = Guid.NewGuid(),
+            Type = CommunicationType.Usb,
+            UsbInfo = new UsbConnectionInfo { WindowsPrinterName = "PX1 (USB)" }
+        }).GetOperation();
+        Assert.Null(operation);
+    }
+}
