@@ -191,25 +191,25 @@ namespace PrintSet6.Data.Object.Enums
         [Description("Printer Settings,Communications,Wireless 802.11,Network,IPv4,IP Address")]
         PrinterIP,
 
-        [Description("Printer Settings,Communications,Ethernet,IPv6,IP Address")]
+        [Description("Printer Settings,Communications,Ethernet,Status,IP Address")]
         InterfaceIP,
 
         [Description("Printer Settings,Communications,Ethernet,IPv4,IP Address")]
         InterfaceEthIP,
 
-        [Description("Printer Settings,Communications,Ethernet,MAC Address")]
+        [Description("Printer Settings,Communications,Ethernet,Status,MAC Address")]
         InterfaceMacAddress,
 
         [Description("Printer Settings,Network Services,Net1,Port Number")]
         Port,
 
-        [Description("Printer Settings,Communications,Wireless 802.11,Network,IPv6,IP Address")]
+        [Description("Printer Settings,Communications,Wireless 802.11,Status,IP Address")]
         WifiPrinterIP,
 
-        [Description("Printer Settings,Network Services,Net1,Port Number")]
+        [Description("Printer Settings,Network Services,Net2,Port Number")]
         WifiPort,
 
-        [Description("Printer Settings,Communications,Wireless 802.11,MAC Address")]
+        [Description("Printer Settings,Communications,Wireless 802.11,Status,MAC Address")]
         InterfaceWifiMacAddress,
     }
 }
