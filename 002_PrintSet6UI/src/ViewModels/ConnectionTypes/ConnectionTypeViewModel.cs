@@ -8,6 +8,7 @@ using PrintSet6.Data.Object.Enums;
 using PrintSet6.Data.Object.File;
 using PrintSet6.Data.Object.Wpf;
 using PrintSet6.Data.Object.Xml;
+using ConnectionInfo = PrintSet6.Data.Object.Common.ConnectionInfo;
 using PrintSet6.File.Operation;
 using PrintSet6.File.Operation.Interface;
 using PrintSet6.Library.Wrapper;
@@ -347,6 +348,8 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
                 return;
             }
 
+            try
+            {
             UsbRegPrinter _printerRegUsb = new UsbRegPrinter();
             // Reading the connected USB printers runs on a worker thread so the UI stays
             // responsive during the lookup.
@@ -366,8 +369,6 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
                 HandleUSBConnectionFailure();
                 return;
             }
-            try
-            {
                 // Counts tried devices so failure is reported only after the last USB printer has
                 // also failed the serial-number check.
                 int iterationCount = 0;
@@ -412,7 +413,7 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
                         .Execute();
 
                         // Refresh printer system info after connection change
-                        PrintSet6.Data.Object.Xml.PrintSet printSet = _fillXmlData.WithDeviceId(newDeviceId).Fill();
+                        PrintSet6.Data.Object.Xml.PrintSet printSet = _fillXmlData.WithDeviceId(connectionInfo.DeviceId).Fill();
                         var systemInfo = printSet.SystemInfo;
 
                         // update printer model
@@ -546,7 +547,7 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
                 .WithDeviceId(connectionInfo.DeviceId)
                 .Execute();
 
-                PrintSet6.Data.Object.Xml.PrintSet printSet = _fillXmlData.WithDeviceId(newDeviceId).Fill();
+                PrintSet6.Data.Object.Xml.PrintSet printSet = _fillXmlData.WithDeviceId(connectionInfo.DeviceId).Fill();
                 var systemInfo = printSet.SystemInfo;
 
                 _printerModel.PrinterName = systemInfo.PrinterName;

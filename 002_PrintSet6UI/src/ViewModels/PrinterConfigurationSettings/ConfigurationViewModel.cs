@@ -8,6 +8,8 @@ using PrintSet6.Data.Object.Enums;
 using PrintSet6.Data.Object.Wpf;
 using PrintSet6.Data.Object.Wpf.TreeModels;
 using PrintSet6.Data.Object.Xml;
+using ConnectionInfo = PrintSet6.Data.Object.Common.ConnectionInfo;
+using Application = System.Windows.Application;
 using PrintSet6.File.Operation;
 using PrintSet6.File.Operation.Interface;
 using PrintSet6.Resources;

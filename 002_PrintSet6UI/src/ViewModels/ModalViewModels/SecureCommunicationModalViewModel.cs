@@ -1,0 +1,45 @@
+using PrintSet6.Data.Object.Common;
+using PrintSet6.UI.Events;
+using PrintSet6.UI.Stores;
+
+namespace PrintSet6.UI.ViewModels.ModalViewModels
+{
+    /// <summary>
+    /// Asks for the user name and password of a secure network connection. OK writes them into
+    /// the given connection info and event args.
+    /// </summary>
+    public class SecureCommunicationModalViewModel : DialogModalViewModel
+    {
+        private readonly PrinterConnectedEventArgs _eventArgs;
+
+        public ConnectionInfo _connectionInfo;
+
+        private string _userName;
+        public string UserName
+        {
+            get => _userName;
+            set => SetProperty(ref _userName, value);
+        }
+
+        private string _password;
+        public string Password
+        {
+            get => _password;
+            set => SetProperty(ref _password, value);
+        }
+
+        public SecureCommunicationModalViewModel(ModalNavigationStore modalNavigationStore, ConnectionInfo connectionInfo, PrinterConnectedEventArgs eventArgs) : base(modalNavigationStore)
+        {
+            _connectionInfo = connectionInfo;
+            _eventArgs = eventArgs;
+        }
+
+        protected override void OnOk()
+        {
+            _connectionInfo.NetworkInfo.UserName = UserName;
+            _connectionInfo.NetworkInfo.Password = Password;
+            _eventArgs.Username = UserName;
+            _eventArgs.Password = Password;
+        }
+    }
+}
