@@ -4,8 +4,6 @@ namespace PrintSet6.UI.ViewModels
 {
     public class PrintersListViewModel : ViewModelBase { }
 
-    public class PrinterDetailsViewModel : ViewModelBase { }
-
     public class AddPrinterViewModel : ViewModelBase { }
 
     public class ManagePrinterGroupsViewModel : ViewModelBase { }
@@ -34,9 +32,4 @@ namespace PrintSet6.UI.ViewModels.AddImage
 namespace PrintSet6.UI.ViewModels.PrinterCertificates
 {
     public class AddCertificateViewModel : ViewModelBase { }
-}
-
-namespace PrintSet6.UI.ViewModels.PrinterTestLabelAndInformation
-{
-    public class TestLabelsAndInformationViewModel : ViewModelBase { }
 }

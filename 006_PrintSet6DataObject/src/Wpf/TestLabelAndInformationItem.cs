@@ -6,6 +6,8 @@ public class TestLabelAndInformationItem : ModelBase
 {
     private bool _isChecked;
 
+    public string Name { get; set; }
+
     public bool IsChecked
     {
         get => _isChecked;

@@ -1,0 +1,65 @@
+using System.Windows;
+using System.Windows.Controls;
+using PrintSet6.Resources;
+using PrintSet6.UI.Events;
+using PrintSet6.UI.Stores;
+using PrintSet6.UI.Utilities;
+using PrintSet6.UI.ViewModels;
+using PrintSet6.UI.ViewModels.ModalViewModels;
+
+namespace PrintSet6.UI
+{
+    /// <summary>
+    /// Start: shows the main window, opens the printer named on the command line (address [port])
+    /// or else the first known one, and shows its details. A failure is shown, then the program ends.
+    /// </summary>
+    public partial class App : Application
+    {
+        protected override async void OnStartup(StartupEventArgs e)
+        {
+            base.OnStartup(e);
+            var navigationStore = new NavigationStore();
+            var modalNavigationStore = new ModalNavigationStore();
+            var eventArgs = new PrinterConnectedEventArgs();
+            new MainWindow { DataContext = new MainViewModel(navigationStore, modalNavigationStore) }.Show();
+
+            var progress = new ConfigOperationModalViewModel(modalNavigationStore) { OperationStatus = PrintSetResources.AutoConenct_Autoconnect_Load_Connecting };
+            modalNavigationStore.CurrentViewModel = progress;
+            try
+            {
+                var printerModel = await new PrinterOpener(async connectionInfo =>
+                {
+                    var secureModal = new SecureCommunicationModalViewModel(modalNavigationStore, connectionInfo, eventArgs);
+                    modalNavigationStore.CurrentViewModel = secureModal;
+                    bool isOk = await secureModal.ShowDialogAsync();
+                    modalNavigationStore.CurrentViewModel = progress;
+                    return isOk;
+                }).OpenAsync(e.Args);
+                if (printerModel == null)
+                {
+                    Shutdown();
+                    return;
+                }
+                eventArgs.PrinterModel = printerModel;
+                modalNavigationStore.Close();
+                navigationStore.CurrentViewModel = new PrinterDetailsViewModel(printerModel, navigationStore, modalNavigationStore, eventArgs);
+            }
+            catch (Exception ex)
+            {
+                var warningModal = new WarningModalViewModel(modalNavigationStore) { WarningMessage = ex.Message };
+                modalNavigationStore.CurrentViewModel = warningModal;
+                await warningModal.ShowDialogAsync();
+                Shutdown();
+            }
+        }
+
+        /// <summary>
+        /// PasswordBox.Password cannot be bound: the secure modal's view hands it over here.
+        /// </summary>
+        private void OnPasswordChanged(object sender, RoutedEventArgs e)
+        {
+            var passwordBox = (PasswordBox)sender;
+            ((SecureCommunicationModalViewModel)passwordBox.DataContext).Password = passwordBox.Password;
+        }
+    }
+}
