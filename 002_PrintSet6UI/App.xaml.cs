@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using log4net;
 using PrintSet6.Resources;
 using PrintSet6.UI.Events;
 using PrintSet6.UI.Stores;
@@ -46,7 +47,12 @@ namespace PrintSet6.UI
             }
             catch (Exception ex)
             {
-                var warningModal = new WarningModalViewModel(modalNavigationStore) { WarningMessage = ex.Message };
+                LogManager.GetLogger(typeof(App)).Error(ex);
+                // InvalidOperationException: no printer to open; anything else: the printer did not answer as expected.
+                var warningModal = new WarningModalViewModel(modalNavigationStore)
+                {
+                    WarningMessage = ex is InvalidOperationException ? ex.Message : PrintSetResources.Warning_PopUp_Connection_Message
+                };
                 modalNavigationStore.CurrentViewModel = warningModal;
                 await warningModal.ShowDialogAsync();
                 Shutdown();
