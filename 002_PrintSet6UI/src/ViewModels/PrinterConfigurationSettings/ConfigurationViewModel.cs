@@ -18,7 +18,6 @@ using PrintSet6.UI.Events;
 using PrintSet6.UI.Stores;
 using PrintSet6.UI.Utilities;
 using PrintSet6.UI.ViewModels.ModalViewModels;
-using PrintSet6.UI.Views.ModalViews;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -591,7 +590,7 @@ namespace PrintSet6.UI.ViewModels.PrinterConfigurationSettings
         /// becomes "8021xAuth" after the space is removed, and then "_8021xAuth". An empty name
         /// becomes "_".
         /// </summary>
-        private string NormalizeNameForControls(string name)
+        internal string NormalizeNameForControls(string name)
         {
             if (!char.IsLetter(name.FirstOrDefault()))
             {
