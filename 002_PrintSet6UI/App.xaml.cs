@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using log4net;
+using PrintSet6.Data.Object.Wpf.TreeModels;
 using PrintSet6.Resources;
 using PrintSet6.UI.Events;
 using PrintSet6.UI.Stores;
@@ -66,6 +67,16 @@ namespace PrintSet6.UI
         {
             var passwordBox = (PasswordBox)sender;
             ((SecureCommunicationModalViewModel)passwordBox.DataContext).Password = passwordBox.Password;
+        }
+
+        /// <summary>
+        /// Xaml.Behaviors is not served: the selected tree item reaches the configuration screen's
+        /// TreeViewItemSelectedCommand (its node's SelectedCommand) from here.
+        /// </summary>
+        private void OnTreeViewItemSelected(object sender, RoutedEventArgs e)
+        {
+            var treeViewItem = (TreeViewItem)e.OriginalSource;
+            ((TreeNode)treeViewItem.DataContext).SelectedCommand?.Execute(treeViewItem);
         }
     }
 }

@@ -16,6 +16,13 @@ public class PrinterOpenerTests
     // The stand-in is not secure and has no SNMP agent: no credential prompt may come.
     private static readonly PrinterOpener Opener = new(_ => throw new InvalidOperationException("unexpected credential prompt"));
 
+    public PrinterOpenerTests()
+    {
+        // a temp file another test left behind must not be merged by this test's Execute
+        foreach (var file in Directory.GetFiles(Path.GetTempPath(), "temp_*.txt"))
+            System.IO.File.Delete(file);
+    }
+
     private static Task<PrinterModel> Open(PrinterServer printer) => Opener.OpenAsync(new[] { "127.0.0.1", printer.Port.ToString() });
 
     /// <summary>Makes the stored printer name differ from the printer's; optionally the stored language too.</summary>

@@ -5,6 +5,7 @@ using PrintSet6.UI.Commands;
 using PrintSet6.UI.Events;
 using PrintSet6.UI.Stores;
 using PrintSet6.UI.ViewModels.ConnectionTypes;
+using PrintSet6.UI.ViewModels.PrinterConfigurationSettings;
 using PrintSet6.UI.ViewModels.PrinterTestLabelAndInformation;
 
 namespace PrintSet6.UI.ViewModels
@@ -28,6 +29,7 @@ namespace PrintSet6.UI.ViewModels
             : Enum.TryParse(StatusText, true, out ConnectionStatus status) ? status : ConnectionStatus.Unknown;
 
         public ICommand ConnectionTypeCommand { get; }
+        public ICommand ConfigurationCommand { get; }
         public ICommand FactoryResetCommand { get; }
         public ICommand TestLabelsCommand { get; }
 
@@ -35,6 +37,7 @@ namespace PrintSet6.UI.ViewModels
         {
             _printerModel = printerModel;
             ConnectionTypeCommand = new RelayCommand(() => navigationStore.CurrentViewModel = new ConnectionTypeViewModel(printerModel, navigationStore, modalNavigationStore, eventArgs));
+            ConfigurationCommand = new RelayCommand(() => navigationStore.CurrentViewModel = new ConfigurationViewModel(printerModel, modalNavigationStore, navigationStore, eventArgs));
             FactoryResetCommand = new RelayCommand(() => navigationStore.CurrentViewModel = new FactoryResetViewModel(printerModel, navigationStore, modalNavigationStore, eventArgs));
             TestLabelsCommand = new RelayCommand(() => navigationStore.CurrentViewModel = new TestLabelsAndInformationViewModel(printerModel));
         }
