@@ -57,7 +57,7 @@ public class ChannelTests
         {
             DeviceId = Guid.NewGuid(),
             Type = CommunicationType.Usb,
-            UsbInfo = new UsbConnectionInfo { WindowsPrinterName = "PX1 (USB)" }
+            UsbInfo = new UsbConnectionInfo { WindowsPrinterName = "LP1 (USB)" }
         }).GetOperation();
         Assert.Null(operation);
     }

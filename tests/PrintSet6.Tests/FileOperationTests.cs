@@ -12,7 +12,7 @@ namespace PrintSet6.Tests;
 public class FileOperationTests
 {
     private const string SystemInfoReply =
-        "<DevInfo Action=\"SYSTEMINFO\" Status=\"OK\">\n<PrinterName>PX1</PrinterName>\n<ModelName>PX940</ModelName>\n" +
+        "<DevInfo Action=\"SYSTEMINFO\" Status=\"OK\">\n<PrinterName>LP1</PrinterName>\n<ModelName>LP-400</ModelName>\n" +
         "<SerialNumber>SN123</SerialNumber>\n<CommandLanguage>IPL</CommandLanguage>\n<PrintHeadResolution>300</PrintHeadResolution>\n" +
         "<DataPacketSize>512</DataPacketSize>\n<SupportsFirmwareUpgrade>true</SupportsFirmwareUpgrade>\n</DevInfo>";
 
@@ -46,7 +46,7 @@ public class FileOperationTests
 
         var modelFile = FileHelper.GetFilePath("printerModelInfo.xml");
         var before = FileHelper.LoadModelsFromXml(modelFile);
-        Assert.Contains("PX940", before);
+        Assert.Contains("LP-400", before);
         FileHelper.UpdateSupportedPrintersXml("NEW42");
         FileHelper.UpdateSupportedPrintersXml("NEW42");
         var after = FileHelper.LoadModelsFromXml(modelFile);
@@ -71,7 +71,7 @@ public class FileOperationTests
         operation = connection switch
         {
             "network" => operation.WithNetworkInfo(new FileNetworkConnectionInfo { IPAddress = "127.0.0.1", Port = 9100, Type = CommunicationType.Network }),
-            "usb" => operation.WihtUsbInfo(new FileUsbConnectionInfo { WindowsPrinterName = "PX1 (USB)", Type = CommunicationType.Usb }),
+            "usb" => operation.WihtUsbInfo(new FileUsbConnectionInfo { WindowsPrinterName = "LP1 (USB)", Type = CommunicationType.Usb }),
             _ => operation.WithSerialInfo(new FileSerialConnectionInfo { PortName = "/dev/ttyS0", BaudRate = 9600, Parity = nameof(Parity.None), DataBits = 8, StopBits = nameof(StopBits.One), Handshake = nameof(Handshake.None), Type = CommunicationType.Serial })
         };
         operation.Execute();
