@@ -26,18 +26,8 @@ public class ConfigurationScreenTests
 
     public ConfigurationScreenTests()
     {
-        // a temp file another test left behind must not be merged by this test's Execute
-        foreach (var file in Directory.GetFiles(Path.GetTempPath(), "temp_*.txt"))
-            System.IO.File.Delete(file);
+        TestSetup.DeleteTempFiles();
     }
-
-    private static Task<IOperation> Connect(int port, Guid deviceId) =>
-        OperationFactory.Instance.Reset().WithConnectionInfo(new ConnectionInfo
-        {
-            DeviceId = deviceId,
-            Type = CommunicationType.Network,
-            NetworkInfo = new NetworkConnectionInfo { IPAddress = "127.0.0.1", Port = port }
-        }).GetOperation();
 
     /// <summary>The fetch path: schema and all data into the device's files, then the tree over them.</summary>
     private static async Task<CustomTreeViewOperations> Fetch(IOperation operation, Guid deviceId)
@@ -57,7 +47,7 @@ public class ConfigurationScreenTests
     {
         using var server = new PrinterServer().Start();
         var deviceId = Guid.NewGuid();
-        var tree = await Fetch(await Connect(server.Port, deviceId), deviceId);
+        var tree = await Fetch(await OperationTests.Connect(server.Port, deviceId), deviceId);
         var command = new Command();
 
         var rootNodes = tree.LoadTree(null, command);
@@ -109,7 +99,7 @@ public class ConfigurationScreenTests
     {
         using var server = new PrinterServer().Start();
         var deviceId = Guid.NewGuid();
-        var operation = await Connect(server.Port, deviceId);
+        var operation = await OperationTests.Connect(server.Port, deviceId);
         var tree = await Fetch(operation, deviceId);
         var general = tree.LoadTree(null, null)[0].Children[0].Children.Single(c => c.Name == "General");
         // GetFieldNodes reads the values again, as the redraw after a save does

@@ -30,9 +30,7 @@ public class OperationTests
 
     public OperationTests()
     {
-        // a temp file another test left behind must not be merged by this test's Execute
-        foreach (var file in Directory.GetFiles(Path.GetTempPath(), "temp_*.txt"))
-            System.IO.File.Delete(file);
+        TestSetup.DeleteTempFiles();
     }
 
     private static PrinterServer StartServer(bool tls = false)
@@ -42,7 +40,7 @@ public class OperationTests
         return new PrinterServer(0, tls, User, Password, issuer).Start();
     }
 
-    private static Task<IOperation> Connect(int port, Guid deviceId = default, bool secure = false, string password = Password) =>
+    internal static Task<IOperation> Connect(int port, Guid deviceId = default, bool secure = false, string password = Password) =>
         OperationFactory.Instance.Reset().WithConnectionInfo(new ConnectionInfo
         {
             DeviceId = deviceId,

@@ -18,9 +18,7 @@ public class PrinterOpenerTests
 
     public PrinterOpenerTests()
     {
-        // a temp file another test left behind must not be merged by this test's Execute
-        foreach (var file in Directory.GetFiles(Path.GetTempPath(), "temp_*.txt"))
-            System.IO.File.Delete(file);
+        TestSetup.DeleteTempFiles();
     }
 
     private static Task<PrinterModel> Open(PrinterServer printer) => Opener.OpenAsync(new[] { "127.0.0.1", printer.Port.ToString() });

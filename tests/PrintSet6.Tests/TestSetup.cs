@@ -21,4 +21,13 @@ public static class TestSetup
         Environment.SetEnvironmentVariable("TMPDIR", Path.Combine(root, "tmp") + "/");
         Directory.CreateDirectory(Path.Combine(root, "tmp"));
     }
+
+    /// <summary>
+    /// A temp file another test left behind must not be merged by the next test's Execute.
+    /// </summary>
+    public static void DeleteTempFiles()
+    {
+        foreach (var file in Directory.GetFiles(Path.GetTempPath(), "temp_*.txt"))
+            System.IO.File.Delete(file);
+    }
 }
