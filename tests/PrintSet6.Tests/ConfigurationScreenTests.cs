@@ -40,7 +40,7 @@ public class ConfigurationScreenTests
         return new CustomTreeViewOperations(new PrinterModel { ConnectionInfo = new ConnectionInfo { DeviceId = deviceId } });
     }
 
-    private static string PrinterFileOf(string command) => Regex.Match(command, @"-k (\S+)").Groups[1].Value;
+    internal static string PrinterFileOf(string command) => Regex.Match(command, @"-k (\S+)").Groups[1].Value;
 
     [Fact]
     public async Task LoadTreeBuildsGroupsAndFieldsFromTheFetchedSchemaAndData()
