@@ -66,15 +66,18 @@ public class PrinterOpenerTests
         MakeNameStale(id);
         Assert.Equal("stale", (await Open(printer)).PrinterName);
 
+        // Renamed on the printer: the refresh brings the new name, and devices.xml follows it.
+        Assert.True(await (await OperationTests.Connect(printer.Port)).SetPreference(CancellationToken.None, "Renamed-B"));
         new DataFileOperation().WithDeviceId(id).WriteFetchPrinterData(true);
         var refreshed = await Open(printer);
-        Assert.Equal(model.PrinterName, refreshed.PrinterName);
+        Assert.Equal("Renamed-B", refreshed.PrinterName);
         Assert.False(refreshed.PrintSet.FetchPrinterData.IsRequired);
+        Assert.Equal("Renamed-B", FileHelper.DeserializeXmlFile<DeviceSystem>(FileHelper.GetDevicesFilePath()).Devices.Single(d => d.DeviceId == id).Name);
 
         // Read in another language than settings.xml names: refreshed, now in the settings' language.
         MakeNameStale(id, "French");
         refreshed = await Open(printer);
-        Assert.Equal(model.PrinterName, refreshed.PrinterName);
+        Assert.Equal("Renamed-B", refreshed.PrinterName);
         Assert.Equal("English", refreshed.PrintSet.ConnectionInfo.DeviceSchemaLanguage);
     }
 

@@ -7,6 +7,7 @@ using Microsoft.Win32;
 using PrintSet6.Communication.Operation.Command;
 using PrintSet6.Communication.Operation.Factory;
 using PrintSet6.Communication.Operation.Interface;
+using PrintSet6.Custom.Exception.Common;
 using PrintSet6.Data.Object.Enums;
 using PrintSet6.Data.Object.Wpf;
 using PrintSet6.File.Operation.Interface;
@@ -122,7 +123,8 @@ namespace PrintSet6.UI.Utilities
 
         /// <summary>
         /// A secure network connection without stored credentials asks for them first, as the
-        /// view model's save does; null when that prompt is cancelled.
+        /// view model's save does; null when that prompt is cancelled. Throws when the printer
+        /// refuses the connection.
         /// </summary>
         private async Task<IOperation> GetOperation()
         {
@@ -132,7 +134,8 @@ namespace PrintSet6.UI.Utilities
                 && (await _configurationViewModel.PromptSecureCommunicationModal(_printerModel.ConnectionInfo)).UserName == null)
                 return null;
 
-            return await OperationFactory.Instance.WithConnectionInfo(_printerModel.ConnectionInfo).GetOperation();
+            return await OperationFactory.Instance.WithConnectionInfo(_printerModel.ConnectionInfo).GetOperation()
+                ?? throw new DeviceNotRespondingException("The printer refused the connection");
         }
     }
 }

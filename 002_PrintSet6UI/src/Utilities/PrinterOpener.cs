@@ -65,6 +65,13 @@ namespace PrintSet6.UI.Utilities
             }
 
             var printSet = new FillXmlData().WithDeviceId(connectionInfo.DeviceId).Fill();
+            // ConnectionTypeViewModel finds the printer in devices.xml by its name: keep it current.
+            var device = deviceSystem.Devices?.FirstOrDefault(d => d.DeviceId == connectionInfo.DeviceId);
+            if (device != null && device.Name != printSet?.SystemInfo?.PrinterName)
+            {
+                device.Name = printSet?.SystemInfo?.PrinterName;
+                FileHelper.SerializeObjectToFile(deviceSystem, FileHelper.GetDevicesFilePath());
+            }
             return new PrinterModel
             {
                 ConnectionInfo = connectionInfo,
