@@ -4,7 +4,6 @@ using PrintSet6.Communication.Operation.Factory;
 using PrintSet6.Custom.Exception.Common;
 using PrintSet6.Data.Object.Common;
 using PrintSet6.Data.Object.Enums;
-using PrintSet6.Data.Object.File;
 using PrintSet6.Data.Object.Wpf;
 using PrintSet6.Data.Object.Xml;
 using PrintSet6.File.Operation;
@@ -106,17 +105,12 @@ namespace PrintSet6.UI.Utilities
             var operation = await OperationFactory.Instance.WithConnectionInfo(connectionInfo).GetOperation()
                 ?? throw new DeviceNotRespondingException($"The printer at {connectionInfo.NetworkInfo.IPAddress}:{connectionInfo.NetworkInfo.Port} does not answer.");
             await operation.GetDeviceSchema(CancellationToken.None);
-            await operation.GetAllDataAsync(CancellationToken.None);
-            new DataFileOperation().WithNetworkInfo(new FileNetworkConnectionInfo
-            {
-                IPAddress = connectionInfo.NetworkInfo.IPAddress,
-                Port = connectionInfo.NetworkInfo.Port,
-                Secure = connectionInfo.NetworkInfo.Secure,
-                Type = CommunicationType.Network
-            }).WithDeviceId(connectionInfo.DeviceId).Execute();
+            // The rest is fetched and the data file written as a refresh does.
+            var printerModel = new PrinterModel { ConnectionInfo = connectionInfo };
+            await new RefreshPrinterInformation(printerModel).GetNewDataFromThePrinter(false, null);
 
             // ConnectionTypeViewModel finds the printer in devices.xml by its name.
-            var name = new FillXmlData().WithDeviceId(connectionInfo.DeviceId).Fill()?.SystemInfo?.PrinterName;
+            var name = printerModel.PrintSet?.SystemInfo?.PrinterName;
             (deviceSystem.Devices ??= new List<Device>()).Add(new Device { Name = name, DeviceId = connectionInfo.DeviceId });
             (deviceSystem.RootGroup.DeviceRefs ??= new List<DeviceRef>()).Add(new DeviceRef { DeviceId = connectionInfo.DeviceId });
             FileHelper.SerializeObjectToFile(deviceSystem, FileHelper.GetDevicesFilePath());
