@@ -1,20 +1,13 @@
-using System.ComponentModel;
 using System.Runtime.CompilerServices;
+using PrintSet6.Data.Object.Wpf.Base;
 
 namespace PrintSet6.UI.ViewModels
 {
     /// <summary>
     /// Base of every screen and modal view model.
     /// </summary>
-    public class ViewModelBase : INotifyPropertyChanged
+    public class ViewModelBase : ModelBase
     {
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        protected void OnPropertyChanged(string propertyName)
-        {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
-        }
-
         /// <summary>
         /// Stores the value and notifies only when it changed; returns whether it did.
         /// </summary>
