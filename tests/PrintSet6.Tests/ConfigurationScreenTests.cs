@@ -1,5 +1,4 @@
 using System.Text;
-using System.Text.RegularExpressions;
 using System.Windows.Input;
 using System.Xml;
 using System.Xml.Linq;
@@ -39,8 +38,6 @@ public class ConfigurationScreenTests
         new DataFileOperation().WithDeviceId(deviceId).Execute();
         return new CustomTreeViewOperations(new PrinterModel { ConnectionInfo = new ConnectionInfo { DeviceId = deviceId } });
     }
-
-    internal static string PrinterFileOf(string command) => Regex.Match(command, @"-k (\S+)").Groups[1].Value;
 
     [Fact]
     public async Task LoadTreeBuildsGroupsAndFieldsFromTheFetchedSchemaAndData()
@@ -108,7 +105,7 @@ public class ConfigurationScreenTests
         // export: the shell command writes the file on the printer, TransferFile downloads it
         var exported = Path.Combine(Path.GetTempPath(), $"settings-{deviceId:N}.xml");
         Assert.True(await operation.ShellCommand(HCDCommands.ExportSettingsXML));
-        Assert.True(await operation.TransferFile(None, PrinterFileOf(HCDCommands.ExportSettingsXML), exported, false));
+        Assert.True(await operation.TransferFile(None, HCDCommands.PrinterFileOf(HCDCommands.ExportSettingsXML), exported, false));
 
         var change = "<Group Name=\"Printer Settings\"><Group Name=\"System Settings\"><Group Name=\"General\"><Field Name=\"System Name\">Changed</Field></Group></Group></Group>";
         Assert.True(await operation.SetConfigAsync(new StringBuilder(change)));
@@ -117,7 +114,7 @@ public class ConfigurationScreenTests
         Assert.Equal("Changed", SystemName());
 
         // import: upload to the path the import command reads, then run it
-        Assert.True(await operation.UploadFileAsync(None, exported, PrinterFileOf(HCDCommands.ImportSettingsXML), "Platform2", "1024", null));
+        Assert.True(await operation.UploadFileAsync(None, exported, HCDCommands.PrinterFileOf(HCDCommands.ImportSettingsXML), "Platform2", "1024", null));
         Assert.True(await operation.ShellCommand(HCDCommands.ImportSettingsXML));
         Assert.True(await operation.GetConfigInfo());
         new DataFileOperation().WithDeviceId(deviceId).Execute();

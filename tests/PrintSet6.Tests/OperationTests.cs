@@ -236,7 +236,7 @@ public class OperationTests
 
         // the export wrote the settings file on the printer
         var local = Path.Combine(Path.GetTempPath(), "setting-export.xml");
-        Assert.True(await operation.TransferFile(None, ConfigurationScreenTests.PrinterFileOf(HCDCommands.ExportSettingsXML), local, isAlias: false));
+        Assert.True(await operation.TransferFile(None, HCDCommands.PrinterFileOf(HCDCommands.ExportSettingsXML), local, isAlias: false));
         Assert.Equal("PrinterStandIn", XElement.Load(local).Descendants("Field").Single(f => f.Attribute("Name").Value == "System Name").Value);
     }
 

@@ -1,5 +1,4 @@
 using System;
-using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using log4net;
@@ -41,9 +40,6 @@ namespace PrintSet6.UI.Utilities
             _configurationViewModel = configurationViewModel;
         }
 
-        /// <summary>The printer file a cfg command reads or writes (its -k argument).</summary>
-        private static string PrinterFileOf(string command) => Regex.Match(command, @"-k (\S+)").Groups[1].Value;
-
         public async Task ExportConfigurationSettings()
         {
             var dialog = new SaveFileDialog { Title = PrintSetResources.DlgSave_Title_Save, Filter = FileFilter, FileName = "setting-export.xml" };
@@ -60,7 +56,7 @@ namespace PrintSet6.UI.Utilities
                 throw new Exception("The printer did not export its settings");
 
             configOperationModal.OperationStatus = PrintSetResources.Config_Status_TransferFile;
-            if (!await operation.TransferFile(CancellationToken.None, PrinterFileOf(HCDCommands.ExportSettingsXML), dialog.FileName, false))
+            if (!await operation.TransferFile(CancellationToken.None, HCDCommands.PrinterFileOf(HCDCommands.ExportSettingsXML), dialog.FileName, false))
                 throw new Exception("The exported settings could not be downloaded");
 
             _modalNavigationStore.CurrentViewModel = new SuccessModalViewModel(_modalNavigationStore) { Message = PrintSetResources.Successful_Message_Text };
@@ -84,7 +80,7 @@ namespace PrintSet6.UI.Utilities
             var configOperationModal = ShowProgress(PrintSetResources.Config_Status_Import);
             var systemInfo = _printerModel.PrintSet.SystemInfo;
 
-            if (!await operation.UploadFileAsync(CancellationToken.None, dialog.FileName, PrinterFileOf(HCDCommands.ImportSettingsXML),
+            if (!await operation.UploadFileAsync(CancellationToken.None, dialog.FileName, HCDCommands.PrinterFileOf(HCDCommands.ImportSettingsXML),
                     systemInfo.HardwarePlatform, systemInfo.DataPacketSize.ToString(), null)
                 || !await operation.ShellCommand(HCDCommands.ImportSettingsXML))
                 throw new Exception("The printer did not import the settings");

@@ -124,5 +124,8 @@ namespace PrintSet6.Communication.Operation.Command
         public const string GetBatteryInfo = @"shmutil -o getstatvalue -k ""Supply,Battery"""; // on external power - extPower=1
 
         #endregion HCD Command
+
+        /// <summary>The printer file a cfg command reads or writes (its -k argument).</summary>
+        public static string PrinterFileOf(string command) => System.Text.RegularExpressions.Regex.Match(command, @"-k (\S+)").Groups[1].Value;
     }
 }
