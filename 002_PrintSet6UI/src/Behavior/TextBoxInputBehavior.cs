@@ -40,14 +40,13 @@ namespace PrintSet6.UI.Behavior
         }
 
         /// <summary>
-        /// Shares the IsNumericOnly callback, so setting this to true also hooks the filters and
-        /// setting it to false unhooks them, even when IsNumericOnly is still true.
+        /// Hooks nothing itself: the filters that IsNumericOnly hooks read it at input time.
         /// </summary>
         public static readonly DependencyProperty IsDotAllowedProperty =
             DependencyProperty.RegisterAttached("IsDotAllowed",
                                       typeof(bool),
                                       typeof(TextBoxInputBehavior),
-                                      new PropertyMetadata(false, OnIsNumericOnlyChanged));
+                                      new PropertyMetadata(false));
 
         public static bool GetIsDotAllowed(DependencyObject dependencyObject)
         {

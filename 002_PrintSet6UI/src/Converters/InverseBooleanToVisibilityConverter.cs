@@ -36,9 +36,8 @@ namespace PrintSet6.UI.Converters
         public object ConvertBack(object value, Type targetType, object parameter,
             System.Globalization.CultureInfo culture)
         {
-            // Visible maps back to true, and anything else maps to false. This is not the inverse
-            // of Convert, which shows the element on false.
-            return value is Visibility and Visibility.Visible;
+            // The inverse of Convert: Visible maps back to false, and anything else to true.
+            return value is not Visibility.Visible;
         }
     }
 }

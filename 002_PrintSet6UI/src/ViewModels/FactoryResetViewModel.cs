@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using log4net;
 using PrintSet6.Communication.Operation.Factory;
+using PrintSet6.Custom.Exception.Common;
 using PrintSet6.Data.Object.Common;
 using PrintSet6.Data.Object.Enums;
 using PrintSet6.Data.Object.Wpf;
@@ -122,9 +123,8 @@ namespace PrintSet6.UI.ViewModels
         }
         /// <summary>
         /// Runs the reset on the printer's connection type and then goes back three screens. The
-        /// per-link methods catch and log their own errors, so the back navigation still runs when
-        /// the printer call fails. The outer catch covers failures outside those, such as the
-        /// credential prompt.
+        /// per-link methods log their errors and pass them on: a failed reset stays on this screen
+        /// and shows the connection warning, and a cancelled credential prompt stays here quietly.
         /// </summary>
         public async Task FactoryResetAsync()
         {
@@ -151,10 +151,17 @@ namespace PrintSet6.UI.ViewModels
                 _navigationStore.NavigateBack(1);
                 _navigationStore.NavigateBack(1);
             }
+            catch (OperationCanceledException)
+            {
+                IsRestoring = false;
+            }
             catch (Exception ex)
             {
                 IsRestoring = false;
                 _log.Error("Factory Reset Exception Occured {0}.", ex);
+                var warningModal = new WarningModalViewModel(_modalNavigationStore);
+                _modalNavigationStore.CurrentViewModel = warningModal;
+                warningModal.WarningMessage = PrintSetResources.Warning_PopUp_Connection_Message;
             }
         }
         private async Task FactoryResetViaNetwork()
@@ -165,6 +172,9 @@ namespace PrintSet6.UI.ViewModels
             if (_printerModel.ConnectionInfo.NetworkInfo.Secure && string.IsNullOrEmpty(_eventArgs.Username) && string.IsNullOrEmpty(_eventArgs.Password))
             {
                 var (username, password) = await PromptSecureCommunicationModal(_printerModel.ConnectionInfo);
+                // A cancelled prompt gives no credentials: the reset is not sent.
+                if (string.IsNullOrEmpty(username) && string.IsNullOrEmpty(password))
+                    throw new OperationCanceledException();
                 _eventArgs.Username = username;
                 _eventArgs.Password = password;
             }
@@ -172,18 +182,18 @@ namespace PrintSet6.UI.ViewModels
             // the factory reads credentials from there.
             _printerModel.ConnectionInfo.NetworkInfo.UserName = _eventArgs.Username;
             _printerModel.ConnectionInfo.NetworkInfo.Password = _eventArgs.Password;
-            // If the prompt was cancelled, both values are null, so the connection is downgraded
-            // to non-secure and the reset is still attempted.
+            // Only a non-secure printer gets here with neither value; a cancelled prompt stops above.
             if (_eventArgs != null && string.IsNullOrEmpty(_eventArgs.Username) && string.IsNullOrEmpty(_eventArgs.Password))
             {
                 _printerModel.ConnectionInfo.NetworkInfo.Secure = false;
             }
             try
             {
-                await (await OperationFactory.Instance
+                if (!await (await OperationFactory.Instance
                     .WithConnectionInfo(_printerModel.ConnectionInfo)
                     .GetOperation())
-                    .FactoryResetAsync(_queryString);
+                    .FactoryResetAsync(_queryString))
+                    throw new DeviceNotRespondingException("The printer did not apply the factory reset.");
                 // The printer reboots after a reset. The short pause comes before the cached data
                 // is refreshed.
                 LoadingText = PrintSetResources.FactoryReset_RebootingPrinter;
@@ -196,16 +206,18 @@ namespace PrintSet6.UI.ViewModels
             catch (Exception ex)
             {
                 _log.Error("Error while Reseting Factory Default Settings {0}", ex);
+                throw;
             }
         }
         private async Task FactoryResetViaUSB()
         {
             try
             {
-                await (await OperationFactory.Instance
+                if (!await (await OperationFactory.Instance
                     .WithConnectionInfo(_printerModel.ConnectionInfo)
                     .GetOperation())
-                    .FactoryResetAsync(_queryString);
+                    .FactoryResetAsync(_queryString))
+                    throw new DeviceNotRespondingException("The printer did not apply the factory reset.");
                 LoadingText = PrintSetResources.FactoryReset_RebootingPrinter;
                 await Task.Delay(1000);
                 _dataFileOperation.WithDeviceId(_printerModel.ConnectionInfo.DeviceId).WriteFetchPrinterData(true);
@@ -214,16 +226,18 @@ namespace PrintSet6.UI.ViewModels
             catch (Exception ex)
             {
                 _log.Error("Error while Reseting Factory Default Settings {0}", ex);
+                throw;
             }
         }
         private async Task FactoryResetViaSerial()
         {
             try
             {
-                await (await OperationFactory.Instance
+                if (!await (await OperationFactory.Instance
                     .WithConnectionInfo(_printerModel.ConnectionInfo)
                     .GetOperation())
-                    .FactoryResetAsync(_queryString);
+                    .FactoryResetAsync(_queryString))
+                    throw new DeviceNotRespondingException("The printer did not apply the factory reset.");
                 LoadingText = PrintSetResources.FactoryReset_RebootingPrinter;
                 await Task.Delay(1000);
                 _dataFileOperation.WithDeviceId(_printerModel.ConnectionInfo.DeviceId).WriteFetchPrinterData(true);
@@ -232,6 +246,7 @@ namespace PrintSet6.UI.ViewModels
             catch (Exception ex)
             {
                 _log.Error("Error while Reseting Factory Default Settings {0}", ex);
+                throw;
             }
         }
         /// <summary>

@@ -254,9 +254,9 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
             // saved devices.
             deviceSystem = FileHelper.DeserializeXmlFile<DeviceSystem>(FileHelper.GetDevicesFilePath());
 
-            // The device is matched by printer name, not by ID; the first device with that name is
-            // used.
-            Device? existingDevice = deviceSystem.Devices.FirstOrDefault(x => x.Name == _printerModel?.PrinterName);
+            // The device is matched by ID, so another saved printer of the same name is never
+            // written to.
+            Device? existingDevice = deviceSystem.Devices.FirstOrDefault(x => x.DeviceId == _printerModel?.ConnectionInfo.DeviceId);
             // Cleared on every attempt so a match from an earlier attempt cannot carry over.
             isDeviceExists = false;
             if (existingDevice is not null)
@@ -634,14 +634,20 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
                 // If wireless is secure, open the additional password modal
                 if (connectionInfo.NetworkInfo.Secure)
                 {
-                    // ConfigureAwait(false) means the code after this point may continue off the
-                    // UI thread while still setting view-model and modal properties.
-                    var tempConnectionInfo = await OpenSecureCommunicationModel(connectionInfo).ConfigureAwait(false);
+                    // ConfigureAwait(true) keeps the code after this point on the UI thread, as it
+                    // sets view-model and modal properties.
+                    var tempConnectionInfo = await OpenSecureCommunicationModel(connectionInfo).ConfigureAwait(true);
                     connectionInfo = tempConnectionInfo;
+                    // A cancelled dialog has closed itself: nothing is switched.
+                    if (connectionInfo is null)
+                    {
+                        ResetRadioButton();
+                        return;
+                    }
                 }
 
                 // Attempt to establish new connection using wireless connection info
-                var operations = await OperationFactory.Instance.WithConnectionInfo(connectionInfo).GetOperation().ConfigureAwait(false);
+                var operations = await OperationFactory.Instance.WithConnectionInfo(connectionInfo).GetOperation().ConfigureAwait(true);
                 if (operations is null)
                 {
                     HandleWirelessConnectionFailure();
@@ -756,12 +762,17 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
                 // Open the secure communication modal
                 if (connectionInfo.NetworkInfo.Secure)
                 {
-                    var tempConnectionInfo = await OpenSecureCommunicationModel(connectionInfo).ConfigureAwait(false);
+                    var tempConnectionInfo = await OpenSecureCommunicationModel(connectionInfo).ConfigureAwait(true);
                     connectionInfo = tempConnectionInfo;
+                    if (connectionInfo is null)
+                    {
+                        ResetRadioButton();
+                        return;
+                    }
                 }
 
                 // Attempt to establish new connection using ethernet connection info
-                var operations = await OperationFactory.Instance.WithConnectionInfo(connectionInfo).GetOperation().ConfigureAwait(false);
+                var operations = await OperationFactory.Instance.WithConnectionInfo(connectionInfo).GetOperation().ConfigureAwait(true);
                 if (operations is null)
                 {
                     HandleEthernetConnectionFailure();
@@ -789,15 +800,16 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
                 _printerModel.PrinterName = systemInfo?.PrinterName;
                 _printerModel.Model = systemInfo?.ModelName;
                 _printerModel.Status = new PrinterStatus() { Name = systemInfo.PrinterStatus };
-                // Secure is taken from the SNMP result rather than from connectionInfo, so
-                // credentials collected in the modal are not copied into the model here.
+                // The model carries the credentials collected in the modal, as in the wireless switch.
                 _printerModel.ConnectionInfo = new ConnectionInfo()
                 {
                     NetworkInfo = new NetworkConnectionInfo()
                     {
                         IPAddress = networkip,
                         Port = int.Parse(netwrokPort!),
-                        Secure = snmpStatus == "Enabled" ? true : false
+                        Secure = snmpStatus == "Enabled" ? true : false,
+                        UserName = connectionInfo.NetworkInfo.UserName,
+                        Password = connectionInfo.NetworkInfo.Password
                     },
 
                     DeviceId = newDeviceId,

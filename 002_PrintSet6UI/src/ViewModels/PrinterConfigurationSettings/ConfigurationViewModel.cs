@@ -241,6 +241,11 @@ namespace PrintSet6.UI.ViewModels.PrinterConfigurationSettings
 
                 _modalNavigationStore.Close();
             }
+            catch (OperationCanceledException)
+            {
+                // A cancelled credential prompt sent nothing: the pending edits stay for another save.
+                _modalNavigationStore.Close();
+            }
             catch (DeviceNotRespondingException ex)
             {
                 DiscardChanges();
@@ -495,15 +500,15 @@ namespace PrintSet6.UI.ViewModels.PrinterConfigurationSettings
         }
 
         /// <summary>
-        /// Only the last root node's group is returned, because each pass through the loop
-        /// overwrites the previous result. It is null when that root has no changes.
+        /// Returns the group of the root node that holds the changes (an edit locks the tree, so
+        /// the changes lie under one node). It is null when no root has changes.
         /// </summary>
         private XElement BuildXML()
         {
             XElement printerSettingsElement = null;
 
             foreach (var rootNode in RootNodes)
-                printerSettingsElement = TraverseNodesAndBuildGroups(rootNode);
+                printerSettingsElement = TraverseNodesAndBuildGroups(rootNode) ?? printerSettingsElement;
 
             return printerSettingsElement;
         }
@@ -627,9 +632,10 @@ namespace PrintSet6.UI.ViewModels.PrinterConfigurationSettings
         }
 
         /// <summary>
-        /// Sends the change XML over TCP/IP. It returns without sending if the user cancels the
-        /// credentials prompt on a secure connection that has no stored credentials. A command
-        /// language change reboots the printer, refetches the data and navigates back.
+        /// Sends the change XML over TCP/IP. It sends nothing and throws OperationCanceledException if
+        /// the user cancels the credentials prompt on a secure connection that has no stored
+        /// credentials. A command language change reboots the printer, refetches the data and
+        /// navigates back.
         /// </summary>
         private async Task SetConfigViaNetwork(XElement groupElement, ConfigOperationModalViewModel configOperationModal)
         {
@@ -655,7 +661,7 @@ namespace PrintSet6.UI.ViewModels.PrinterConfigurationSettings
                 string password = credentials.Password;
 
                 if (string.IsNullOrEmpty(username) || string.IsNullOrEmpty(password))
-                    return;
+                    throw new OperationCanceledException();
 
                 _eventArgs.Username = username;
                 _eventArgs.Password = password;
@@ -1105,8 +1111,7 @@ namespace PrintSet6.UI.ViewModels.PrinterConfigurationSettings
         }
 
         /// <summary>
-        /// The new value is taken from the first changed combo box. This is the command language
-        /// only when that is the sole or first pending combo edit. The old value is the stored
+        /// The new value is taken from the changed CommandLanguage combo box. The old value is the stored
         /// position under the command language parameter path, mapped through the schema's Command
         /// Language enumeration to its label. Either value can be empty or null when a lookup finds
         /// nothing.
@@ -1115,7 +1120,7 @@ namespace PrintSet6.UI.ViewModels.PrinterConfigurationSettings
         {
             try
             {
-                var keyValuePair = _comboBoxChangedSelectedValue.First();
+                var keyValuePair = _comboBoxChangedSelectedValue.First(c => c.Key.Name == "CommandLanguage");
                 var newLanguageValue = (keyValuePair.Key.SelectedItem as EnumerationItem)?.Value;
                 var oldLanguageValue = string.Empty;
 
