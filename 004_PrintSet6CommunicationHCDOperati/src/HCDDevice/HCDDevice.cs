@@ -770,6 +770,11 @@ public class HCDDevice : IAsyncDisposable
                 // the same.
                 countOfBytesTransferred++;
 
+                // The reader starts at packet count's offset, so a packet not yet acknowledged is
+                // sent again with its own bytes.
+                readTTL = (count - 1L) * packetSize;
+                reader.BaseStream.Position = readTTL;
+
                 // Only the last packet is shortened to the bytes that remain.
                 if ((readTTL + packetSize) > fileSize) readSize = (int)(fileSize - readTTL);
                 writeBytes = new byte[readSize];
@@ -803,7 +808,7 @@ public class HCDDevice : IAsyncDisposable
                 {
                     var match = Regex.Match(response1.ToString(), seqPattern, RegexOptions.Singleline);
                     // A packet counts as accepted only when the acknowledged sequence matches.
-                    // Otherwise the loop sends the next chunk of the file without advancing count.
+                    // Otherwise the loop sends the same packet again.
                     if (int.Parse(match.Groups["sequence"].Value) == count)
                     {
                         count++;
@@ -819,12 +824,8 @@ public class HCDDevice : IAsyncDisposable
 
                 else if (await RetryReadPacketsAsync(seqPattern, count, cancellationToken))
                 {
-                    // A late acknowledgement advances count only for the last packet, which ends
-                    // the loop.
-                    if (count == ttlPackets)
-                    {
-                        count++;
-                    }
+                    // A late acknowledgement accepts the packet; after the last one the loop ends.
+                    count++;
                 }
             }
         }
