@@ -646,7 +646,7 @@ public class HCDDevice : IAsyncDisposable
                     break;
                 }
 
-                var match = Regex.Match(response.ToString(), packetPattern, RegexOptions.Singleline);
+                var match = Regex.Match(response?.ToString() ?? Empty, packetPattern, RegexOptions.Singleline);
                 if (match.Success)
                 {
                     var sequence = int.Parse(match.Groups["sequence"].Value);
