@@ -948,6 +948,10 @@ public class HCDDevice : IAsyncDisposable
                     return false;
                 }
             }
+            else
+            {
+                return false;
+            }
         }
         catch (OperationCanceledException ex)
         {
@@ -960,7 +964,6 @@ public class HCDDevice : IAsyncDisposable
             return false;
         }
 
-        // A failed connect also reaches this point and returns true.
         Log.InfoFormat("Install file with id is successful for {0}", fileName);
 
         return true;
@@ -988,6 +991,10 @@ public class HCDDevice : IAsyncDisposable
                 {
                     return false;
                 }
+            }
+            else
+            {
+                return false;
             }
         }
         catch (OperationCanceledException ex)
@@ -1384,16 +1391,20 @@ public class HCDDevice : IAsyncDisposable
             if (await ConnectHCD())
             {
                 var localizationResponse = await ExecuteHCDCommand(string.Format(queryFormat, language), pattern);
-                // If the requested language is rejected, English is set instead and true is still
-                // returned.
+                // If the requested language is rejected, English is set instead, and true is
+                // returned when the printer accepts it.
                 if (!localizationResponse.ToString().Contains
                         ("<DevInfo Action=\"SetLocalization\" Status=\"OK\"></DevInfo>"))
                 {
                     language = "English";
-                    await ExecuteHCDCommand(string.Format(queryFormat, language), pattern);
+                    localizationResponse = await ExecuteHCDCommand(string.Format(queryFormat, language), pattern);
                     cancellationToken.ThrowIfCancellationRequested();
-                    return true;
+                    return HCDOperationHelper.ValidateDevInfoResponse(localizationResponse);
                 }
+            }
+            else
+            {
+                return false;
             }
         }
         catch (OperationCanceledException ex)
@@ -1436,6 +1447,10 @@ public class HCDDevice : IAsyncDisposable
                     return false;
                 }
             }
+            else
+            {
+                return false;
+            }
         }
         catch (OperationCanceledException ex)
         {
@@ -1466,6 +1481,10 @@ public class HCDDevice : IAsyncDisposable
                     // Handle the case when the operation is not successful
                     throw new InvalidOperationException("Factory Default Issue Occured.");
                 }
+            }
+            else
+            {
+                result = false;
             }
         }
         catch (Exception ex)
