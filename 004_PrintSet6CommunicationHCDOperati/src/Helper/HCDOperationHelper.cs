@@ -195,7 +195,8 @@ namespace PrintSet6.Communication.HCDOperation.Helper
                 if (data.Length > size)
                 {
                     _log.Debug($"TransferFile: Data packet was longer than expected");
-                    return true;
+                    // Only the first size bytes are written, so the CRC is checked on them.
+                    return crc == HCDOperationHelper.CrcCCITT(data[..size]);
                 }
                 return false;
             }
