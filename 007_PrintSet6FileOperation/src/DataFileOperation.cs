@@ -346,14 +346,14 @@ public class DataFileOperation : IDataFileOperation
                 {
                     // Only parseability is checked here. No schema validation is done, and the
                     // content is not changed by this call.
-                    XDocument.Parse(xmlResponse);
+                    XDocument.Parse(unescapedXml);
                 }
                 catch (XmlException xmlEx)
                 {
                     _log.Error(xmlEx);
                     
                     // Add context to the error message
-                    var lines = xmlResponse.Split('\n');
+                    var lines = unescapedXml.Split('\n');
                     // XmlException.LineNumber is 1-based, so skipping LineNumber - 2 lines starts
                     // one line before the failing one. For LineNumber 5, it skips 3 and logs lines
                     // 4 to 6. For LineNumber 1, Math.Max clamps the skip to 0.
@@ -366,7 +366,7 @@ public class DataFileOperation : IDataFileOperation
                     throw;
                 }
                 
-                System.IO.File.WriteAllText(FileHelper.GetDeviceSchemaFilePath(_deviceId, true), xmlResponse);
+                System.IO.File.WriteAllText(FileHelper.GetDeviceSchemaFilePath(_deviceId, true), unescapedXml);
                 System.IO.File.Delete(FileHelper.GetTempFile(FileInfoType.Schema));
             }   
     }

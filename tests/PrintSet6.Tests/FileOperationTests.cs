@@ -87,6 +87,7 @@ public class FileOperationTests
         Assert.Equal("English", printSet.ConnectionInfo.DeviceSchemaLanguage);
         Assert.Equal("/c/IPLFNT.ALS", XDocument.Load(FileHelper.GetDeviceDataFilePath(deviceId)).Root.Element("Alias").Element("Alias").Attribute("FilePath").Value);
         Assert.False(System.IO.File.Exists(FileHelper.GetTempFile(FileInfoType.Config)));
+        Assert.Equal("Subsystem", XDocument.Load(FileHelper.GetDeviceSchemaFilePath(deviceId)).Root.Name);
 
         var parameters = new ParameterOperation().WithDeviceId(deviceId);
         Assert.Equal(new[] { "Disable", "Enable" }, parameters.GetParameterItem(ParamType.SecureCommunication).Enumeration.Select(e => e.Value));
