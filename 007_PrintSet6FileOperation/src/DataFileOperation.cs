@@ -325,8 +325,8 @@ public class DataFileOperation : IDataFileOperation
     
     /// <summary>
     /// Runs before any other merge step in Execute, so a schema that fails to parse throws before
-    /// the data file is loaded further or saved. The temp schema file is deleted both on success
-    /// and on a parse failure, so the same bad content is never read again on the next run.
+    /// the data file is loaded further or saved. The temp schema file is deleted on success and
+    /// when cleaning or parsing fails, so the same bad content is never read again on the next run.
     /// </summary>
     private void SaveDeviceSchemaFromTempFile()
     {
@@ -335,7 +335,16 @@ public class DataFileOperation : IDataFileOperation
                 var  xmlResponse = System.IO.File.ReadAllText(FileHelper.GetTempFile(FileInfoType.Schema), System.Text.Encoding.UTF8);
                 xmlResponse = xmlResponse.Trim(); 
                 xmlResponse  = FixXmlDeclaration(xmlResponse);
-                var cleanConfigSchema = CleanConfigurationSchema(xmlResponse);
+                string cleanConfigSchema;
+                try
+                {
+                    cleanConfigSchema = CleanConfigurationSchema(xmlResponse);
+                }
+                catch
+                {
+                    System.IO.File.Delete(FileHelper.GetTempFile(FileInfoType.Schema));
+                    throw;
+                }
                 // After HTML-decoding, any '&' not followed by a named or decimal entity is
                 // escaped again. For example, "A & B" becomes "A &amp; B", while "&lt;" and
                 // "&#38;" stay as they are.
@@ -429,9 +438,10 @@ public class DataFileOperation : IDataFileOperation
         string cleanSchemaResponse = Regex.Replace(WebUtility.HtmlDecode(Regex.Replace(configSchemaResponse.ToString(), devInfoPattern, string.Empty)), @"^\s*<\?xml", "<?xml").Replace("\n\0", "").Trim();
 
         // Everything after the first "</Subsystem>" closing tag is cut off; 12 is that tag's
-        // length. If the tag starts at index 100, the first 112 characters are returned.
+        // length. If the tag starts at index 100, the first 112 characters are returned. Text
+        // without that tag is returned whole.
         int subsystemEndTag = cleanSchemaResponse.IndexOf("</Subsystem>");
-        return cleanSchemaResponse.Substring(0, subsystemEndTag + 12);
+        return subsystemEndTag < 0 ? cleanSchemaResponse : cleanSchemaResponse.Substring(0, subsystemEndTag + 12);
 
     }
     

@@ -108,6 +108,14 @@ public class FileOperationTests
         WriteTemp(FileInfoType.DeviceSchemaInfo, "<DevInfo Action=\"GetConfigSchema\" Status=\"OK\"><Subsystem></DevInfo>");
         Assert.Throws<XmlException>(() => new DataFileOperation().WithDeviceId(Guid.NewGuid()).Execute());
         Assert.False(System.IO.File.Exists(FileHelper.GetTempFile(FileInfoType.Schema)));
+
+        WriteTemp(FileInfoType.DeviceSchemaInfo, "<DevInfo Action=\"GetConfigSchema\" Status=\"ERR001\"></DevInfo>");
+        Assert.Throws<XmlException>(() => new DataFileOperation().WithDeviceId(Guid.NewGuid()).Execute());
+        Assert.False(System.IO.File.Exists(FileHelper.GetTempFile(FileInfoType.Schema)));
+
+        WriteTemp(FileInfoType.DeviceSchemaInfo, "<DevInfo Action=\"GetConfigSchema\" Status=\"OK\"><Subsystem Name=\"Printer\"></Subsystem>");
+        Assert.Throws<Exception>(() => new DataFileOperation().WithDeviceId(Guid.NewGuid()).Execute());
+        Assert.False(System.IO.File.Exists(FileHelper.GetTempFile(FileInfoType.Schema)));
     }
 
     [Fact]
