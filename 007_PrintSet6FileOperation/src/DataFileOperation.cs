@@ -578,7 +578,7 @@ public class DataFileOperation : IDataFileOperation
         var pattern = StaticDetails.GetPatternForCommandLanguage(cmdLanguage);
 
         string fontLabel = "font";
-        if (cmdLanguage.ToLower() == "esim" || cmdLanguage.ToLower() == "ipl")
+        if (cmdLanguage?.ToLower() == "esim" || cmdLanguage?.ToLower() == "ipl")
         {
             fontLabel = "sysfont";
         }

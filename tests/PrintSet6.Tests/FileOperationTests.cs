@@ -119,6 +119,15 @@ public class FileOperationTests
     }
 
     [Fact]
+    public void FontsMergeWhenNoCommandLanguageIsKnown()
+    {
+        var deviceId = Guid.NewGuid();
+        WriteTemp(FileInfoType.Fonts, "<DevInfo Action=\"GetFiles\" Status=\"OK\"><File Name=\"F1\" Path=\"/c/F1.TTF\" Type=\"TTF\" Size=\"10\"/></DevInfo>");
+        new DataFileOperation().WithDeviceId(deviceId).Execute();
+        Assert.Equal("F1", XDocument.Load(FileHelper.GetDeviceDataFilePath(deviceId)).Root.Element("Fonts").Element("Font").Attribute("Name").Value);
+    }
+
+    [Fact]
     public void ResourceKeysAndLocalizedDescriptionsResolve()
     {
         Assert.Equal("All Printers", PrintSetResources.AP_AllPrinters);
