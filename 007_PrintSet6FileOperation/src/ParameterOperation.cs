@@ -91,9 +91,9 @@ public class ParameterOperation : IParameterOperation
     }
 
     /// <summary>
-    /// Searches the fields of the first group first, then the named field of a matching group for
-    /// two-part paths, then recurses into child groups with the first name removed. Ends with null
-    /// when the path is empty.
+    /// Searches the fields of all the given groups first, then the named field of a matching group
+    /// for two-part paths, then recurses into child groups with the first name removed. Ends with
+    /// null when the path is empty.
     /// </summary>
     private XElement GetFieldElement(IEnumerable<XElement> elements, string condition)
     {
@@ -108,7 +108,7 @@ public class ParameterOperation : IParameterOperation
         }
 
         var conditions = condition.Split(',');
-        var element = elements.FirstOrDefault()?.Descendants("Field")
+        var element = elements.Descendants("Field")
             .FirstOrDefault(f => f.Attribute("Name").Value == conditions.First());
         if (element != null)
         {
