@@ -928,6 +928,9 @@ namespace PrintSet6.Communication.Operation
                         {
                             countOfBytesTransferred++;
 
+                            // A packet that is sent again carries the same bytes as before.
+                            reader.BaseStream.Position = readTTL = (long)(count - 1) * packetSize;
+
                             // The last packet is cut down to the bytes that remain. For example, a
                             // 2500-byte file with packetSize 1024 gives 3 packets of 1024, 1024
                             // and 452 bytes.
@@ -984,6 +987,8 @@ namespace PrintSet6.Communication.Operation
                                         .Groups["sequence"]
                                         .Value) == count)
                                 {
+                                    // An ACK_PACKET for the final packet counts as success.
+                                    status = count == ttlPackets;
                                     count++;
                                 }
                             }

@@ -318,19 +318,37 @@ public class OperationTests
         Assert.Empty(await ListFonts(operation));
     }
 
+    [Fact]
+    public async Task UploadResendsARejectedPacketAndTakesAnAckForTheLastOne()
+    {
+        using var server = StartServer();
+        var acks = 0;
+        // packet 1 is acknowledged for another sequence once; the last packet (3) is answered with ACK_PACKET
+        using var relay = new Recorder(server.Port, reply => reply.Contains("Sequence=\"1\"") && acks++ == 0
+            ? reply.Replace("Sequence=\"1\"", "Sequence=\"0\"")
+            : reply.Replace("Action=\"UploadFile\" Status=\"OK\"", "Action=\"ACK_PACKET\" Status=\"OK\" Sequence=\"3\""));
+        var operation = await Connect(relay.Port);
+        var content = Encoding.ASCII.GetBytes(string.Concat(Enumerable.Range(0, 100).Select(i => $"line {i:D4} of a text file\r\n")));
+        Assert.True(await operation.UploadFileAsync(None, LocalFile("resent.txt", content), "/c/resent.txt", HardwarePlatform, PacketSize, null));
+
+        var back = Path.Combine(Path.GetTempPath(), "back-resent.txt");
+        Assert.True(await operation.TransferFile(None, "/c/resent.txt", back, isAlias: false));
+        Assert.Equal(content, System.IO.File.ReadAllBytes(back));
+    }
+
     /// <summary>Records every value reported, on the reporting thread.</summary>
     private sealed class ProgressLog : List<int>, IProgress<int>
     {
         public void Report(int value) => Add(value);
     }
 
-    /// <summary>A TCP relay in front of the stand-in that records what the client sends.</summary>
+    /// <summary>A TCP relay in front of the stand-in that records what the client sends and may rewrite the replies.</summary>
     private sealed class Recorder : IDisposable
     {
         private readonly TcpListener _listener = new(IPAddress.Loopback, 0);
         private readonly StringBuilder _sent = new();
 
-        public Recorder(int port)
+        public Recorder(int port, Func<string, string> reply = null)
         {
             _listener.Start();
             _ = Task.Run(async () =>
@@ -341,7 +359,7 @@ public class OperationTests
                     var server = new TcpClient();
                     await server.ConnectAsync(IPAddress.Loopback, port);
                     _ = Copy(client, server, _sent);
-                    _ = Copy(server, client, null);
+                    _ = Copy(server, client, null, reply);
                 }
             });
         }
@@ -353,7 +371,7 @@ public class OperationTests
             get { lock (_sent) return _sent.ToString(); }
         }
 
-        private static async Task Copy(TcpClient from, TcpClient to, StringBuilder record)
+        private static async Task Copy(TcpClient from, TcpClient to, StringBuilder record, Func<string, string> rewrite = null)
         {
             var buffer = new byte[8192];
             try
@@ -363,7 +381,7 @@ public class OperationTests
                 {
                     if (record != null)
                         lock (record) record.Append(Encoding.UTF8.GetString(buffer, 0, read));
-                    await to.GetStream().WriteAsync(buffer.AsMemory(0, read));
+                    await to.GetStream().WriteAsync(rewrite == null ? buffer.AsMemory(0, read) : Encoding.UTF8.GetBytes(rewrite(Encoding.UTF8.GetString(buffer, 0, read))));
                 }
             }
             catch (Exception)
