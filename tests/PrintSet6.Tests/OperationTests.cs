@@ -319,6 +319,18 @@ public class OperationTests
     }
 
     [Fact]
+    public async Task ConcurrentGetOperationsCacheEachConnectionUnderItsOwnKey()
+    {
+        using var first = StartServer();
+        using var second = StartServer();
+        // two calls for one printer and one for another, all started before any has connected
+        var operations = await Task.WhenAll(Connect(first.Port), Connect(first.Port), Connect(second.Port));
+        Assert.All(operations, Assert.NotNull);
+        Assert.Contains(await Connect(first.Port), operations[..2]);
+        Assert.Same(operations[2], await Connect(second.Port));
+    }
+
+    [Fact]
     public async Task UploadResendsARejectedPacketAndTakesAnAckForTheLastOne()
     {
         using var server = StartServer();

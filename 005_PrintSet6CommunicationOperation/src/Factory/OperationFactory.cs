@@ -5,6 +5,7 @@ using PrintSet6.Communication.Operation.Interface;
 using PrintSet6.Data.Object.Common;
 using PrintSet6.Data.Object.Enums;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
@@ -26,9 +27,9 @@ namespace PrintSet6.Communication.Operation.Factory
 
         /// <summary>
         /// Operations are cached by the connection info's string form, so two connections that give
-        /// the same string share one operation. The dictionary has no lock.
+        /// the same string share one operation. Concurrent calls may use the dictionary at once.
         /// </summary>
-        private readonly Dictionary<string, IOperation> _operationContainer = new();
+        private readonly ConcurrentDictionary<string, IOperation> _operationContainer = new();
 
         /// <summary>
         /// Must be set through WithConnectionInfo before GetOperation, or GetOperation throws
@@ -71,20 +72,24 @@ namespace PrintSet6.Communication.Operation.Factory
         /// <returns></returns>
         private async Task<IOperation> CreateNetworkOperation()
         {
-            if (this._operationContainer.TryGetValue(key: this._connectionInfo.ToString(), value: out var operation))
+            // The key is taken before connecting: another call may change the connection info
+            // while this one awaits.
+            var key = this._connectionInfo.ToString();
+            if (this._operationContainer.TryGetValue(key: key, value: out var operation))
             {
                 // A cached network operation is reused only if its secure setting matches the
                 // request; otherwise it is dropped and a new one is made.
                 if (this._connectionInfo.NetworkInfo.Secure == operation.IsSecure())
                     return operation;
-                this._operationContainer.Remove(key: this._connectionInfo.ToString());
+                this._operationContainer.TryRemove(key: key, value: out _);
             }
             var newOperation = new Operation(channel: new NetworkChannel(connectionInfo: _connectionInfo.NetworkInfo), connectionInfo: _connectionInfo);
             // Only established operations are cached; a failed connect returns null and caches
-            // nothing, so the next call tries again.
+            // nothing, so the next call tries again. An operation another call cached meanwhile
+            // is kept.
             if (await newOperation.EstablishAsync(cancellationToken: default))
             {
-                this._operationContainer.Add(key: this._connectionInfo.ToString(), value: newOperation);
+                this._operationContainer.TryAdd(key: key, value: newOperation);
                 return newOperation;
             }
             return null;
@@ -97,14 +102,15 @@ namespace PrintSet6.Communication.Operation.Factory
         private async Task<IOperation> CreateUsbOperation()
         {
             // A cached USB operation is returned without checking that it is still connected.
-            if (this._operationContainer.TryGetValue(key: this._connectionInfo.ToString(), value: out var operation))
+            var key = this._connectionInfo.ToString();
+            if (this._operationContainer.TryGetValue(key: key, value: out var operation))
             {
                 return operation;
             }
             var usbOperation = new Operation(channel: new UsbChannel(printerName: this._connectionInfo.UsbInfo.WindowsPrinterName), connectionInfo: _connectionInfo);
             if (await usbOperation.EstablishAsync(cancellationToken: default))
             {
-                this._operationContainer.Add(key: this._connectionInfo.ToString(), value: usbOperation);
+                this._operationContainer.TryAdd(key: key, value: usbOperation);
                 return usbOperation;
             }
             return null;
@@ -116,7 +122,8 @@ namespace PrintSet6.Communication.Operation.Factory
         /// <returns></returns>
         private async Task<IOperation> CreateSerialOperation()
         {
-            if (this._operationContainer.TryGetValue(key: this._connectionInfo.ToString(), value: out var operation))
+            var key = this._connectionInfo.ToString();
+            if (this._operationContainer.TryGetValue(key: key, value: out var operation))
             {
                 return operation;
             }
@@ -125,9 +132,9 @@ namespace PrintSet6.Communication.Operation.Factory
             {
                 // This checks the key again before adding, so a serial entry added while the
                 // connection was being made does not cause an exception.
-                if (!this._operationContainer.ContainsKey(key: this._connectionInfo.ToString()))
+                if (!this._operationContainer.ContainsKey(key: key))
                 {
-                    this._operationContainer.Add(key: this._connectionInfo.ToString(), value: serialOperation);
+                    this._operationContainer.TryAdd(key: key, value: serialOperation);
                 }
                 return serialOperation;
             }
