@@ -300,13 +300,13 @@ namespace PrintSet6.Communication.Operation
 
         public async Task<bool> GetSystemInfo(CancellationToken cancellationToken)
         {
-            // Stays true, so a failed handshake also returns true. Only exceptions show that
-            // something went wrong.
-            var connected = true;
+            // False when the handshake fails without throwing; other failures throw.
+            var connected = false;
             try
             {
                 //first thing is to call and check if the handshake response is valid
-                if (await EnsureChannelConnectedAndAuthenticated())
+                connected = await EnsureChannelConnectedAndAuthenticated();
+                if (connected)
                 {
                     //send a get_system_info query
                     await _channel.WithPattern(@"<DevInfo Action=""SYSTEMINFO"" Status=""OK"">.+</DevInfo>")
@@ -432,11 +432,12 @@ namespace PrintSet6.Communication.Operation
 
         public async Task<bool> GetTestLabels()
         {
-            var connected = true;
+            var connected = false;
             try
             {
                 //first thing is to call and check if the handshake response is valid
-                if (await EnsureChannelConnectedAndAuthenticated())
+                connected = await EnsureChannelConnectedAndAuthenticated();
+                if (connected)
                 {
                     //send a test label list query
                     await _channel.WithPattern(@"<DevInfo Action=""ShellCommand"" Status=""OK"">.+</DevInfo>")
@@ -468,10 +469,11 @@ namespace PrintSet6.Communication.Operation
         /// </summary>
         public async Task<bool> GetAllDataAsync(CancellationToken cancellationToken)
         {
-            var connected = true;
+            var connected = false;
             try
             {
-                if (await EnsureChannelConnectedAndAuthenticated())
+                connected = await EnsureChannelConnectedAndAuthenticated();
+                if (connected)
                 {
                     await _channel.WithPattern(@"<DevInfo Action=""SYSTEMINFO"" Status=""OK"">.+</DevInfo>")
                         .SendAsync("<DevInfo Action=\"SYSTEMINFO\"></DevInfo>\n");
@@ -611,16 +613,17 @@ namespace PrintSet6.Communication.Operation
         }
 
         /// <summary>
-        /// Never throws. Any failure, including a missing confirmation text, comes back as false.
-        /// If the handshake fails without throwing, the result is still true.
+        /// Never throws. Any failure, including a missing confirmation text or a handshake that
+        /// fails without throwing, comes back as false.
         /// </summary>
         public async Task<bool> FactoryResetAsync(string queryString)
         {
-            var connected = true;
+            var connected = false;
 
             try
             {
-                if (await EnsureChannelConnectedAndAuthenticated())
+                connected = await EnsureChannelConnectedAndAuthenticated();
+                if (connected)
                 {
                     var query = OperationHelper.BuildQuery("<DevInfo Action=\"FactoryDefault\">{0}</DevInfo>\n", queryString);
                     await _channel.SendAsync(query);
@@ -655,10 +658,11 @@ namespace PrintSet6.Communication.Operation
         /// </summary>
         public async Task<bool> SetConfigAsync(StringBuilder query)
         {
-            var connected = true;
+            var connected = false;
             try
             {
-                if (await EnsureChannelConnectedAndAuthenticated())
+                connected = await EnsureChannelConnectedAndAuthenticated();
+                if (connected)
                 {
                     var q = $"<DevInfo Action=\"SetConfig\">{query.ToString().Trim()}</DevInfo>\n";
                     await _channel.SendAsync(q);
@@ -1112,8 +1116,8 @@ namespace PrintSet6.Communication.Operation
         }
 
         /// <summary>
-        /// Returns false on any failure, including cancellation. A handshake that fails without
-        /// throwing still falls through and returns true.
+        /// Returns false on any failure, including cancellation and a handshake that fails without
+        /// throwing.
         /// </summary>
         public async Task<bool> InstallFontFileOnPrinter(CancellationToken cancellationToken, string fileName,
             string fontId)
@@ -1144,6 +1148,10 @@ namespace PrintSet6.Communication.Operation
                     {
                         return false;
                     }
+                }
+                else
+                {
+                    return false;
                 }
             }
             catch (OperationCanceledException e)
@@ -1312,8 +1320,8 @@ namespace PrintSet6.Communication.Operation
 
 
         /// <summary>
-        /// Logs the device reply but does not check its status. It returns true whenever no
-        /// exception happens, even after a failed handshake.
+        /// Logs the device reply but does not check its status. It returns true whenever the
+        /// handshake succeeds and no exception happens.
         /// </summary>
         public async Task<bool> DeleteFile(CancellationToken cancellationToken, string fileName, string type)
         {
@@ -1342,6 +1350,10 @@ namespace PrintSet6.Communication.Operation
                     status = matches.Groups["result"].Value;
 
                     cancellationToken.ThrowIfCancellationRequested();
+                }
+                else
+                {
+                    return false;
                 }
             }
             catch (OperationCanceledException e)
@@ -1502,6 +1514,10 @@ namespace PrintSet6.Communication.Operation
                     if (!matches.Success)
                         return false;
                 }
+                else
+                {
+                    return false;
+                }
             }
             catch (OperationCanceledException e)
             {
@@ -1550,6 +1566,10 @@ namespace PrintSet6.Communication.Operation
 
                         cancellationToken.ThrowIfCancellationRequested();
                     }
+                }
+                else
+                {
+                    return false;
                 }
             }
             catch (OperationCanceledException e)

@@ -348,6 +348,29 @@ public class OperationTests
         Assert.Equal(content, System.IO.File.ReadAllBytes(back));
     }
 
+    [Fact]
+    public async Task ARefusedHandshakeIsNotReportedAsSuccess()
+    {
+        using var server = StartServer();
+        var refuse = false;
+        // once the operation is made, the printer answers the handshake with ERR
+        using var relay = new Recorder(server.Port, reply => refuse ? reply.Replace("Connected", "ERR") : reply);
+        var operation = await Connect(relay.Port);
+        refuse = true;
+        foreach (var call in new Func<Task<bool>>[]
+        {
+            () => operation.SetConfigAsync(SetConfigQuery(ParamType.Channel, "11")),
+            () => operation.SetPreference(None, "Line 7 printer"),
+            () => operation.GetSystemInfo(None),
+            () => operation.GetAllDataAsync(None),
+            () => operation.FactoryResetAsync("OtherConfiguration"),
+            () => operation.InstallFontFileOnPrinter(None, "/c/fonts/Sans.ttf", "77"),
+            () => operation.DeleteFile(None, "/c/fonts/Sans.ttf", "Font"),
+            () => operation.SetLocalizationLanguage(None, "French"),
+        })
+            Assert.False(await call());
+    }
+
     /// <summary>Records every value reported, on the reporting thread.</summary>
     private sealed class ProgressLog : List<int>, IProgress<int>
     {
