@@ -2,6 +2,7 @@ using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
 using PrintSet6.AutoDiscovery.NMap.Helper;
+using PrintSet6.Communication.Channel.Network;
 using PrintSet6.Communication.Operation.Factory;
 using PrintSet6.Data.Object.Common;
 using PrintSet6.Data.Object.Enums;
@@ -48,6 +49,23 @@ public class ChannelTests
     {
         Assert.True(NetworkHelper.IsValidIPv6Address("fe80::1"));
         Assert.False(NetworkHelper.IsValidIPv6Address("127.0.0.1"));
+    }
+
+    [Fact]
+    public async Task SecureChannelConnectFailsOnASelfSignedCertificateOrARefusedConnection()
+    {
+        static Task<bool> ConnectTo(int port) =>
+            new SecureNetworkChannel(new NetworkConnectionInfo { IPAddress = "127.0.0.1", Port = port, Secure = true }).ConnectAsync();
+
+        int port;
+        using (var server = OperationTests.StartServer(tls: true))
+        {
+            // the stand-in's certificate carries the issuer text the check looks for, but no trusted chain
+            port = server.Port;
+            Assert.False(await ConnectTo(port));
+        }
+        // the stand-in is gone: the connection is refused
+        Assert.False(await ConnectTo(port));
     }
 
     [Fact]

@@ -33,7 +33,7 @@ public class OperationTests
         TestSetup.DeleteTempFiles();
     }
 
-    private static PrinterServer StartServer(bool tls = false)
+    internal static PrinterServer StartServer(bool tls = false)
     {
         // The network channel accepts a certificate whose issuer holds the program's default PrinterNamePrefix.
         var issuer = XDocument.Load(FileHelper.GetFilePath("settings.xml")).Root.Element("PrinterNamePrefix").Value;

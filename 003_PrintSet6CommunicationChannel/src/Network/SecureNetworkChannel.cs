@@ -36,7 +36,7 @@ namespace PrintSet6.Communication.Channel.Network
 
         public async Task<bool> ConnectAsync()
         {
-            bool returnValue = true;
+            bool returnValue = false;
             _tcpClient = NetworkHelper.IsValidIPv6Address(_connectionInfo.IPAddress) ? new TcpClient(AddressFamily.InterNetworkV6) : new TcpClient();
             try
             {
@@ -224,7 +224,7 @@ namespace PrintSet6.Communication.Channel.Network
 
         public static bool ValidateServerCertificate(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors)
         {
-            if (certificate.Issuer != null && certificate.Issuer.Contains("HONEYWELL"))
+            if (sslPolicyErrors == SslPolicyErrors.None && certificate.Issuer != null && certificate.Issuer.Contains("HONEYWELL"))
             {
                 return true;
             }
