@@ -67,7 +67,7 @@ namespace PrintSet6.Communication.Channel.Usb
         private async Task<int> CheckDriversProcessIsStarted()
         {
             Process process = Process.Start("regsvr32", @"DriverAutomationLibrary.dll /s");
-            await Task.Delay(1);
+            await process.WaitForExitAsync();
             var subKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(@"DriverAutomationLibrary.Printer");
             if(subKey == null)
             {
@@ -154,7 +154,7 @@ namespace PrintSet6.Communication.Channel.Usb
                     queryResponse = await readTask;
                     cancellationToken.ThrowIfCancellationRequested();
                 }
-                if (queryResponse != null && queryResponse.Responded)
+                if (queryResponse != null && (queryResponse.Responded || queryResponse.Failed))
                 {
                     if (queryResponse.Failed)
                     {
