@@ -1,8 +1,10 @@
 using System.Diagnostics;
+using System.IO.Ports;
 using System.Net;
 using System.Net.Sockets;
 using PrintSet6.AutoDiscovery.NMap.Helper;
 using PrintSet6.Communication.Channel.Network;
+using PrintSet6.Communication.Channel.Serial;
 using PrintSet6.Communication.Operation.Factory;
 using PrintSet6.Data.Object.Common;
 using PrintSet6.Data.Object.Enums;
@@ -66,6 +68,31 @@ public class ChannelTests
         }
         // the stand-in is gone: the connection is refused
         Assert.False(await ConnectTo(port));
+    }
+
+    [Fact]
+    public async Task SerialReadsASlowReplyAfterAPacketAckWithoutPattern()
+    {
+        // a printer on a pty that answers the second line it gets half a second late
+        var link = Path.Combine(Path.GetTempPath(), $"ttyPrinter-{Guid.NewGuid():N}");
+        var start = new ProcessStartInfo("socat", $"pty,raw,echo=0,link={link} \"SYSTEM:read a; read b; sleep 0.5; echo $ANSWER\"");
+        start.Environment["ANSWER"] = "<DevInfo Action=\"END_CONN\" Status=\"OK\"></DevInfo>";
+        using var socat = Process.Start(start);
+        try
+        {
+            for (var i = 0; i < 50 && !System.IO.File.Exists(link); i++)
+                Thread.Sleep(100);
+            var channel = new SerialChannel(new SerialConnectionInfo { PortName = link, BaudRate = 9600, Parity = Parity.None, DataBits = 8, StopBits = StopBits.One });
+            Assert.True(await channel.ConnectAsync());
+            await channel.WithPattern("").SendAsync("<DevInfo Action=\"ACK_PACKET\" Status=\"OK\" Sequence=\"3\"></DevInfo>\n");
+            await channel.WithPattern("<Dev.+></DevInfo>").SendAsync("<DevInfo Action=\"END_CONN\"></DevInfo>\n");
+            Assert.Contains("Status=\"OK\"", (await channel.ReadAsync(CancellationToken.None, 20)).ToString());
+            channel.Disconnect();
+        }
+        finally
+        {
+            socat.Kill();
+        }
     }
 
     [Fact]

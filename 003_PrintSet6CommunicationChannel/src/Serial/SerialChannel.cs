@@ -191,6 +191,8 @@ namespace PrintSet6.Communication.Channel.Serial
        
         public async Task<bool> SendAsync(string data)
         {
+            _serialPort.ReadTimeout = 60000;
+            _serialPort.WriteTimeout = 60000;
             if (data.Contains("PACKET"))
             {
                 if (_pattern == string.Empty)
