@@ -66,9 +66,9 @@ namespace PrintSet6.Communication.Channel.Usb
         }
         private async Task<int> CheckDriversProcessIsStarted()
         {
-            Process process = Process.Start("regsvr32", @"DriverAutomationLibrary.dll /s");
+            using Process process = Process.Start("regsvr32", @"DriverAutomationLibrary.dll /s");
             await process.WaitForExitAsync();
-            var subKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(@"DriverAutomationLibrary.Printer");
+            using var subKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(@"DriverAutomationLibrary.Printer");
             if(subKey == null)
             {
                 throw new Exception("DriverAutomationLibrary not found");
@@ -212,9 +212,12 @@ namespace PrintSet6.Communication.Channel.Usb
         public async Task<bool> SendByteAsync(byte[] data)
         {
             queryPattern = Encoding.Default.GetString(data);
-            _printer = Activator.CreateInstance(Marshal.GetTypeFromCLSID(
-                      new Guid("9A95CD89-0B17-4598-BE2E-66F0DF4F307F"))) as Printer;
-            _printer.Initialize(_printerName);
+            if (!IsConnected)
+            {
+                _printer = Activator.CreateInstance(Marshal.GetTypeFromCLSID(
+                          new Guid("9A95CD89-0B17-4598-BE2E-66F0DF4F307F"))) as Printer;
+                _printer.Initialize(_printerName);
+            }
             QueryCommand cmd = Activator.CreateInstance(Marshal.GetTypeFromCLSID(
                     new Guid("C6C1BA13-9B23-4763-9C3B-3ABBEDF63A17"))) as QueryCommand;
             if (_printer.Port.IsDisconnected == false)
