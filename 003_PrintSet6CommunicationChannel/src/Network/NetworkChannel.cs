@@ -45,6 +45,7 @@ namespace PrintSet6.Communication.Channel.Network
             {
                 if (_tcpClient == null || !_tcpClient.Connected)
                 {
+                    Disconnect();
                     _tcpClient = NetworkHelper.IsValidIPv6Address(ConnectionInfo.IPAddress) ? new TcpClient(AddressFamily.InterNetworkV6) : new TcpClient();
                     await _tcpClient.ConnectAsync(ConnectionInfo.IPAddress, ConnectionInfo.Port);
                     if (ConnectionInfo.Secure)

@@ -197,7 +197,7 @@ namespace PrintSet6.Communication.Channel.Network
                     }
                 } while (readFlag);
 
-                return receivedData;
+                return new StringBuilder(Encoding.UTF8.GetString(memoryStream.ToArray()));
 
             }
             catch (TimeoutException tex)

@@ -48,6 +48,7 @@ namespace PrintSet6.Communication.Channel.Network
             catch (Exception ex)
             {
                 _log.Error(ex);
+                _tcpClient?.Close();
                 return false;
             }
             
@@ -156,7 +157,7 @@ namespace PrintSet6.Communication.Channel.Network
                     }
                 } while (readFlag);
 
-                return receivedData;
+                return new StringBuilder(Encoding.UTF8.GetString(memoryStream.ToArray()));
 
             }
             catch (TimeoutException tex)
