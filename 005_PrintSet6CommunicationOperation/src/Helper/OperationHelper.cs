@@ -285,16 +285,16 @@ namespace PrintSet6.Communication.Operation.Helper
         /// <returns></returns>
         public static bool ValidatePacket(byte[] data, int size, int crc)
         {
-            // The CRC is checked only when the length matches exactly.
+            // A shorter packet fails; a longer one is checked on its first size bytes.
             if (data.Length != size)
             {
                 _log.Debug(message: $"TransferFile: Data packet size mismatch. Expected {(object)size}, got {(object)data.Length}.");
-                // A packet longer than expected is accepted without a CRC check; WritePacketData
-                // then writes only its first size bytes.
+                // WritePacketData writes only the first size bytes of a packet longer than
+                // expected, so the CRC is checked on them.
                 if (data.Length > size)
                 {
                     _log.Debug(message: "TransferFile: Data packet was longer than expected");
-                    return true;
+                    return crc == (uint)CrcCCITT(data: data[..size]);
                 }
             }
             else
