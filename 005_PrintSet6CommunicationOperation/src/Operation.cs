@@ -1240,8 +1240,8 @@ namespace PrintSet6.Communication.Operation
                             response1 = await _channel.ReadAsync(cancellationToken, timeout);
                             // A null read recycles the connection and repeats the same query, so
                             // an unanswered ACK is sent again on the new session. The result of
-                            // the reconnect is not checked.
-                            if (response1 == null)
+                            // the reconnect is not checked. The final read ends the loop instead.
+                            if (response1 == null && !string.IsNullOrEmpty(responsePattern))
                             {
                                 _channel.Disconnect(); //let us recycle the connection
                                 await EnsureChannelConnectedAndAuthenticated();

@@ -349,6 +349,19 @@ public class OperationTests
     }
 
     [Fact]
+    public async Task DownloadEndsWhenThePrinterDoesNotAnswerTheLastAck()
+    {
+        using var server = StartServer();
+        var content = Encoding.ASCII.GetBytes(string.Concat(Enumerable.Range(0, 100).Select(i => $"line {i:D4} of a text file\r\n")));
+        Assert.True(await (await Connect(server.Port)).UploadFileAsync(None, LocalFile("quiet.txt", content), "/c/quiet.txt", HardwarePlatform, PacketSize, null));
+        // the printer sends every packet but never answers the acknowledgement of the last one
+        using var relay = new Recorder(server.Port, reply => reply.Contains("Action=\"TransferFile\"") ? "" : reply);
+        var back = Path.Combine(Path.GetTempPath(), "back-quiet.txt");
+        Assert.True(await (await Connect(relay.Port)).TransferFile(None, "/c/quiet.txt", back, isAlias: false).WaitAsync(TimeSpan.FromSeconds(30)));
+        Assert.Equal(content, System.IO.File.ReadAllBytes(back));
+    }
+
+    [Fact]
     public async Task ARefusedHandshakeIsNotReportedAsSuccess()
     {
         using var server = StartServer();
