@@ -941,7 +941,6 @@ namespace PrintSet6.Communication.Operation
                             if (readTTL + packetSize > fileSize) readSize = (int)(fileSize - readTTL);
 
                             buffer = new byte[readSize];
-                            readTTL += readSize;
 
                             reader.ReadBytes(readSize).CopyTo(buffer, 0);
 

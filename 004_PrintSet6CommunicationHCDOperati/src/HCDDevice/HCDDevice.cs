@@ -779,8 +779,6 @@ public class HCDDevice : IAsyncDisposable
                 if ((readTTL + packetSize) > fileSize) readSize = (int)(fileSize - readTTL);
                 writeBytes = new byte[readSize];
 
-                readTTL = readTTL + readSize;
-
                 reader.ReadBytes(readSize).CopyTo(writeBytes, 0);
 
                 var crc = HCDOperationHelper.CalculateCRC(writeBytes);
