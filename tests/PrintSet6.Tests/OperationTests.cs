@@ -76,6 +76,9 @@ public class OperationTests
         return new StringBuilder(element.ToString());
     }
 
+    private static byte[] TextLines(int count) =>
+        Encoding.ASCII.GetBytes(string.Concat(Enumerable.Range(0, count).Select(i => $"line {i:D4} of a text file\r\n")));
+
     private static string LocalFile(string name, byte[] content)
     {
         var path = Path.Combine(Path.GetTempPath(), name);
@@ -266,7 +269,7 @@ public class OperationTests
     {
         using var server = StartServer();
         var operation = await Connect(server.Port);
-        var text = Encoding.ASCII.GetBytes(string.Concat(Enumerable.Range(0, 200).Select(i => $"line {i:D4} of a text file\r\n")));
+        var text = TextLines(200);
         var png = new byte[2500];
         new Random(6).NextBytes(png);
         foreach (var (name, content) in new[] { ("notes.txt", text), ("logo.png", png) })
@@ -340,7 +343,7 @@ public class OperationTests
             ? reply.Replace("Sequence=\"1\"", "Sequence=\"0\"")
             : reply.Replace("Action=\"UploadFile\" Status=\"OK\"", "Action=\"ACK_PACKET\" Status=\"OK\" Sequence=\"3\""));
         var operation = await Connect(relay.Port);
-        var content = Encoding.ASCII.GetBytes(string.Concat(Enumerable.Range(0, 100).Select(i => $"line {i:D4} of a text file\r\n")));
+        var content = TextLines(100);
         Assert.True(await operation.UploadFileAsync(None, LocalFile("resent.txt", content), "/c/resent.txt", HardwarePlatform, PacketSize, null));
 
         var back = Path.Combine(Path.GetTempPath(), "back-resent.txt");
@@ -352,7 +355,7 @@ public class OperationTests
     public async Task DownloadEndsWhenThePrinterDoesNotAnswerTheLastAck()
     {
         using var server = StartServer();
-        var content = Encoding.ASCII.GetBytes(string.Concat(Enumerable.Range(0, 100).Select(i => $"line {i:D4} of a text file\r\n")));
+        var content = TextLines(100);
         Assert.True(await (await Connect(server.Port)).UploadFileAsync(None, LocalFile("quiet.txt", content), "/c/quiet.txt", HardwarePlatform, PacketSize, null));
         // the printer sends every packet but never answers the acknowledgement of the last one
         using var relay = new Recorder(server.Port, reply => reply.Contains("Action=\"TransferFile\"") ? "" : reply);
