@@ -1232,7 +1232,7 @@ namespace PrintSet6.Communication.Operation
                         if (!isAlias && _channel.ReadByteByByteEnabled)
                         {
                             await Task.Delay(2000);
-                            response1 = await _channel.ReadBytebyByteAsync(cancellationToken);
+                            response1 = await _channel.ReadByteByByteAsync(cancellationToken);
                         }
                         else
                         {

@@ -11,7 +11,7 @@ namespace PrintSet6.Communication.Channel.Interface
         Task<bool> SendAsync(string data);
         Task<StringBuilder> ReadAsync(CancellationToken cancellationToken = default,int timeOutInSeconds=60);
         bool ReadByteByByteEnabled { get; set; }
-        Task<StringBuilder> ReadBytebyByteAsync(CancellationToken cancellationToken);
+        Task<StringBuilder> ReadByteByByteAsync(CancellationToken cancellationToken);
         bool Disconnect();
         IChannel WithPattern(string pattern);
         Task<bool> SendByteAsync(byte[] data);

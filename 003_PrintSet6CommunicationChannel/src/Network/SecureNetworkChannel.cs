@@ -217,7 +217,7 @@ namespace PrintSet6.Communication.Channel.Network
             }
         }
 
-        public Task<StringBuilder> ReadBytebyByteAsync(CancellationToken cancellationToken)
+        public Task<StringBuilder> ReadByteByByteAsync(CancellationToken cancellationToken)
         {
             return null;
         }

@@ -176,7 +176,7 @@ namespace PrintSet6.Communication.Channel.Network
                 return null;
             }
         }
-        public Task<StringBuilder> ReadBytebyByteAsync(CancellationToken cancellationToken)
+        public Task<StringBuilder> ReadByteByByteAsync(CancellationToken cancellationToken)
         {
             return null;
         }

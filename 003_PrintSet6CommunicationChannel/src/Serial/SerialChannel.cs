@@ -138,7 +138,7 @@ namespace PrintSet6.Communication.Channel.Serial
                 return false;
             }
         }
-        public async Task<StringBuilder> ReadBytebyByteAsync(CancellationToken cancellationToken)
+        public async Task<StringBuilder> ReadByteByByteAsync(CancellationToken cancellationToken)
         {
             string startMarker = "<DevInfo";
             string endMarker = "</DevInfo>";

@@ -200,7 +200,7 @@ namespace PrintSet6.Communication.Channel.Usb
                 throw;
             }
         }
-        public Task<StringBuilder> ReadBytebyByteAsync(CancellationToken cancellationToken)
+        public Task<StringBuilder> ReadByteByByteAsync(CancellationToken cancellationToken)
         {
             return null;
         }

@@ -624,7 +624,7 @@ public class HCDDevice : IAsyncDisposable
                 
                 if (Channel is SerialChannel serialChannel)
                 {
-                     response = await serialChannel.ReadBytebyByteAsync(cancellationToken);
+                     response = await serialChannel.ReadByteByByteAsync(cancellationToken);
                 }
                 else
                 {
