@@ -130,7 +130,7 @@ namespace PrintSet6.Communication.Channel.Network
             }
         }
 
-        public async Task<StringBuilder> ReadAsync(CancellationToken cancellationToken, int timeOutConstant = 60)
+        public async Task<StringBuilder> ReadAsync(CancellationToken cancellationToken, int timeOutInSeconds = 60)
         {
             if (!IsConnected || _sslStream == null)
             {
@@ -153,7 +153,7 @@ namespace PrintSet6.Communication.Channel.Network
                 do
                 {
                     var readTask = _sslStream.ReadAsync(buffer, 0, buffer.Length, cancellationToken);
-                    var timeoutTask = Task.Delay(timeOutConstant * 1000);
+                    var timeoutTask = Task.Delay(timeOutInSeconds * 1000);
 
                     // Wait for either the read or timeout task to complete
                     if (await Task.WhenAny(readTask, timeoutTask) == timeoutTask)
@@ -189,7 +189,7 @@ namespace PrintSet6.Communication.Channel.Network
                     }
                     if (readFlag)
                     {
-                        if (stopwatch.Elapsed.TotalSeconds > timeOutConstant)
+                        if (stopwatch.Elapsed.TotalSeconds > timeOutInSeconds)
                         {
                             stopwatch.Stop();
                             throw new TimeoutException("Receive operation timed out.");

@@ -91,7 +91,7 @@ namespace PrintSet6.Communication.Channel.Network
                 return false;
             }
         }
-        public async Task<StringBuilder> ReadAsync(CancellationToken cancellationToken, int timeOutConstant = 60)
+        public async Task<StringBuilder> ReadAsync(CancellationToken cancellationToken, int timeOutInSeconds = 60)
         {
             if (!IsOpen() || _networkStream == null)
             {
@@ -112,7 +112,7 @@ namespace PrintSet6.Communication.Channel.Network
                 do
                 {
                     var readTask = _networkStream.ReadAsync(buffer, 0, buffer.Length);
-                    var timeoutTask = Task.Delay(timeOutConstant*1000, cancellationToken);
+                    var timeoutTask = Task.Delay(timeOutInSeconds*1000, cancellationToken);
 
                     // Wait for either the read or timeout task to complete
                     if (await Task.WhenAny(readTask, timeoutTask) == timeoutTask)
@@ -149,7 +149,7 @@ namespace PrintSet6.Communication.Channel.Network
                     }
                     if (readFlag)
                     {
-                        if (stopwatch.Elapsed.TotalSeconds > timeOutConstant)
+                        if (stopwatch.Elapsed.TotalSeconds > timeOutInSeconds)
                         {
                             stopwatch.Stop();
                             throw new TimeoutException("Receive operation timed out.");
