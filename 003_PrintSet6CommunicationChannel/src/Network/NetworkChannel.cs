@@ -20,7 +20,7 @@ namespace PrintSet6.Communication.Channel.Network
         private readonly ILog _log = LogManager.GetLogger(typeof(NetworkChannel));
         private TcpClient? _tcpClient;
         private Stream _stream = null;
-        private int TimeOutConstant = 50;
+        private int _readRetryDelay = 50;
         private static readonly object _object = new object();
         public CommunicationType CommunicationType { get { return CommunicationType.ETHERNET; } }
         public bool IsSecure { get; private set; }
@@ -139,7 +139,7 @@ namespace PrintSet6.Communication.Channel.Network
                             LastCommunicatedTime = DateTime.Now;
                     }
                     else
-                        await Task.Delay(TimeOutConstant);
+                        await Task.Delay(_readRetryDelay);
                     // Checking of Timeout
                     if (readFlag)
                     {

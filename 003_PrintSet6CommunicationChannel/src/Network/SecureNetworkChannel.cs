@@ -27,7 +27,7 @@ namespace PrintSet6.Communication.Channel.Network
         public CommunicationType CommunicationType { get { return CommunicationType.ETHERNET; } }
         public DateTime? LastCommunicatedTime { get; private set; }
         private readonly ILog _log = LogManager.GetLogger(typeof(SecureNetworkChannel));
-        private int TimeOutConstant = 50;
+        private int _readRetryDelay = 50;
 
         public SecureNetworkChannel(NetworkConnectionInfo connectionInfo)
         {
@@ -185,7 +185,7 @@ namespace PrintSet6.Communication.Channel.Network
                     }
                     else
                     {
-                        await Task.Delay(TimeOutConstant);
+                        await Task.Delay(_readRetryDelay);
                     }
                     if (readFlag)
                     {

@@ -24,7 +24,7 @@ namespace PrintSet6.Communication.Channel.Network
         public CommunicationType CommunicationType { get { return CommunicationType.ETHERNET; } }
         public DateTime? LastCommunicatedTime { get; private set; }
         private readonly ILog _log = LogManager.GetLogger(typeof(UnsecureNetworkChannel));
-        private int TimeOutConstant = 50;
+        private int _readRetryDelay = 50;
 
         public UnsecureNetworkChannel(NetworkConnectionInfo connectionInfo)
         {
@@ -145,7 +145,7 @@ namespace PrintSet6.Communication.Channel.Network
                     }
                     else
                     {
-                        await Task.Delay(TimeOutConstant);
+                        await Task.Delay(_readRetryDelay);
                     }
                     if (readFlag)
                     {
