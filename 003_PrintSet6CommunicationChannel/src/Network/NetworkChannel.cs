@@ -21,7 +21,7 @@ namespace PrintSet6.Communication.Channel.Network
         private TcpClient? _tcpClient;
         private Stream _stream = null;
         private int _readRetryDelay = 50;
-        private static readonly object _object = new object();
+        private static readonly object _lastCommunicatedTimeLock = new object();
         public CommunicationType CommunicationType { get { return CommunicationType.ETHERNET; } }
         public bool IsSecure { get; private set; }
         public DateTime? LastCommunicatedTime { get; private set; }
@@ -116,14 +116,14 @@ namespace PrintSet6.Communication.Channel.Network
                         Disconnect();
                         throw new DeviceNotRespondingException(PrintSetResources.CommandExceptions_DeviceIsNotResponding);
                     }
-                    int totalBytesRead = await readTask;
+                    int bytesRead = await readTask;
                     cancellationToken.ThrowIfCancellationRequested();
                     // Reading of Data
-                    if (totalBytesRead > 0)
+                    if (bytesRead > 0)
                     {
                         int currentDataLength = data.Length;
-                        Array.Resize(ref data, currentDataLength + totalBytesRead);
-                        Array.Copy(buffer, 0, data, currentDataLength, totalBytesRead);
+                        Array.Resize(ref data, currentDataLength + bytesRead);
+                        Array.Copy(buffer, 0, data, currentDataLength, bytesRead);
 
                         string chunk = Encoding.UTF8.GetString(buffer);
                         if (firstTime && !chunk.Contains(startMarker))
@@ -135,7 +135,7 @@ namespace PrintSet6.Communication.Channel.Network
                         {                            
                             readFlag = false;
                         }
-                        lock (_object)
+                        lock (_lastCommunicatedTimeLock)
                             LastCommunicatedTime = DateTime.Now;
                     }
                     else
@@ -183,7 +183,7 @@ namespace PrintSet6.Communication.Channel.Network
                 var byteData = Encoding.UTF8.GetBytes(data);
                 await _stream.WriteAsync(byteData, 0, byteData.Length);
                 await _stream.FlushAsync();
-                lock (_object)
+                lock (_lastCommunicatedTimeLock)
                     LastCommunicatedTime = DateTime.Now;
                 return true;
             }
@@ -200,7 +200,7 @@ namespace PrintSet6.Communication.Channel.Network
             {
                 await _stream.WriteAsync(data, 0, data.Length);
                 await _stream.FlushAsync();
-                lock (_object)
+                lock (_lastCommunicatedTimeLock)
                     LastCommunicatedTime = DateTime.Now;
                 return true;
             }
