@@ -98,7 +98,7 @@ namespace PrintSet6.Communication.Channel.Network
                     _log.Error("SSL stream is not initialized. Unable to send data.");
                     return false;
                 }
-                byte[] buffer = Encoding.UTF8.GetBytes(data.ToString());
+                byte[] buffer = Encoding.UTF8.GetBytes(data);
                 await _sslStream.WriteAsync(buffer, 0, buffer.Length);
                 await _sslStream.FlushAsync();
                 return true;
