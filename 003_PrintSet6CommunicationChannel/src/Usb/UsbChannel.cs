@@ -18,8 +18,8 @@ namespace PrintSet6.Communication.Channel.Usb
         private string _pattern = "";
         private Printer _printer;
         private string _printerName;
-        private int _id;
-        private string queryPattern = "";
+        private int _queryId;
+        private string _lastQuery = "";
         private int _processId;
         public CommunicationType CommunicationType { get { return CommunicationType.USB; } }
         public DateTime? LastCommunicatedTime { get; private set; }
@@ -86,7 +86,7 @@ namespace PrintSet6.Communication.Channel.Usb
         }
         public async Task<bool> SendAsync(string data)
         {
-            queryPattern = data;
+            _lastQuery = data;
             QueryCommand cmd = Activator.CreateInstance(Marshal.GetTypeFromCLSID(
                      new Guid("C6C1BA13-9B23-4763-9C3B-3ABBEDF63A17"))) as QueryCommand;
             if (_printer.Port.IsDisconnected == false)
@@ -112,7 +112,7 @@ namespace PrintSet6.Communication.Channel.Usb
                     cmd.ResponsePattern = _pattern;
                 }
                 cmd.Binary = Encoding.Default.GetBytes(data);
-                _id = _printer.Port.StartQuery(cmd);
+                _queryId = _printer.Port.StartQuery(cmd);
                 LastCommunicatedTime = DateTime.Now;
             }
             else
@@ -124,13 +124,13 @@ namespace PrintSet6.Communication.Channel.Usb
         public async Task<StringBuilder> ReadAsync(CancellationToken cancellationToken,int timeOutInSeconds=60)
         {
             QueryResponse queryResponse = null;
-            StringBuilder dataToRecieved = new StringBuilder();
+            StringBuilder receivedData = new StringBuilder();
             try
             {
                 XElement document = FileHelper.ReadXmlFile(FileHelper.GetFilePath("settings.xml"));
                 string language = document.Descendants("Language").FirstOrDefault().Value;
                 cancellationToken.ThrowIfCancellationRequested();
-                if (_id >= 0)
+                if (_queryId >= 0)
                 {
                     var timeoutTask = Task.Delay(TimeSpan.FromSeconds(timeOutInSeconds));
                     var readTask = Task.Run(async () =>
@@ -138,7 +138,7 @@ namespace PrintSet6.Communication.Channel.Usb
                         do
                         {
                             await Task.Delay(50); 
-                            queryResponse = _printer.Port.GetQueryResponse(_id);
+                            queryResponse = _printer.Port.GetQueryResponse(_queryId);
                         }
                         while (!queryResponse.Failed && !queryResponse.Responded);
                         return queryResponse;
@@ -165,24 +165,24 @@ namespace PrintSet6.Communication.Channel.Usb
                     UTF8Encoding utf8 = new UTF8Encoding(false);
                     if (language != "English")
                     {
-                        dataToRecieved = new StringBuilder(utf8.GetString((byte[])queryResponse.Binary).TrimEnd());
+                        receivedData = new StringBuilder(utf8.GetString((byte[])queryResponse.Binary).TrimEnd());
                     }
                     else
                     {                        
                         await Task.Run(() =>
                         {
-                            return dataToRecieved.Append(queryResponse.Text.TrimEnd());
+                            return receivedData.Append(queryResponse.Text.TrimEnd());
 
                         });
                     }
                 }
-                string dataResponsString = dataToRecieved.ToString();
-                int endMarkerIndex = dataResponsString.IndexOf("</DevInfo>");
+                string responseText = receivedData.ToString();
+                int endMarkerIndex = responseText.IndexOf("</DevInfo>");
                 if (endMarkerIndex != -1)
                 {
-                    dataResponsString = dataResponsString.Substring(0, endMarkerIndex + "</DevInfo>".Length);
+                    responseText = responseText.Substring(0, endMarkerIndex + "</DevInfo>".Length);
                 }
-                return new StringBuilder(dataResponsString);
+                return new StringBuilder(responseText);
             }
             catch (OperationCanceledException ex)
             {
@@ -211,7 +211,7 @@ namespace PrintSet6.Communication.Channel.Usb
         }
         public async Task<bool> SendByteAsync(byte[] data)
         {
-            queryPattern = Encoding.Default.GetString(data);
+            _lastQuery = Encoding.Default.GetString(data);
             if (!IsConnected)
             {
                 _printer = Activator.CreateInstance(Marshal.GetTypeFromCLSID(
@@ -226,22 +226,22 @@ namespace PrintSet6.Communication.Channel.Usb
                 cmd.ReceiveStartTimeout = 35000;
                 cmd.SendTimeout = 45000;
 
-                if (queryPattern.Contains("PrintQualityWizard"))
+                if (_lastQuery.Contains("PrintQualityWizard"))
                 {
                     cmd.SendTimeout = 70000;
                     cmd.ReceiveStartTimeout = 65000;
                 }
-                if (queryPattern.Contains("GetConfig"))
+                if (_lastQuery.Contains("GetConfig"))
                 {
                     cmd.SendTimeout = 180000;
                     cmd.ReceiveStartTimeout = 120000;
                 }
-                if (queryPattern.Contains("SetConfig"))
+                if (_lastQuery.Contains("SetConfig"))
                 {
                     cmd.SendTimeout = 75000;
                     cmd.ReceiveStartTimeout = 65000;
                 }
-                if (queryPattern.Contains("PACKET"))
+                if (_lastQuery.Contains("PACKET"))
                 {
                     if (string.IsNullOrEmpty(_pattern))
                     {
@@ -257,19 +257,19 @@ namespace PrintSet6.Communication.Channel.Usb
 
                     }
                 }
-                if (queryPattern.Contains("InstallFiles"))
+                if (_lastQuery.Contains("InstallFiles"))
                 {
                     cmd.SendTimeout = 470000;
                     cmd.ReceiveStartTimeout = 450000;
                     cmd.ReceiveIntervalTimeout = 100000;
                 }
-                if (queryPattern.Contains("testlabel"))
+                if (_lastQuery.Contains("testlabel"))
                 {
                     cmd.SendTimeout = 360000;
                     cmd.ReceiveStartTimeout = 300000;
                     cmd.ReceiveIntervalTimeout = 20000;
                 }
-                if (queryPattern.Contains("CANCEL_DATA"))
+                if (_lastQuery.Contains("CANCEL_DATA"))
                 {
                     cmd.SendTimeout = 2000;
                     cmd.ReceiveStartTimeout = 1000;
@@ -277,7 +277,7 @@ namespace PrintSet6.Communication.Channel.Usb
                 }
                 cmd.ResponsePattern = _pattern;
                 cmd.Binary = data;
-                _id = _printer.Port.StartQuery(cmd);
+                _queryId = _printer.Port.StartQuery(cmd);
                 LastCommunicatedTime = DateTime.Now;
             }
             else
