@@ -69,7 +69,7 @@ namespace PrintSet6.Communication.Channel.Serial
         {
             string startMarker = "<DevInfo";
             string endMarker = "</DevInfo>";
-            bool endMarkFlag = false;
+            bool startMarkerFound = false;
             bool continueFlag = true;
 
             StringBuilder stringBuilder = new StringBuilder();
@@ -94,9 +94,9 @@ namespace PrintSet6.Communication.Channel.Serial
                     stringBuilder.Append(readLine);
                     if (readLine.Contains(startMarker))
                     {
-                        endMarkFlag = true;
+                        startMarkerFound = true;
                     }
-                    else if (endMarkFlag == true)
+                    else if (startMarkerFound == true)
                     {
                         continueFlag= true;
                     }
@@ -105,7 +105,7 @@ namespace PrintSet6.Communication.Channel.Serial
                         continueFlag = false;
                     }
 
-                    if (endMarkFlag && readLine.Contains(endMarker))
+                    if (startMarkerFound && readLine.Contains(endMarker))
                     {
                         break;
                     }
@@ -142,7 +142,7 @@ namespace PrintSet6.Communication.Channel.Serial
         {
             string startMarker = "<DevInfo";
             string endMarker = "</DevInfo>";
-            bool endMarkFlag = false;
+            bool startMarkerFound = false;
             bool continueFlag = true;
 
             StringBuilder stringBuilder = new StringBuilder();
@@ -153,15 +153,15 @@ namespace PrintSet6.Communication.Channel.Serial
                 {                   
                     byte[] buffer = new byte[1024];                    
                     int bytesRead = await Task.Run(()=> _serialPort.Read(buffer, 0, buffer.Length),cancellationToken);
-                    string readLine = Encoding.Default.GetString(buffer, 0, bytesRead);
-                    stringBuilder.Append(readLine);
+                    string chunk = Encoding.Default.GetString(buffer, 0, bytesRead);
+                    stringBuilder.Append(chunk);
                     cancellationToken.ThrowIfCancellationRequested();
                     LastCommunicatedTime = DateTime.Now;
                     if (stringBuilder.ToString().Contains(startMarker))
                     {
-                        endMarkFlag = true;                        
+                        startMarkerFound = true;                        
                     }
-                    else if (endMarkFlag == true)
+                    else if (startMarkerFound == true)
                     {                        
                         continueFlag = true;
                     }
@@ -170,7 +170,7 @@ namespace PrintSet6.Communication.Channel.Serial
                         continueFlag = false;
                     }
 
-                    if (endMarkFlag && stringBuilder.ToString().Contains(endMarker))
+                    if (startMarkerFound && stringBuilder.ToString().Contains(endMarker))
                     {
                         break;
                     }
@@ -203,9 +203,9 @@ namespace PrintSet6.Communication.Channel.Serial
             }
 
             byte[] byteData = Encoding.Default.GetBytes(data);
-            var isDatasend = await SendByteAsync(byteData);              
+            var isDataSent = await SendByteAsync(byteData);              
             LastCommunicatedTime = DateTime.Now;
-            return isDatasend;
+            return isDataSent;
         }
     
         public async Task<bool> SendByteAsync(byte[] data)
