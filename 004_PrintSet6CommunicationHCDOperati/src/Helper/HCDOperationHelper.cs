@@ -67,8 +67,8 @@ namespace PrintSet6.Communication.HCDOperation.Helper
             }
         }
 
-        public static Match MatchResponse(string patternOne, string patternTwo, RegexOptions regexOptions)
-            => Regex.Match(patternOne, patternTwo, regexOptions);
+        public static Match MatchResponse(string input, string pattern, RegexOptions regexOptions)
+            => Regex.Match(input, pattern, regexOptions);
 
         /// <summary>
         /// A reply without a "result" group yields an empty value, which leaves the option at 0.
@@ -77,13 +77,13 @@ namespace PrintSet6.Communication.HCDOperation.Helper
         public static int GetPrinterLabelOption(StringBuilder testLabelResponse, string responsePattern)
         {
             string response = testLabelResponse.ToString();
-            int dict_value = 0;
+            int labelOption = 0;
             string result = MatchResponse(response, responsePattern, RegexOptions.Singleline).Groups["result"].Value;
             if (result.Trim().StartsWith("Select="))
             {
-                dict_value = Convert.ToInt32(result.Trim().Replace("Select=", "").Replace("\"", ""));
+                labelOption = Convert.ToInt32(result.Trim().Replace("Select=", "").Replace("\"", ""));
             }
-            return dict_value;
+            return labelOption;
         }
 
         /// <summary>
@@ -93,19 +93,19 @@ namespace PrintSet6.Communication.HCDOperation.Helper
         /// </summary>
         public static int CalculatePacketSize(string hardwarePlatform, string dataPacketSize)
         {
-            int dataPacketSizeInt = Convert.ToInt32(Regex.Match(hardwarePlatform, @"\d+").Value) == 3
+            int defaultPacketSize = Convert.ToInt32(Regex.Match(hardwarePlatform, @"\d+").Value) == 3
                 ? 102400
                 : 4096;
-            if (int.TryParse(dataPacketSize, out int dPacketSize))
+            if (int.TryParse(dataPacketSize, out int dataPacketSizeInt))
             {
                 // A reported size is capped at 102400. For example, "200000" gives 102400 and
                 // "2048" stays 2048.
-                dPacketSize = Math.Min(dPacketSize, 102400);
-                return dPacketSize;
+                dataPacketSizeInt = Math.Min(dataPacketSizeInt, 102400);
+                return dataPacketSizeInt;
             }
             else
             {
-                return dataPacketSizeInt;
+                return defaultPacketSize;
             }
         }
 
@@ -170,21 +170,21 @@ namespace PrintSet6.Communication.HCDOperation.Helper
         /// </summary>
         public static string ProcessPacket(string printerFileName, BinaryWriter writer, Match match, ref int count, ref int packetSize, string data, int size, int crc)
         {
-            string type = "ERROR";
+            string status = "ERROR";
             string printerFileExtension = printerFileName.Substring(printerFileName.Length - 3);
             if (StaticDetails.ExtensionsNeedsDecoding.Contains(printerFileExtension))
             {
                 byte[] writeBytes = Convert.FromBase64String(data);
                 if (ValidatePacket(writeBytes, size, crc))
                 {
-                    type = WritePacketData(writer, writeBytes, ref count, ref packetSize, size);
+                    status = WritePacketData(writer, writeBytes, ref count, ref packetSize, size);
                 }
             }
             else if (ValidatePacket(data, size, crc))
             {
-                type = WritePacketData(writer, Encoding.UTF8.GetBytes(data), ref count, ref packetSize, size);
+                status = WritePacketData(writer, Encoding.UTF8.GetBytes(data), ref count, ref packetSize, size);
             }
-            return type;
+            return status;
         }
 
         public static bool ValidatePacket(byte[] data, int size, int crc)
@@ -252,9 +252,9 @@ namespace PrintSet6.Communication.HCDOperation.Helper
             try
             {
                 var systemInfo = XElement.Parse(systemInfoResponse.ToString());
-                var andFinalAssembly = systemInfo.Element("BatteryLifePercent");
-                if (andFinalAssembly == null || string.IsNullOrWhiteSpace(andFinalAssembly.Value)) return false;
-                return !string.IsNullOrEmpty(RemoveCharacters(andFinalAssembly.Value, new[] { '\n', '\r', ' ' })?.Trim());
+                var batteryInfoElement = systemInfo.Element("BatteryLifePercent");
+                if (batteryInfoElement == null || string.IsNullOrWhiteSpace(batteryInfoElement.Value)) return false;
+                return !string.IsNullOrEmpty(RemoveCharacters(batteryInfoElement.Value, new[] { '\n', '\r', ' ' })?.Trim());
             }
             catch (System.Exception exception)
             {
@@ -270,8 +270,8 @@ namespace PrintSet6.Communication.HCDOperation.Helper
         {
             try
             {
-                var languageCmd = XElement.Parse(System.IO.File.ReadAllText(FileHelper.GetTempFile(FileInfoType.DevInfo)));
-                return languageCmd.Element("CommandLanguage").Value;
+                var deviceInfo = XElement.Parse(System.IO.File.ReadAllText(FileHelper.GetTempFile(FileInfoType.DevInfo)));
+                return deviceInfo.Element("CommandLanguage").Value;
             }
             catch (System.Exception exception)
             {
@@ -353,8 +353,8 @@ namespace PrintSet6.Communication.HCDOperation.Helper
         {
             try
             {
-                var batterInfo = XElement.Parse(batteryResponse.ToString());
-                var batteryStatus = batterInfo.Value.Trim();
+                var batteryInfo = XElement.Parse(batteryResponse.ToString());
+                var batteryStatus = batteryInfo.Value.Trim();
                 var individualBatteryStatus =
                     batteryStatus.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 
