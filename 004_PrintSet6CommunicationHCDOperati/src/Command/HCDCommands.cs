@@ -82,7 +82,7 @@ namespace PrintSet6.Communication.HCDOperation.Command
 		/// <summary>
 		/// Command response printer configuration
 		/// </summary>
-		public const string GetConfigRepsonse = "<DevInfo Action=\"GetConfig\" Status=\"OK\">.+</DevInfo>";    //For service
+		public const string GetConfigResponse = "<DevInfo Action=\"GetConfig\" Status=\"OK\">.+</DevInfo>";    //For service
 		/// <summary>
 		/// Query Get Printer Configuration Schema, Pair With the Response and returns the configuration alias names.
 		/// </summary>
@@ -180,7 +180,7 @@ namespace PrintSet6.Communication.HCDOperation.Command
 		/// <summary>
 		/// Pattern Response from Print Quality Query and with result as group 
 		/// </summary>
-		public const string PQWizardGetSettingsResponsePattern1 = "<DevInfo Action=\"GetConfig\" Status=\"(?<status>.+)\"><Group Name=\"Printer Settings\"><Group Name=\"Printing\"><Group Name=\"Print Quality\"><Field Name=\"Media Sensitivity\">(?<mediaSensitivity>.+)</Field><Field Name=\"Darkness\">(?<darkness>.+)</Field><Field Name=\"Contrast\">(?<contrast>.+)</Field></Group></Group></Group></DevInfo>";
+		public const string PQWizardGetSettingsResponsePatternWithResult = "<DevInfo Action=\"GetConfig\" Status=\"(?<status>.+)\"><Group Name=\"Printer Settings\"><Group Name=\"Printing\"><Group Name=\"Print Quality\"><Field Name=\"Media Sensitivity\">(?<mediaSensitivity>.+)</Field><Field Name=\"Darkness\">(?<darkness>.+)</Field><Field Name=\"Contrast\">(?<contrast>.+)</Field></Group></Group></Group></DevInfo>";
 
 		/// <summary>
 		/// Command request to set the printer localization
