@@ -74,7 +74,7 @@ public class HCDDevice : IAsyncDisposable
         // pattern was last set through WithPattern.
         if (Channel is UsbChannel)
         {
-            (Channel as UsbChannel)!.WithPattern(hcdResponsePattern);
+            Channel.WithPattern(hcdResponsePattern);
         }
 
         await Channel.SendAsync(hcdCommand);
@@ -242,9 +242,8 @@ public class HCDDevice : IAsyncDisposable
                 hcdResponse = await ExecuteHCDCommand(query, "<DevInfo Action=\"Calibration\" Status=\".+\"></DevInfo>", 60);
             }
 
-            // The double negation equals ValidateDevInfoResponse(hcdResponse). If connecting
-            // fails, the empty builder is validated instead.
-            return !HCDOperationHelper.ValidateDevInfoResponse(hcdResponse) == false;
+            // If connecting fails, the empty builder is validated instead.
+            return HCDOperationHelper.ValidateDevInfoResponse(hcdResponse);
         }
         catch (Exception ex)
         {
@@ -755,7 +754,6 @@ public class HCDDevice : IAsyncDisposable
             }
 
             var packetSize = HCDOperationHelper.CalculatePacketSize(hardwarePlatform, dataPacketSize);
-            var encoding = new ASCIIEncoding();
             var count = 1;
             // Example: a 10,000-byte file with a 4,096-byte packet size gives 3 packets, and the
             // last one is 1,808 bytes.
@@ -787,10 +785,9 @@ public class HCDDevice : IAsyncDisposable
                 var packetSequenceText = crc.ToString("X");
 
                 var headerString = string.Format(queryFormatSendPackage, count, ttlPackets, readSize, packetSequenceText);
-                var footerString = queryFormatPackageEnding;
                 
                 cancellationToken.ThrowIfCancellationRequested();
-                await sendPacket(writeBytes, headerString, footerString, pattern);
+                await sendPacket(writeBytes, headerString, queryFormatPackageEnding, pattern);
 
                 // When canCompleteProgress is false, progress is capped at 90 so the caller can
                 // report the remainder.
@@ -1128,7 +1125,6 @@ public class HCDDevice : IAsyncDisposable
                 var response = await ExecuteHCDCommand(query, pattern);
 
                 cancellationToken.ThrowIfCancellationRequested();
-                var timeout = string.Empty;
                 const string pattern2 = "<DevInfo Action=\"UpgradeResource\"><Message>(?<msg>.+)</Message></DevInfo>";
                 var result = Regex.Match(response.ToString(), pattern2, RegexOptions.Singleline).Groups["msg"].Value;
 
@@ -1433,8 +1429,6 @@ public class HCDDevice : IAsyncDisposable
 
             if (await ConnectHCD())
             {
-                var query1 = string.Empty;
-
                 var query2 =
                     $"<Group Name=\"Printer Settings\"><Group Name=\"System Settings\"><Group Name=\"General\"><Field Name=\"System Name\">{systemName}</Field></Group></Group></Group>";
                 query3 = string.Format(query3Format, query2);
