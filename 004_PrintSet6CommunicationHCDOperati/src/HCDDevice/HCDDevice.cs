@@ -276,15 +276,15 @@ public class HCDDevice : IAsyncDisposable
         var hcdResponse = new StringBuilder();
         try
         {
-            var stopTime = new Stopwatch();
-            stopTime.Start();
+            var stopwatch = new Stopwatch();
+            stopwatch.Start();
             if (await ConnectHCD())
             {
                 hcdResponse = await ExecuteHCDCommand(query, pattern, 60);
             }
 
-            stopTime.Stop();
-            Log.Debug($"Processed time for get config : {stopTime.ElapsedMilliseconds}");
+            stopwatch.Stop();
+            Log.Debug($"Processed time for get config : {stopwatch.ElapsedMilliseconds}");
 
             if (!HCDOperationHelper.ValidateDevInfoResponse(hcdResponse))
             {
@@ -308,8 +308,8 @@ public class HCDDevice : IAsyncDisposable
         var hcdResponse = new StringBuilder();
         try
         {
-            var stopTime = new Stopwatch();
-            stopTime.Start();
+            var stopwatch = new Stopwatch();
+            stopwatch.Start();
             if (await ConnectHCD())
             {
                 var queryString = string.Format("<DevInfo Action=\"SetConfig\">{0}</DevInfo>\n", query.ToString().Trim());
@@ -317,8 +317,8 @@ public class HCDDevice : IAsyncDisposable
                 hcdResponse = await ExecuteHCDCommand(queryString, "", 10);
             }
 
-            stopTime.Stop();
-            Log.Debug($"Processed time for set config : {stopTime.ElapsedMilliseconds}");
+            stopwatch.Stop();
+            Log.Debug($"Processed time for set config : {stopwatch.ElapsedMilliseconds}");
 
             if (!HCDOperationHelper.ValidateDevInfoResponse(hcdResponse))
             {
@@ -423,7 +423,7 @@ public class HCDDevice : IAsyncDisposable
         }
     }
 
-    public async Task<bool> ExportToUSB(CancellationToken cancellationToken, string Combinedquery)
+    public async Task<bool> ExportToUSB(CancellationToken cancellationToken, string combinedQuery)
     {
         try
         {
@@ -433,7 +433,7 @@ public class HCDDevice : IAsyncDisposable
                 return false; // Connection failed
             }
 
-            var query = $"<DevInfo Action=\"ExportOption\">{Combinedquery}</DevInfo>\n";
+            var query = $"<DevInfo Action=\"ExportOption\">{combinedQuery}</DevInfo>\n";
             const string pattern = "<DevInfo Action=\"ExportOption\" Status=\".+\"></DevInfo>";
             var hcdResponse = await ExecuteHCDCommand(query, pattern, 60);
 
@@ -560,11 +560,11 @@ public class HCDDevice : IAsyncDisposable
         bool isAlias = true)
     {
         var isFileTransferOk = false;
-        const string queryFormat1 = "<DevInfo Action=\"TransferFile\"><FilePath>" + "{0}" + "</FilePath></DevInfo>\n";
-        const string queryFormat2 = "<DevInfo Action=\"ACK_DATA\"></DevInfo>\n";
+        const string queryFormat = "<DevInfo Action=\"TransferFile\"><FilePath>" + "{0}" + "</FilePath></DevInfo>\n";
+        const string ackDataQuery = "<DevInfo Action=\"ACK_DATA\"></DevInfo>\n";
       
         var pattern = "<DevInfo Action=\"PACKET\" Sequence=\".+</DevInfo>";
-        const string pattern2 = "<DevInfo Action=\"RQ_DATA\" Status=\"OK\"></DevInfo>";
+        const string requestDataPattern = "<DevInfo Action=\"RQ_DATA\" Status=\"OK\"></DevInfo>";
         
         var totalIterations = 0;
         var allowedIterations = 10;
@@ -586,8 +586,8 @@ public class HCDDevice : IAsyncDisposable
                 _log.Error("Cannot connect to printer and unable to transfer file because of this");
                 return false;
             }
-            var query = queryFormat1.Replace("{0}", printerFilePath);
-            var response = await ExecuteHCDCommand(query, pattern2, 60);
+            var query = queryFormat.Replace("{0}", printerFilePath);
+            var response = await ExecuteHCDCommand(query, requestDataPattern, 60);
 
             if (HCDOperationHelper.ValidateDevInfoResponse(response) == false)
             {
@@ -595,14 +595,14 @@ public class HCDDevice : IAsyncDisposable
                 return false;
             }
 
-            query = queryFormat2;
+            query = ackDataQuery;
             // FileMode.Create truncates any existing local file, so a failed transfer never leaves
             // the old contents behind.
             using var writer = new BinaryWriter(File.Open(localFile, FileMode.Create));
             
             // Starts at int.MaxValue so the end condition cannot fire until the first packet has
             // reported its real total.
-            int ttlCnt = int.MaxValue;
+            int lastSequenceInSeries = int.MaxValue;
             int count = 1;
             var packetSize = 0;
 
@@ -613,7 +613,7 @@ public class HCDDevice : IAsyncDisposable
                 // pass sends the final ACK_PACKET with no response pattern and a one-second
                 // timeout. The empty pattern then ends the loop, and the transfer counts as
                 // complete. Example: with Total="3", this happens when count reaches 4.
-                if (count == (ttlCnt + 1))
+                if (count == (lastSequenceInSeries + 1))
                 {
                     pattern = Empty;
                     timeoutConstant = 1;
@@ -651,7 +651,7 @@ public class HCDDevice : IAsyncDisposable
                     var sequence = int.Parse(match.Groups["sequence"].Value);
                     var data = match.Groups["data"].Value;
                     var size = int.Parse(match.Groups["size"].Value);
-                    ttlCnt = int.Parse(match.Groups["total"].Value);
+                    lastSequenceInSeries = int.Parse(match.Groups["total"].Value);
                     var crc = int.Parse(match.Groups["crc"].Value, NumberStyles.HexNumber);
 
                     // ProcessPacket receives count and packetSize by reference. The end check
@@ -707,7 +707,7 @@ public class HCDDevice : IAsyncDisposable
         IProgress<int> progress, bool canCompleteProgress = true)
     {
         var hcdResponse = new HCDResponse();
-        var countOfBytesTransferred = 0;
+        var packetsSent = 0;
         var fileSize = 0L;
         var fileInfo = new FileInfo(pcFileName);
         var uploadResult = Empty;
@@ -738,9 +738,9 @@ public class HCDDevice : IAsyncDisposable
 
             var query = string.Format(queryFormatChecking, printerFilePath, fileSize);
             var response = await ExecuteHCDCommand(query, pattern);
-            const string pattern1 = "<DevInfo Action=\"ACK_DATA\" Status=\"(?<result>.+)\"></DevInfo>";
+            const string ackDataPattern = "<DevInfo Action=\"ACK_DATA\" Status=\"(?<result>.+)\"></DevInfo>";
 
-            uploadResult = HCDOperationHelper.MatchResponse(response.ToString(), pattern1, RegexOptions.Singleline)
+            uploadResult = HCDOperationHelper.MatchResponse(response.ToString(), ackDataPattern, RegexOptions.Singleline)
                 .Groups["result"].Value;
             hcdResponse.Message = uploadResult;
             // ERR003 is reported as out of memory. Any other status that is not OK returns with
@@ -758,7 +758,7 @@ public class HCDDevice : IAsyncDisposable
             // Example: a 10,000-byte file with a 4,096-byte packet size gives 3 packets, and the
             // last one is 1,808 bytes.
             var ttlPackets = (int)Math.Ceiling(fileInfo.Length / (double)packetSize);
-            long readTTL = 0;
+            long readOffset = 0;
             var readSize = packetSize;
             byte[]? writeBytes = null;
             _log.Debug($"Total TTL Packets to transfer: {ttlPackets}");
@@ -766,15 +766,15 @@ public class HCDDevice : IAsyncDisposable
             {
                 // Counts packets sent, including resends, so progress can rise while count stays
                 // the same.
-                countOfBytesTransferred++;
+                packetsSent++;
 
                 // The reader starts at packet count's offset, so a packet not yet acknowledged is
                 // sent again with its own bytes.
-                readTTL = (count - 1L) * packetSize;
-                reader.BaseStream.Position = readTTL;
+                readOffset = (count - 1L) * packetSize;
+                reader.BaseStream.Position = readOffset;
 
                 // Only the last packet is shortened to the bytes that remain.
-                if ((readTTL + packetSize) > fileSize) readSize = (int)(fileSize - readTTL);
+                if ((readOffset + packetSize) > fileSize) readSize = (int)(fileSize - readOffset);
                 writeBytes = new byte[readSize];
 
                 reader.ReadBytes(readSize).CopyTo(writeBytes, 0);
@@ -782,26 +782,26 @@ public class HCDDevice : IAsyncDisposable
                 var crc = HCDOperationHelper.CalculateCRC(writeBytes);
 
                 _log.Debug($"TTL Packets transferred: {count} out of {ttlPackets}");
-                var packetSequenceText = crc.ToString("X");
+                var crcText = crc.ToString("X");
 
-                var headerString = string.Format(queryFormatSendPackage, count, ttlPackets, readSize, packetSequenceText);
+                var headerString = string.Format(queryFormatSendPackage, count, ttlPackets, readSize, crcText);
                 
                 cancellationToken.ThrowIfCancellationRequested();
                 await sendPacket(writeBytes, headerString, queryFormatPackageEnding, pattern);
 
                 // When canCompleteProgress is false, progress is capped at 90 so the caller can
                 // report the remainder.
-                var divideNumber = canCompleteProgress ? 100 : 90;
-                var percentage = (int)((double)countOfBytesTransferred / ttlPackets * divideNumber);
+                var maxPercentage = canCompleteProgress ? 100 : 90;
+                var percentage = (int)((double)packetsSent / ttlPackets * maxPercentage);
 
                 progress?.Report(percentage);
                 cancellationToken.ThrowIfCancellationRequested();
-                var response1 = await Channel.ReadAsync(cancellationToken);
+                var ackResponse = await Channel.ReadAsync(cancellationToken);
 
-                if (response1 != null && response1.ToString().Contains("<DevInfo Action=\"ACK_PACKET\" " +
+                if (ackResponse != null && ackResponse.ToString().Contains("<DevInfo Action=\"ACK_PACKET\" " +
                                                                        "Status=\"OK\""))
                 {
-                    var match = Regex.Match(response1.ToString(), seqPattern, RegexOptions.Singleline);
+                    var match = Regex.Match(ackResponse.ToString(), seqPattern, RegexOptions.Singleline);
                     // A packet counts as accepted only when the acknowledged sequence matches.
                     // Otherwise the loop sends the same packet again.
                     if (int.Parse(match.Groups["sequence"].Value) == count)
@@ -810,7 +810,7 @@ public class HCDDevice : IAsyncDisposable
                     }
                 }
 
-                else if (response1 != null && response1.ToString().Contains
+                else if (ackResponse != null && ackResponse.ToString().Contains
                              ("<DevInfo Action=\"UploadFile\" Status=\"OK\"></DevInfo>") && count == ttlPackets)
                 {
                     hcdResponse.IsSuccess = true;
@@ -886,8 +886,8 @@ public class HCDDevice : IAsyncDisposable
                     await Channel.WithPattern(pattern).SendAsync(string.Format(queryFormat, type, printerFilePath));
                 }
                 var response = await Channel.ReadAsync(cancellationToken);
-                const string pattern2 = "<DevInfo Action=\"InstallFiles\" Status=\"(?<result>.+)\"></DevInfo>";
-                var result = Regex.Match(response.ToString(), pattern2, RegexOptions.Singleline).Groups["result"].Value;
+                const string resultPattern = "<DevInfo Action=\"InstallFiles\" Status=\"(?<result>.+)\"></DevInfo>";
+                var result = Regex.Match(response.ToString(), resultPattern, RegexOptions.Singleline).Groups["result"].Value;
                 hcdResponse.Message = result;
                 Log.Info("InstallFileOnPrinter file response: " + response);
                 cancellationToken.ThrowIfCancellationRequested();
@@ -935,8 +935,8 @@ public class HCDDevice : IAsyncDisposable
                 var response = await ExecuteHCDCommand(queryStr, pattern);
                 var result = Empty;
                 
-                const string pattern2 = "<DevInfo Action=\"InstallFiles\" Status=\"(?<result>.+)\"></DevInfo>";
-                result = Regex.Match(response.ToString(), pattern2, RegexOptions.Singleline).Groups["result"].Value;
+                const string resultPattern = "<DevInfo Action=\"InstallFiles\" Status=\"(?<result>.+)\"></DevInfo>";
+                result = Regex.Match(response.ToString(), resultPattern, RegexOptions.Singleline).Groups["result"].Value;
                 cancellationToken.ThrowIfCancellationRequested();
                 if (result.Equals("OK") == false)
                 {
@@ -978,8 +978,8 @@ public class HCDDevice : IAsyncDisposable
                 var response = await ExecuteHCDCommand(query, pattern);
                 var result = Empty;
                 
-                const string pattern2 = "<DevInfo Action=\"DeleteFiles\" Status=\"(?<result>.+)\"></DevInfo>";
-                result = Regex.Match(response.ToString(), pattern2, RegexOptions.Singleline).Groups["result"].Value;
+                const string resultPattern = "<DevInfo Action=\"DeleteFiles\" Status=\"(?<result>.+)\"></DevInfo>";
+                result = Regex.Match(response.ToString(), resultPattern, RegexOptions.Singleline).Groups["result"].Value;
                 Log.Info("Delete file response: " + response);
                 cancellationToken.ThrowIfCancellationRequested();
                 if (result.Equals("OK") == false)
@@ -1116,17 +1116,17 @@ public class HCDDevice : IAsyncDisposable
 
         try
         {
-            const string queryFormat1 = "<DevInfo Action=\"UpgradeResource\"><ResourceName>{0}</ResourceName><Path>{1}</Path></DevInfo>\n";
+            const string queryFormat = "<DevInfo Action=\"UpgradeResource\"><ResourceName>{0}</ResourceName><Path>{1}</Path></DevInfo>\n";
             const string pattern = "<DevInfo Action=\"UpgradeResource\".+</DevInfo>";
 
             if (await ConnectHCD())
             {
-                var query = string.Format(queryFormat1, resourceName, printerFilePath);
+                var query = string.Format(queryFormat, resourceName, printerFilePath);
                 var response = await ExecuteHCDCommand(query, pattern);
 
                 cancellationToken.ThrowIfCancellationRequested();
-                const string pattern2 = "<DevInfo Action=\"UpgradeResource\"><Message>(?<msg>.+)</Message></DevInfo>";
-                var result = Regex.Match(response.ToString(), pattern2, RegexOptions.Singleline).Groups["msg"].Value;
+                const string messagePattern = "<DevInfo Action=\"UpgradeResource\"><Message>(?<msg>.+)</Message></DevInfo>";
+                var result = Regex.Match(response.ToString(), messagePattern, RegexOptions.Singleline).Groups["msg"].Value;
 
                 // Success depends on this exact message text.
                 if (result == "Upgrading the resource")
@@ -1160,8 +1160,8 @@ public class HCDDevice : IAsyncDisposable
         var hcdResponse = new StringBuilder();
         try
         {
-            var stopTime = new Stopwatch();
-            stopTime.Start();
+            var stopwatch = new Stopwatch();
+            stopwatch.Start();
             
             if (await ConnectHCD())
             {
@@ -1175,8 +1175,8 @@ public class HCDDevice : IAsyncDisposable
                 throw new Exception("Unable to get device schema info");
             }
             
-            stopTime.Stop();
-            Log.Debug($"Processed time for get device schema : {stopTime.ElapsedMilliseconds}");
+            stopwatch.Stop();
+            Log.Debug($"Processed time for get device schema : {stopwatch.ElapsedMilliseconds}");
             
             HCDOperationHelper.WriteToFileToTempFile(FileInfoType.DeviceSchemaDefinitions, hcdResponse);
 
@@ -1200,13 +1200,13 @@ public class HCDDevice : IAsyncDisposable
     {
         try
         {
-            const string queryFormat = "<DevInfo Action=\"SYSTEMINFO\"></DevInfo>\n";
+            const string query = "<DevInfo Action=\"SYSTEMINFO\"></DevInfo>\n";
 
             const string pattern = "<DevInfo Action=\"SYSTEMINFO\" Status=\"OK\">.+</DevInfo>";
 
-            const string memPattern = "<DevInfo Action=\"GETMEMORYINFO\"></DevInfo>\n";
+            const string memoryInfoQuery = "<DevInfo Action=\"GETMEMORYINFO\"></DevInfo>\n";
 
-            const string memPattern1 = "<DevInfo Action=\"GETMEMORYINFO\" Status=\"OK\">.+</DevInfo>";
+            const string memoryInfoPattern = "<DevInfo Action=\"GETMEMORYINFO\" Status=\"OK\">.+</DevInfo>";
 
             var systemInfoResponse = new StringBuilder();
 
@@ -1217,7 +1217,7 @@ public class HCDDevice : IAsyncDisposable
             }
 
             
-            systemInfoResponse = await ExecuteHCDCommand(queryFormat, pattern);
+            systemInfoResponse = await ExecuteHCDCommand(query, pattern);
 
             if (!HCDOperationHelper.ValidateDevInfoResponse(systemInfoResponse))
             {
@@ -1229,7 +1229,7 @@ public class HCDDevice : IAsyncDisposable
             // valid. Otherwise the system info is kept as it is.
             if (HCDOperationHelper.CanCheckMemoryInfo(systemInfoResponse))
             {
-                memoryResponse = await ExecuteHCDCommand(memPattern, memPattern1);
+                memoryResponse = await ExecuteHCDCommand(memoryInfoQuery, memoryInfoPattern);
 
                 if (HCDOperationHelper.ValidateDevInfoResponse(memoryResponse))
                 {
@@ -1300,8 +1300,8 @@ public class HCDDevice : IAsyncDisposable
             {
 
                 var option = "\"Start\"";
-                var queryFormat = string.Format("<DevInfo Action=\"PrintQualityWizard\" Option={0}></DevInfo>\n", option);
-                var response = await ExecuteHCDCommand(queryFormat, "<DevInfo Action=\"PrintQualityWizard\".+></DevInfo>");
+                var query = string.Format("<DevInfo Action=\"PrintQualityWizard\" Option={0}></DevInfo>\n", option);
+                var response = await ExecuteHCDCommand(query, "<DevInfo Action=\"PrintQualityWizard\".+></DevInfo>");
 
                 if (!HCDOperationHelper.ValidateTestLabelResponse(response))
                 {
@@ -1332,8 +1332,8 @@ public class HCDDevice : IAsyncDisposable
         try
         {
             var option = $"\"Cont\" Selected=\"{labelNumber}\"";
-            var queryFormat = string.Format("<DevInfo Action=\"PrintQualityWizard\" Option={0}></DevInfo>\n", option);
-            var response = await ExecuteHCDCommand(queryFormat, "<DevInfo Action=\"PrintQualityWizard\".+></DevInfo>");
+            var query = string.Format("<DevInfo Action=\"PrintQualityWizard\" Option={0}></DevInfo>\n", option);
+            var response = await ExecuteHCDCommand(query, "<DevInfo Action=\"PrintQualityWizard\".+></DevInfo>");
 
             if (!HCDOperationHelper.ValidateTestLabelResponse(response))
             {
@@ -1357,14 +1357,14 @@ public class HCDDevice : IAsyncDisposable
     /// </summary>
     public async Task<bool> StopTestLabel(int labelNumber)
     {
-        var response = false;
+        var result = false;
         try
         {
             var option = $"\"Stop\" Selected=\"{labelNumber}\"";
-            var queryFormat = string.Format("<DevInfo Action=\"PrintQualityWizard\" Option={0}></DevInfo>\n", option);
-            await ExecuteHCDCommand(queryFormat, "<DevInfo Action=\"PrintQualityWizard\".+></DevInfo>");
+            var query = string.Format("<DevInfo Action=\"PrintQualityWizard\" Option={0}></DevInfo>\n", option);
+            await ExecuteHCDCommand(query, "<DevInfo Action=\"PrintQualityWizard\".+></DevInfo>");
 
-            response = true;
+            result = true;
         }
         catch (Exception ex)
         {
@@ -1372,7 +1372,7 @@ public class HCDDevice : IAsyncDisposable
             Log.Error(ex);
         }
 
-        return response;
+        return result;
     }
 
     public async Task<bool> SetLocalizationLanguage(CancellationToken cancellationToken, string language)
@@ -1419,22 +1419,22 @@ public class HCDDevice : IAsyncDisposable
     {
         try
         {
-            const string pattern = "<DevInfo Action=\"SetConfig\" Status=\"OK\"></DevInfo>";
-            const string pattern1 =
+            const string goodResponsePattern = "<DevInfo Action=\"SetConfig\" Status=\"OK\"></DevInfo>";
+            const string responsePattern =
                 "<DevInfo Action=\"SetConfig\" Status=\".+\"></DevInfo>";
-            const string query3Format =
+            const string queryFormat =
                 "<DevInfo Action=\"SetConfig\">{0}</DevInfo>\n";
 
-            string query3;
+            string query;
 
             if (await ConnectHCD())
             {
-                var query2 =
+                var systemNameSetting =
                     $"<Group Name=\"Printer Settings\"><Group Name=\"System Settings\"><Group Name=\"General\"><Field Name=\"System Name\">{systemName}</Field></Group></Group></Group>";
-                query3 = string.Format(query3Format, query2);
-                var response = await ExecuteHCDCommand(query3, pattern1);
+                query = string.Format(queryFormat, systemNameSetting);
+                var response = await ExecuteHCDCommand(query, responsePattern);
                 cancellationToken.ThrowIfCancellationRequested();
-                if (!Regex.Match(response.ToString(), pattern, RegexOptions.Singleline).Success)
+                if (!Regex.Match(response.ToString(), goodResponsePattern, RegexOptions.Singleline).Success)
                 {
                     return false;
                 }
