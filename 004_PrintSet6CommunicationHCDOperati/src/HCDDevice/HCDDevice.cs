@@ -568,7 +568,7 @@ public class HCDDevice : IAsyncDisposable
         
         var totalIterations = 0;
         var allowedIterations = 10;
-        var timeoutConstant = 10;
+        var timeout = 10;
         var validationStatus = Empty;
 
         const string packetPattern =
@@ -616,7 +616,7 @@ public class HCDDevice : IAsyncDisposable
                 if (count == (lastSequenceInSeries + 1))
                 {
                     pattern = Empty;
-                    timeoutConstant = 1;
+                    timeout = 1;
                     isFileTransferOk = true;
                 }
                 await Channel.WithPattern(pattern).SendAsync(query);
@@ -627,7 +627,7 @@ public class HCDDevice : IAsyncDisposable
                 }
                 else
                 {
-                    response = await Channel.ReadAsync(cancellationToken, timeoutConstant);
+                    response = await Channel.ReadAsync(cancellationToken, timeout);
                     // A null read triggers an end-session, a disconnect and a fresh connect. The
                     // loop then goes on with the same query, so the last request or
                     // acknowledgement is sent again on the new connection.

@@ -131,8 +131,8 @@ namespace PrintSet6.Communication.HCDOperation.Helper
         /// </summary>
         public static ushort CrcCCITT(string data)
         {
-            var asciiChars = new ASCIIEncoding();
-            byte[] writeBytes = asciiChars.GetBytes(data);
+            var asciiEncoding = new ASCIIEncoding();
+            byte[] writeBytes = asciiEncoding.GetBytes(data);
             return CrcCCITT16(writeBytes);
         }
 
