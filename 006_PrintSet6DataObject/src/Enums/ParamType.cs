@@ -10,12 +10,6 @@ namespace PrintSet6.Data.Object.Enums
     /// </summary>
     public enum ParamType
     {
-        /// <summary>
-        /// Member order does not follow the path order. For example, PortNumber and
-        /// SecureCommunication sit among the wireless IPv4 entries although their path is under
-        /// Network Services. Code that relies on numeric values must not assume the members are
-        /// grouped by path.
-        /// </summary>
         [Description("Printer Settings,Communications,Wireless 802.11,General,Band")]
         Band,
 
@@ -61,11 +55,6 @@ namespace PrintSet6.Data.Object.Enums
         [Description("Printer Settings,Communications,Wireless 802.11,Security,Network Key 4")]
         NetworkKey4,
 
-        /// <summary>
-        /// The path ends in "User Name", the same text a setting in another section may use. The
-        /// Wireless suffix in the member name keeps these apart, while the full path keeps the
-        /// lookup unique.
-        /// </summary>
         [Description("Printer Settings,Communications,Wireless 802.11,Security,User Name")]
         UserNameWireless,
 
@@ -144,10 +133,6 @@ namespace PrintSet6.Data.Object.Enums
         [Description("Printer Settings,Communications,Wireless 802.11,Security,Mixed Mode (Group=TKIP)")]
         MixedMode,
 
-        /// <summary>
-        /// IPv4 and IPv6 paths add one level below Network, so these paths have one more segment
-        /// than the General and Security ones.
-        /// </summary>
         [Description("Printer Settings,Communications,Wireless 802.11,Network,IPv4,IP Assignment Method")]
         IPAssignmentMethodWirelessIPv4,
 
@@ -172,10 +157,6 @@ namespace PrintSet6.Data.Object.Enums
         [Description("Printer Settings,Communications,Wireless 802.11,Network,IPv6,IP Address")]
         IPAddressWirelessIPv6,
 
-        /// <summary>
-        /// The Ethernet paths have no Network segment, so they are one level shallower than the
-        /// wireless IP paths.
-        /// </summary>
         [Description("Printer Settings,Communications,Ethernet,IPv4,IP Address")]
         IPAddressEthernetIPV4, 
 

@@ -2,10 +2,6 @@ namespace PrintSet6.Data.Object.Enums
 {
     using System.ComponentModel;
 
-    /// <summary>
-    /// The Option comments give each member's default numeric value. Inserting or reordering
-    /// members changes the values of those that follow.
-    /// </summary>
     public enum ScanType
     {
         // Option 0

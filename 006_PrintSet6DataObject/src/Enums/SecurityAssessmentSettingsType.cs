@@ -3,11 +3,6 @@ using System.ComponentModel;
 
 namespace PrintSet6.Data.Object.Enums
 {
-    /// <summary>
-    /// Members carry a LocalizedDescription for a display label, a Description for a settings path,
-    /// or both. FirmwareVersion, Service and SecureCommunication have no path. FTP, SSH, Telnet and
-    /// TimeServer have no localized label.
-    /// </summary>
     public enum SecurityAssessmentSettingsType
     {
         [LocalizedDescription("Wizard_Label_FirmwareVer")]
@@ -33,9 +28,6 @@ namespace PrintSet6.Data.Object.Enums
         [LocalizedDescription("Menu_Access_Text")]
         [Description("Printer Settings,System Settings,Display,Menu Access")]
         MenuAccess,
-        /// <summary>
-        /// Service has only a label, while the following service entries have only paths.
-        /// </summary>
         [LocalizedDescription("Services_Text")]
         Service,
         [Description("Printer Settings,System Settings,Manage Services,FTP")]

@@ -21,9 +21,6 @@ public class AdvancedScanRuleModel : ModelBase
 
     #region Properties
 
-    /// <summary>
-    /// Setters raise PropertyChanged even when the value is unchanged.
-    /// </summary>
     public Guid Id
     {
         get => _id;
@@ -64,8 +61,6 @@ public class AdvancedScanRuleModel : ModelBase
 
     public string ScanTypeDescription
     {
-        // The getter always reads the enum description and ignores _scanTypeDescription, so the
-        // setter only raises a notification.
         get => EnumHelper.GetDescription(SelectedScanType);
         set
         {
@@ -75,10 +70,6 @@ public class AdvancedScanRuleModel : ModelBase
         }
     }
 
-    /// <summary>
-    /// Kept as raw strings; nothing here checks that IpRangeFrom is at or below IpRangeTo or that
-    /// either one is a valid address.
-    /// </summary>
     public string IpRangeTo
     {
         get => _ipRangeTo;

@@ -29,10 +29,6 @@ namespace PrintSet6.Data.Object.Wpf
         /// </summary>
         public object Type { get; set; }
 
-        /// <summary>
-        /// Only IsEnabled notifies; changes to Name, IsFirstItem and Type are not pushed to
-        /// bindings.
-        /// </summary>
         public bool IsEnabled { get => isEnabled; set { isEnabled = value; OnPropertyChanged("IsEnabled"); } }
 
         #endregion

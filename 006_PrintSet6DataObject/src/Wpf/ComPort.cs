@@ -14,9 +14,6 @@ public class ComPort : ModelBase
     #endregion
 
     #region Properties
-    /// <summary>
-    /// Setters notify unconditionally so the port list redraws when ports are rescanned.
-    /// </summary>
     public string PortName
     {
         get => _portName;

@@ -1,8 +1,5 @@
 namespace PrintSet6.Data.Object.Wpf
 {
-    /// <summary>
-    /// Numbering starts at 1, so the default value 0 matches no member.
-    /// </summary>
     public enum FontCategory
     {
         Computer = 1,

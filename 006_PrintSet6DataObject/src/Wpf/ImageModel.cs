@@ -10,10 +10,6 @@ namespace PrintSet6.Data.Object.Wpf
     {
         #region Properties
 
-        /// <summary>
-        /// Only IsChecked raises PropertyChanged; changes to Status and the other plain properties
-        /// are not seen by bindings.
-        /// </summary>
         bool isChecked;
         public ICommand SelectedCheckbox { get; set; }
 
@@ -37,7 +33,6 @@ namespace PrintSet6.Data.Object.Wpf
         ///     选中状态
         /// </summary>
         public bool IsChecked { get => isChecked;
-            // Raises the notification on every set, including when the value does not change.
             set {  isChecked = value;
                 OnPropertyChanged("IsChecked");
             }

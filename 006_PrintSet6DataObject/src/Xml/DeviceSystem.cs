@@ -11,10 +11,6 @@ public class DeviceSystem
     [XmlElement("RootGroup")]
     public RootGroup RootGroup { get; set; }
 
-    /// <summary>
-    /// XmlArray plus XmlArrayItem produces a Devices wrapper element containing one Device element
-    /// per entry.
-    /// </summary>
     [XmlArray("Devices")]
     [XmlArrayItem("Device")]
     public List<Device>? Devices { get; set; }

@@ -27,10 +27,6 @@ public class PrintSet
     [XmlAttribute(AttributeName = "FileFormat")]
     public string FileFormat { get; set; }
 
-    /// <summary>
-    /// A missing element leaves this null after deserialization; the same holds for every element
-    /// property below.
-    /// </summary>
     [XmlElement(ElementName = "State")] public State State { get; set; }
 
     [XmlElement(ElementName = "SystemInfo")]
@@ -109,9 +105,6 @@ public class SystemInfo
     [XmlElement(ElementName = "CommandLanguage")]
     public string CommandLanguage { get; set; }
 
-    /// <summary>
-    /// Parsed with int.Parse in Read, so a non-numeric value makes Read return false.
-    /// </summary>
     [XmlElement(ElementName = "PrintHeadResolution")]
     public int PrintHeadResolution { get; set; }
 
@@ -166,9 +159,6 @@ public class SystemInfo
     [XmlElement(ElementName = "WifiMACAddress")]
     public string WifiMACAddress { get; set; }
 
-    /// <summary>
-    /// Also parsed with int.Parse in Read; a missing tag yields 0.
-    /// </summary>
     [XmlElement(ElementName = "DataPacketSize")]
     public int DataPacketSize { get; set; }
 
@@ -203,23 +193,16 @@ public class SystemInfo
         var result = true;
 
         var typeInfo = typeof(SystemInfo);
-        // Reflection covers every public property, so a new property is picked up automatically
-        // once its tag name in the text equals the C# property name rather than the XmlElement
-        // name.
         foreach (var prop in typeInfo.GetProperties())
             try
             {
                 var propName = prop.Name;
-                // The greedy .* with no Singleline option matches only within one line and, when a
-                // tag repeats on that line, runs to its last closing tag.
                 var pattern = "<" + propName + ">(?<value>.*)</" + propName + ">";
 
                 var regexMatch = Regex.Match(str, pattern);
                 if (regexMatch.Success)
                 {
                     var value = regexMatch.Groups["value"].Value.Trim();
-                    // Only int, long and bool are converted; any other non-string property type
-                    // would throw in SetValue and be counted as a failure.
                     if (prop.PropertyType == typeof(int))
                         prop.SetValue(this, int.Parse(value));
                     else if (prop.PropertyType == typeof(long))
@@ -231,8 +214,6 @@ public class SystemInfo
                 }
                 else
                 {
-                    // A missing tag resets the property to 0, false or an empty string, so an
-                    // earlier value is never kept across calls.
                     if (prop.PropertyType == typeof(int))
                         prop.SetValue(this, 0);
                     else if (prop.PropertyType == typeof(long))
@@ -245,8 +226,6 @@ public class SystemInfo
             }
             catch
             {
-                // A parse failure such as int.Parse on "abc" leaves that property at its previous
-                // value and moves on to the next one.
                 result = false;
             }
 
@@ -265,9 +244,6 @@ public class ConnectionInfo
     [XmlAttribute(AttributeName = "IPAddress")]
     public string IPAddress { get; set; }
 
-    /// <summary>
-    /// An XML attribute that is absent leaves 0 after deserialization.
-    /// </summary>
     [XmlAttribute(AttributeName = "Port")] public int Port { get; set; }
 
     /// <summary>
@@ -298,9 +274,6 @@ public class ConnectionInfo
     [XmlAttribute(AttributeName = "VidPid")]
     public string VidPid { get; set; }
 
-    /// <summary>
-    /// XmlSerializer expects the attribute as "true" or "false"; other text fails deserialization.
-    /// </summary>
     [XmlAttribute(AttributeName = "Secure")]
     public bool Secure { get; set; }
 

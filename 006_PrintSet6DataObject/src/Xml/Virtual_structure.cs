@@ -7,10 +7,6 @@ namespace PrintSet6.Data.Object.Xml;
 /// </summary>
 public class Config
 {
-    /// <summary>
-    /// These Fonts and Images belong to the virtual structure and are independent of the top-level
-    /// ones in PrintSet.
-    /// </summary>
     [XmlElement(ElementName = "Parameters")]
     public Parameters Parameters { get; set; }
 
@@ -21,18 +17,12 @@ public class Config
 
 public class Parameters
 {
-    /// <summary>
-    /// Each Parameter element repeats directly under Parameters with no extra wrapper element.
-    /// </summary>
     [XmlElement(ElementName = "Parameter")]
     public List<Parameter> ParameterList { get; set; }
 }
 
 public class Fonts
 {
-    /// <summary>
-    /// An empty Fonts element deserializes with this list null rather than empty.
-    /// </summary>
     [XmlElement(ElementName = "Font")] public List<Font> FontList { get; set; }
 }
 
@@ -119,9 +109,6 @@ public class Font
 
 public class Images
 {
-    /// <summary>
-    /// Each Image element repeats directly under Images; the list is null when there are none.
-    /// </summary>
     [XmlElement(ElementName = "Image")] public List<Image> ImageList { get; set; }
 }
 
@@ -149,9 +136,6 @@ public class Image
     [XmlAttribute(AttributeName = "Location")]
     public string Location { get; set; }
 
-    /// <summary>
-    /// Serialized as an attribute with "true" or "false"; an absent attribute gives false.
-    /// </summary>
     [XmlAttribute(AttributeName = "RemoveFromPrinter")]
     public bool RemoveFromPrinter { get; set; }
 }
@@ -171,9 +155,6 @@ public class PreParser : IFile
     [XmlAttribute(AttributeName = "FilePath")]
     public string FilePath { get; set; }
 
-    /// <summary>
-    /// Size is an int, so a file larger than int.MaxValue bytes cannot be represented.
-    /// </summary>
     [XmlAttribute(AttributeName = "Size")] public int Size { get; set; }
 
     [XmlAttribute(AttributeName = "Location")]
