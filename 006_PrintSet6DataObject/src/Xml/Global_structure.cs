@@ -188,7 +188,7 @@ public class SystemInfo
     /// &lt;PrintHeadResolution&gt;300&lt;/PrintHeadResolution&gt; sets 300. Returns false if any
     /// single property failed to parse, but the remaining properties are still processed.
     /// </summary>
-    public bool Read(string str)
+    public bool Read(string text)
     {
         var result = true;
 
@@ -199,7 +199,7 @@ public class SystemInfo
                 var propName = prop.Name;
                 var pattern = "<" + propName + ">(?<value>.*)</" + propName + ">";
 
-                var regexMatch = Regex.Match(str, pattern);
+                var regexMatch = Regex.Match(text, pattern);
                 if (regexMatch.Success)
                 {
                     var value = regexMatch.Groups["value"].Value.Trim();
