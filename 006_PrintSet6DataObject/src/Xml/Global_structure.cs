@@ -192,8 +192,7 @@ public class SystemInfo
     {
         var result = true;
 
-        var typeInfo = typeof(SystemInfo);
-        foreach (var prop in typeInfo.GetProperties())
+        foreach (var prop in typeof(SystemInfo).GetProperties())
             try
             {
                 var propName = prop.Name;
