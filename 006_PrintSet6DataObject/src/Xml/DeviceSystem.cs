@@ -29,7 +29,7 @@ public class RootGroup
     public List<DeviceRef>? DeviceRefs { get; set; }
 
     [XmlElement("Group")]
-    public List<DeviceGroup>? DevicesGroup { get; set; }
+    public List<DeviceGroup>? DeviceGroups { get; set; }
 }
 
 public class DeviceRef
