@@ -6,7 +6,7 @@ namespace PrintSet6.Data.Object.Interface
     public interface IFile
     {
         /// <summary>
-        /// Used to store data type
+        /// Used to store the file path
         /// </summary>
         string FilePath { get; }
         /// <summary>
