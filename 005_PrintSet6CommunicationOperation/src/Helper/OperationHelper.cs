@@ -77,17 +77,17 @@ namespace PrintSet6.Communication.Operation.Helper
         {
             // Empty items are skipped, so "a,,b" gives two Option elements and "" gives none,
             // leaving {0} in cmd filled with an empty string.
-            var strArray = queryString.Split(separator: ',');
-            var empty = string.Empty;
-            for (var index = 0; index < strArray.Length; ++index)
+            var items = queryString.Split(separator: ',');
+            var options = string.Empty;
+            for (var index = 0; index < items.Length; ++index)
             {
-                if (strArray[index] != string.Empty)
-                    empty = empty + "<Option>" + strArray[index] + "</Option>";
+                if (items[index] != string.Empty)
+                    options = options + "<Option>" + items[index] + "</Option>";
             }
 
             // cmd must hold a {0} placeholder and no other unescaped braces, or string.Format
             // throws FormatException.
-            return string.Format(format: cmd, args: empty);
+            return string.Format(format: cmd, args: options);
         }
 
         /// <summary>
@@ -118,14 +118,13 @@ namespace PrintSet6.Communication.Operation.Helper
         /// <summary>
         /// Matches the response.
         /// </summary>
-        /// <param name="patternOne">The pattern one.</param>
-        /// <param name="patternTwo">The pattern two.</param>
+        /// <param name="input">The text searched.</param>
+        /// <param name="pattern">The regular expression.</param>
         /// <param name="regexOptions">The regex options.</param>
         /// <returns></returns>
-        public static Match MatchResponse(string patternOne, string patternTwo, RegexOptions regexOptions)
+        public static Match MatchResponse(string input, string pattern, RegexOptions regexOptions)
         {
-            // patternOne is the text searched and patternTwo is the regex, despite the names.
-            return Regex.Match(input: patternOne, pattern: patternTwo, options: regexOptions);
+            return Regex.Match(input: input, pattern: pattern, options: regexOptions);
         }
 
         /// <summary>
@@ -136,17 +135,17 @@ namespace PrintSet6.Communication.Operation.Helper
         /// <returns></returns>
         public static int GetPrinterLabelOption(StringBuilder testLabelResponse, string responsePattern)
         {
-            var stringBuilderResponse = testLabelResponse.ToString();
+            var response = testLabelResponse.ToString();
             var result = 0;
             // Groups["result"] returns an empty value when nothing matches or the pattern has no
             // such group, and that leads to 0 below.
-            var startResult = MatchResponse(patternOne: stringBuilderResponse, patternTwo: responsePattern, regexOptions: RegexOptions.Singleline).Groups[groupname: "result"].Value;
+            var attributes = MatchResponse(input: response, pattern: responsePattern, regexOptions: RegexOptions.Singleline).Groups[groupname: "result"].Value;
             // Only text of the form Select="n" is read; anything else leaves the option at 0.
-            if (startResult.Trim().StartsWith(value: "Select="))
+            if (attributes.Trim().StartsWith(value: "Select="))
             {
                 // Select="3" becomes 3; Convert.ToInt32 throws FormatException on a value that is
                 // not a number.
-                result = Convert.ToInt32(value: startResult.Trim().Replace(oldValue: "Select=", newValue: "").Replace(oldValue: "\"", newValue: ""));
+                result = Convert.ToInt32(value: attributes.Trim().Replace(oldValue: "Select=", newValue: "").Replace(oldValue: "\"", newValue: ""));
             }
 
             return result;
@@ -249,7 +248,7 @@ namespace PrintSet6.Communication.Operation.Helper
         /// <returns></returns>
         public static string ProcessPacket(string printerFileName, System.IO.BinaryWriter writer, Match match, ref int count, ref int packetSize, string data, int size, int crc)
         {
-            var destClass = "ERROR";
+            var status = "ERROR";
             // The last three characters of the name choose the decoding, so names shorter than
             // three characters throw; "logo.png" gives "png".
             var fileExt = printerFileName.Substring(startIndex: printerFileName.Length - 3);
@@ -260,7 +259,7 @@ namespace PrintSet6.Communication.Operation.Helper
                 var decode = Convert.FromBase64String(s: data);
                 if (decode is not null && ValidatePacket(data: decode, size: size, crc: crc))
                 {
-                    destClass = WritePacketData(writer: writer, data: (byte[])decode, count: ref count, packetSize: ref packetSize, size: size);
+                    status = WritePacketData(writer: writer, data: (byte[])decode, count: ref count, packetSize: ref packetSize, size: size);
                 }
             }
             else
@@ -268,12 +267,12 @@ namespace PrintSet6.Communication.Operation.Helper
                 // Other files are checked and written as their UTF-8 bytes, so size and crc must
                 // be counted in UTF-8 bytes, not characters.
                 if (ValidatePacket(data: data, size: size, crc: crc))
-                    destClass = WritePacketData(writer: writer, data: System.Text.Encoding.UTF8.GetBytes(s: data), count: ref count, packetSize: ref packetSize, size: size);
+                    status = WritePacketData(writer: writer, data: System.Text.Encoding.UTF8.GetBytes(s: data), count: ref count, packetSize: ref packetSize, size: size);
             }
 
             // Returns "OK" only when the packet was written; otherwise "ERROR" and the writer is
             // left untouched.
-            return destClass;
+            return status;
         }
 
         /// <summary>
@@ -335,15 +334,15 @@ namespace PrintSet6.Communication.Operation.Helper
                 packetSize = size;
             // Packet n starts at (n-1)*packetSize; with a stride of 4096, packet 3 starts at byte
             // 8192.
-            var num = (count - 1) * packetSize;
+            var offset = (count - 1) * packetSize;
             // Whole packets of zeros are written until the stream reaches or passes the target
             // offset.
-            while (num > writer.BaseStream.Position)
+            while (offset > writer.BaseStream.Position)
                 writer.Write(buffer: new byte[packetSize], index: 0, count: packetSize);
             // If the zero fill overshot, or an earlier packet is being resent, the position is
             // moved back to the exact offset.
-            if (num != writer.BaseStream.Position)
-                writer.BaseStream.Position = num;
+            if (offset != writer.BaseStream.Position)
+                writer.BaseStream.Position = offset;
             // Writes exactly size bytes; data shorter than size throws ArgumentException.
             writer.Write(buffer: data, index: 0, count: size);
             ++count;
