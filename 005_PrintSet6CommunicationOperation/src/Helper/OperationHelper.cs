@@ -259,7 +259,7 @@ namespace PrintSet6.Communication.Operation.Helper
                 var decode = Convert.FromBase64String(s: data);
                 if (decode is not null && ValidatePacket(data: decode, size: size, crc: crc))
                 {
-                    status = WritePacketData(writer: writer, data: (byte[])decode, count: ref count, packetSize: ref packetSize, size: size);
+                    status = WritePacketData(writer: writer, data: decode, count: ref count, packetSize: ref packetSize, size: size);
                 }
             }
             else
@@ -287,20 +287,20 @@ namespace PrintSet6.Communication.Operation.Helper
             // A shorter packet fails; a longer one is checked on its first size bytes.
             if (data.Length != size)
             {
-                _log.Debug(message: $"TransferFile: Data packet size mismatch. Expected {(object)size}, got {(object)data.Length}.");
+                _log.Debug(message: $"TransferFile: Data packet size mismatch. Expected {size}, got {data.Length}.");
                 // WritePacketData writes only the first size bytes of a packet longer than
                 // expected, so the CRC is checked on them.
                 if (data.Length > size)
                 {
                     _log.Debug(message: "TransferFile: Data packet was longer than expected");
-                    return crc == (uint)CrcCCITT(data: data[..size]);
+                    return crc == CrcCCITT(data: data[..size]);
                 }
             }
             else
             {
                 // crc is compared as a signed int against the uint checksum, so they match only
                 // while the checksum fits in a non-negative int.
-                if (crc == (uint)CrcCCITT(data: data)) return true;
+                if (crc == CrcCCITT(data: data)) return true;
                 _log.Debug(message: "TransferFile: CRC error!");
             }
 
