@@ -154,9 +154,9 @@ namespace PrintSet6.Communication.Operation
 
             //  authenticate
             await _channel.SendAsync(userAuthenticationQuery);
-            var authResponse1 = await _channel.ReadAsync(CancellationToken.None, 10);
+            var authResponse = await _channel.ReadAsync(CancellationToken.None, 10);
 
-            return OperationHelper.MatchResponse(authResponse1.ToString(),
+            return OperationHelper.MatchResponse(authResponse.ToString(),
                     "<DevInfo Action=\"UserAuthentication\" Status=\"OK\"></DevInfo>",
                     RegexOptions.Singleline).Success;
         }
@@ -664,8 +664,8 @@ namespace PrintSet6.Communication.Operation
                 connected = await EnsureChannelConnectedAndAuthenticated();
                 if (connected)
                 {
-                    var q = $"<DevInfo Action=\"SetConfig\">{query.ToString().Trim()}</DevInfo>\n";
-                    await _channel.SendAsync(q);
+                    var request = $"<DevInfo Action=\"SetConfig\">{query.ToString().Trim()}</DevInfo>\n";
+                    await _channel.SendAsync(request);
                     var response = await _channel.ReadAsync(CancellationToken.None, 10);
                     if (!OperationHelper.ValidateDevInfoResponse(response))
                     {
@@ -819,7 +819,7 @@ namespace PrintSet6.Communication.Operation
         public async Task<string> UpgradeFWResourceAsync(CancellationToken cancellationToken)
         {
             string path = string.Empty;
-            var responsePattern1 = @"<DevInfo Action=""UpgradeResource"" Status=""OK""><Path>(?<result>.+)</Path></DevInfo>";
+            var pathPattern = @"<DevInfo Action=""UpgradeResource"" Status=""OK""><Path>(?<result>.+)</Path></DevInfo>";
             try
             {
                 cancellationToken.ThrowIfCancellationRequested();
@@ -829,7 +829,7 @@ namespace PrintSet6.Communication.Operation
                     await _channel.SendAsync("<DevInfo Action=\"UpgradeResource\"><ResourceName>Prepare</ResourceName></DevInfo>\n");
                     var response = await _channel.ReadAsync(cancellationToken);
 
-                    var matches = Regex.Match(response.ToString(), responsePattern1, RegexOptions.Singleline);
+                    var matches = Regex.Match(response.ToString(), pathPattern, RegexOptions.Singleline);
                     path = matches.Groups["result"].Value;
 
                     cancellationToken.ThrowIfCancellationRequested();
@@ -861,11 +861,11 @@ namespace PrintSet6.Communication.Operation
             string printerFilePath, string hardwarePlatform, string dataPacketSize, IProgress<int> progress,
             bool canCompleteProgress = true, bool skipEnsure = false, bool skipFinally = false)
         {
-            var countOfBytesTransferred = 0;
+            var packetsSent = 0;
             var status = false;
             long fileSize = 0;
-            var fi = new FileInfo(pcFileName);
-            var status1 = string.Empty;
+            var fileInfo = new FileInfo(pcFileName);
+            var ackDataStatus = string.Empty;
 
             cancellationToken.ThrowIfCancellationRequested();
 
@@ -878,7 +878,7 @@ namespace PrintSet6.Communication.Operation
                     if (skipEnsure || await EnsureChannelConnectedAndAuthenticated())
                     {
                         //get file size
-                        fileSize = fi.Length;
+                        fileSize = fileInfo.Length;
 
                         //send upload file query
                         var query =
@@ -898,12 +898,12 @@ namespace PrintSet6.Communication.Operation
                         var matches = OperationHelper.MatchResponse(response.ToString(),
                             "<DevInfo Action=\"ACK_DATA\" Status=\"(?<result>.+)\"></DevInfo>", RegexOptions.Singleline);
 
-                        status1 = matches.Groups["result"].Value;
+                        ackDataStatus = matches.Groups["result"].Value;
 
                         // Any status other than OK stops the upload before a single packet is
                         // sent. The reader is closed by the using block, and the channel is
                         // cleaned up unless skipFinally is set.
-                        if (!status1.Equals("OK"))
+                        if (!ackDataStatus.Equals("OK"))
                         {
                             _log.ErrorFormat(@"UploadFile error. PCFileName: " + pcFileName);
                             return false;
@@ -919,26 +919,26 @@ namespace PrintSet6.Communication.Operation
 
                         // The packet count is the ceiling of file size over packet size. An empty
                         // file gives 0 packets, so the loop never runs and status stays false.
-                        var ttlPackets = (int)Math.Ceiling((double)fi.Length / packetSize);
+                        var totalPackets = (int)Math.Ceiling((double)fileInfo.Length / packetSize);
 
-                        long readTTL = 0;
+                        long packetOffset = 0;
 
                         var readSize = packetSize;
 
                         byte[] buffer = null;
 
-                        _log.Info($"Total TTL Packets : {ttlPackets}");
-                        while (status1.Equals("OK") && count <= ttlPackets)
+                        _log.Info($"Total TTL Packets : {totalPackets}");
+                        while (ackDataStatus.Equals("OK") && count <= totalPackets)
                         {
-                            countOfBytesTransferred++;
+                            packetsSent++;
 
                             // A packet that is sent again carries the same bytes as before.
-                            reader.BaseStream.Position = readTTL = (long)(count - 1) * packetSize;
+                            reader.BaseStream.Position = packetOffset = (long)(count - 1) * packetSize;
 
                             // The last packet is cut down to the bytes that remain. For example, a
                             // 2500-byte file with packetSize 1024 gives 3 packets of 1024, 1024
                             // and 452 bytes.
-                            if (readTTL + packetSize > fileSize) readSize = (int)(fileSize - readTTL);
+                            if (packetOffset + packetSize > fileSize) readSize = (int)(fileSize - packetOffset);
 
                             buffer = new byte[readSize];
 
@@ -955,14 +955,14 @@ namespace PrintSet6.Communication.Operation
                             {
                                 binaryWriter.Write(
                                     enc.GetBytes(
-                                        $"<DevInfo Action=\"PACKET\" Sequence=\"{count}\" Total=\"{ttlPackets}\" Size=\"{readSize}\" CRC=\"{crc.ToString("X")}\">"));
+                                        $"<DevInfo Action=\"PACKET\" Sequence=\"{count}\" Total=\"{totalPackets}\" Size=\"{readSize}\" CRC=\"{crc.ToString("X")}\">"));
 
                                 binaryWriter.Write(buffer);
                                 binaryWriter.Write(enc.GetBytes("</DevInfo>\n"));
                                 binaryWriter.Flush();
 
                                 //wait for the response
-                                responsePattern = count == ttlPackets
+                                responsePattern = count == totalPackets
                                     ? @"<DevInfo Action=""UploadFile"" Status="".+""></DevInfo>"
                                     : @"<DevInfo Action=""ACK_PACKET"" Status="".+"" Sequence="".+""></DevInfo>";
 
@@ -970,34 +970,34 @@ namespace PrintSet6.Communication.Operation
 
                                 // When canCompleteProgress is false, the upload only reports up to
                                 // 90%, which leaves the rest of the progress bar for a later step.
-                                var p = canCompleteProgress ? 100 : 90;
-                                // countOfBytesTransferred counts loop passes, not bytes. A packet
+                                var maxProgress = canCompleteProgress ? 100 : 90;
+                                // packetsSent counts loop passes, so a packet
                                 // that is sent again moves progress forward once more, and the
-                                // value can go past p.
-                                var pValue = (int)((double)countOfBytesTransferred / ttlPackets * p);
+                                // value can go past maxProgress.
+                                var progressValue = (int)((double)packetsSent / totalPackets * maxProgress);
 
-                                progress?.Report(pValue);
+                                progress?.Report(progressValue);
                             }
 
                             //wait for packet ack response
-                            var series = await _channel.ReadAsync(cancellationToken);
+                            var ackResponse = await _channel.ReadAsync(cancellationToken);
 
-                            if (series.ToString()
+                            if (ackResponse.ToString()
                                 .Contains(@"<DevInfo Action=""ACK_PACKET"" Status=""OK"""))
                             {
                                 //another case where the last response comes later
-                                if (int.Parse(Regex.Match(series.ToString(), seqPattern, RegexOptions.Singleline)
+                                if (int.Parse(Regex.Match(ackResponse.ToString(), seqPattern, RegexOptions.Singleline)
                                         .Groups["sequence"]
                                         .Value) == count)
                                 {
                                     // An ACK_PACKET for the final packet counts as success.
-                                    status = count == ttlPackets;
+                                    status = count == totalPackets;
                                     count++;
                                 }
                             }
-                            else if (series.ToString()
+                            else if (ackResponse.ToString()
                                          .Contains(@"<DevInfo Action=""UploadFile"" Status=""OK""></DevInfo>") &&
-                                     count == ttlPackets)
+                                     count == totalPackets)
                             {
                                 status = true;
                                 break;
@@ -1019,9 +1019,9 @@ namespace PrintSet6.Communication.Operation
                                                 .Value) == count)
                                         {
                                             // On the final packet an ACK_PACKET counts as success
-                                            // too. count then goes past ttlPackets, and that ends
+                                            // too. count then goes past totalPackets, and that ends
                                             // the while loop.
-                                            if (count == ttlPackets)
+                                            if (count == totalPackets)
                                             {
                                                 status = true;
                                             }
@@ -1194,9 +1194,9 @@ namespace PrintSet6.Communication.Operation
                 var responsePattern = "<DevInfo Action=\"RQ_DATA\" Status=\"OK\"></DevInfo>";
 
                 await _channel.WithPattern(responsePattern).SendAsync(query);
-                var response1 = await _channel.ReadAsync(cancellationToken);
+                var response = await _channel.ReadAsync(cancellationToken);
 
-                if (!OperationHelper.ValidateDevInfoResponse(response1))
+                if (!OperationHelper.ValidateDevInfoResponse(response))
                     return false;
 
                 using (var binWriter = new BinaryWriter(System.IO.File.Open(localFile, FileMode.Create)))
@@ -1208,15 +1208,15 @@ namespace PrintSet6.Communication.Operation
                     // Stays at int.MaxValue until the first packet reports its Total, so the end
                     // check above cannot trigger before any packet has been parsed.
                     var lastSequenceInSeries = int.MaxValue;
-                    var previousSequence = 1;
-                    var packetCounter = 0;
+                    var nextSequence = 1;
+                    var packetSize = 0;
 
                     _log.InfoFormat($" *********** Time: {DateTime.Now} ***********");
 
                     while (!status)
                     {
                         //all packets received, only the end message is left
-                        if (previousSequence == lastSequenceInSeries + 1)
+                        if (nextSequence == lastSequenceInSeries + 1)
                         {
                             // An empty pattern and a 1-second timeout mean the final read is not
                             // matched against a packet shape. Whatever arrives, even nothing, ends
@@ -1232,15 +1232,15 @@ namespace PrintSet6.Communication.Operation
                         if (!isAlias && _channel.ReadByteByByteEnabled)
                         {
                             await Task.Delay(2000);
-                            response1 = await _channel.ReadByteByByteAsync(cancellationToken);
+                            response = await _channel.ReadByteByByteAsync(cancellationToken);
                         }
                         else
                         {
-                            response1 = await _channel.ReadAsync(cancellationToken, timeout);
+                            response = await _channel.ReadAsync(cancellationToken, timeout);
                             // A null read recycles the connection and repeats the same query, so
                             // an unanswered ACK is sent again on the new session. The result of
                             // the reconnect is not checked. The final read ends the loop instead.
-                            if (response1 == null && !string.IsNullOrEmpty(responsePattern))
+                            if (response == null && !string.IsNullOrEmpty(responsePattern))
                             {
                                 _channel.Disconnect(); //let us recycle the connection
                                 await EnsureChannelConnectedAndAuthenticated();
@@ -1256,7 +1256,7 @@ namespace PrintSet6.Communication.Operation
                         //parse the response to see if it a Packet Response
                         else
                         {
-                            var matches = Regex.Match(response1.ToString(),
+                            var matches = Regex.Match(response.ToString(),
                             "<DevInfo Action=\"PACKET\" Sequence=\"(?<sequence>\\d+)\" Total=\"(?<total>\\d+)\" Size=\"(?<size>\\d+)\" CRC=\"(?<crc>\\w+)\">(?<data>.+)</DevInfo>",
                                 RegexOptions.Singleline);
 
@@ -1275,11 +1275,11 @@ namespace PrintSet6.Communication.Operation
                             // The CRC arrives as hex text, for example CRC="1A2B" gives 6699. A
                             // value that does not fit in an int throws and ends the transfer with
                             // false.
-                            var crcCalculated = int.Parse(matches.Groups["crc"].Value, NumberStyles.HexNumber);
+                            var packetCrc = int.Parse(matches.Groups["crc"].Value, NumberStyles.HexNumber);
 
                             var result = OperationHelper.ProcessPacket(printerFilePath, binWriter, matches,
-                                ref previousSequence,
-                                ref packetCounter, dataPortion, size, crcCalculated);
+                                ref nextSequence,
+                                ref packetSize, dataPortion, size, packetCrc);
 
                             // Echoes the device's own sequence number back, together with the
                             // result from ProcessPacket, so a rejected packet can be asked for
@@ -1389,11 +1389,11 @@ namespace PrintSet6.Communication.Operation
                     if (type.StartsWith("CertPub") || type.StartsWith("CertPriv"))
                     {
                         var password = "";
-                        var type2 = "";
+                        var certificateType = "";
 
                         if (type.StartsWith("CertPub"))
                         {
-                            type2 = "CertPub";
+                            certificateType = "CertPub";
 
                             if (type.Contains(","))
                             {
@@ -1402,7 +1402,7 @@ namespace PrintSet6.Communication.Operation
                         }
                         else if (type.StartsWith("CertPriv"))
                         {
-                            type2 = "CertPriv";
+                            certificateType = "CertPriv";
 
                             if (type.Contains(","))
                             {
@@ -1414,13 +1414,13 @@ namespace PrintSet6.Communication.Operation
                         {
                             await _channel.WithPattern(@"<DevInfo Action=""InstallFiles"" Status="".+""></DevInfo>")
                                 .SendAsync(
-                                    $"<DevInfo Action=\"InstallFiles\"><File Type=\"{type2}\" Path=\"{EscapeAttribute(fileName)}\"></File></DevInfo>\n");
+                                    $"<DevInfo Action=\"InstallFiles\"><File Type=\"{certificateType}\" Path=\"{EscapeAttribute(fileName)}\"></File></DevInfo>\n");
                         }
                         else
                         {
                             await _channel.WithPattern(@"<DevInfo Action=""InstallFiles"" Status="".+""></DevInfo>")
                                 .SendAsync(
-                                    $"<DevInfo Action=\"InstallFiles\"><File Type=\"{type2}\" Path=\"{EscapeAttribute(fileName)}\" Password=\"{EscapeAttribute(password)}\"></File></DevInfo>\n");
+                                    $"<DevInfo Action=\"InstallFiles\"><File Type=\"{certificateType}\" Path=\"{EscapeAttribute(fileName)}\" Password=\"{EscapeAttribute(password)}\"></File></DevInfo>\n");
                         }
                     }
                     else
@@ -1489,7 +1489,7 @@ namespace PrintSet6.Communication.Operation
             {
                 if (await EnsureChannelConnectedAndAuthenticated())
                 {
-                    var temp = @"<Group Name=""Printer Settings"">" +
+                    var settingsGroup = @"<Group Name=""Printer Settings"">" +
                                @"<Group Name=""System Settings"">" +
                                @"<Group Name=""General"">" +
                                $@"<Field Name=""System Name"">{EscapeText(systemName)}</Field>" +
@@ -1497,7 +1497,7 @@ namespace PrintSet6.Communication.Operation
                                "</Group>" +
                                "</Group>";
                     var query =
-                        $"<DevInfo Action=\"SetConfig\">{temp}</DevInfo>\n";
+                        $"<DevInfo Action=\"SetConfig\">{settingsGroup}</DevInfo>\n";
 
                     await _channel.WithPattern(@"<DevInfo Action=""SetConfig"" Status="".+""></DevInfo>")
                         .SendAsync(query);
@@ -1546,21 +1546,21 @@ namespace PrintSet6.Communication.Operation
             {
                 if (await EnsureChannelConnectedAndAuthenticated())
                 {
-                    var q = "<DevInfo Action=\"SetLocalization\"><Language>" + EscapeText(language) +
+                    var query = "<DevInfo Action=\"SetLocalization\"><Language>" + EscapeText(language) +
                             "</Language></DevInfo>\n";
 
                     await _channel.WithPattern(@"<DevInfo Action=""SetLocalization"" Status="".+""></DevInfo>")
-                        .SendAsync(q);
+                        .SendAsync(query);
                     var response = await _channel.ReadAsync(cancellationToken);
 
                     if (!response.ToString().Contains(@"<DevInfo Action=""SetLocalization"" Status=""OK""></DevInfo>"))
                     {
                         language = "English";
-                        q = "<DevInfo Action=\"SetLocalization\"><Language>" + language +
+                        query = "<DevInfo Action=\"SetLocalization\"><Language>" + language +
                             "</Language></DevInfo>\n";
 
                         await _channel.WithPattern(@"<DevInfo Action=""SetLocalization"" Status="".+""></DevInfo>")
-                            .SendAsync(q);
+                            .SendAsync(query);
                         response = await _channel.ReadAsync(cancellationToken);
 
                         cancellationToken.ThrowIfCancellationRequested();
