@@ -441,7 +441,7 @@ namespace PrintSet6.Communication.Operation
                 {
                     //send a test label list query
                     await _channel.WithPattern(@"<DevInfo Action=""ShellCommand"" Status=""OK"">.+</DevInfo>")
-                        .SendAsync("<DevInfo Action=\"ShellCommand\"><Command>testlabel list</Command></DevInfo>\n" ?? "");
+                        .SendAsync("<DevInfo Action=\"ShellCommand\"><Command>testlabel list</Command></DevInfo>\n");
                     var response = await _channel.ReadAsync();
                     //store to temp folder
                     if (!OperationHelper.ValidateDevInfoResponse(response))
@@ -490,7 +490,7 @@ namespace PrintSet6.Communication.Operation
                     OperationHelper.WriteToFileToTempFile(FileInfoType.ConfigInfo, responseConfig);
 
                     await _channel.WithPattern(@"<DevInfo Action=""ShellCommand"" Status=""OK"">.+</DevInfo>")
-                            .SendAsync("<DevInfo Action=\"ShellCommand\"><Command>testlabel list</Command></DevInfo>\n" ?? "");
+                            .SendAsync("<DevInfo Action=\"ShellCommand\"><Command>testlabel list</Command></DevInfo>\n");
                     var response = await _channel.ReadAsync(cancellationToken);
                     OperationHelper.WriteToFileToTempFile(FileInfoType.TestLabel, response);
 
@@ -1339,7 +1339,6 @@ namespace PrintSet6.Communication.Operation
 
                     var status = string.Empty;
 
-                    var message = string.Empty;
                     responsePattern =
                         @"<DevInfo Action=""DeleteFiles"" Status=""(?<result>.+)""></DevInfo>";
 
