@@ -39,7 +39,7 @@ namespace PrintSet6.Communication.Operation.Command
         public const string GetAliasFilesResponse = "<DevInfo Action=\"GetFiles\".+</DevInfo>";
 
         public const string GetConfigQuery = "<DevInfo Action=\"GetConfig\"><Group Name=\"Printer Settings\"></Group></DevInfo>\n";
-        public const string GetConfigRepsonse = "<DevInfo Action=\"GetConfig\" Status=\"OK\">.+</DevInfo>";
+        public const string GetConfigResponse = "<DevInfo Action=\"GetConfig\" Status=\"OK\">.+</DevInfo>";
 
         public const string GetConfigSchemaQuery = "<DevInfo Action=\"GetConfigSchema\"></DevInfo>\n";
         public const string GetConfigSchemaResponse = "<DevInfo Action=\"GetConfigSchema\" Status=\"OK\">.+</DevInfo>";
