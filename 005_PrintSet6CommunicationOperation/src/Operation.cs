@@ -825,7 +825,7 @@ namespace PrintSet6.Communication.Operation
                 cancellationToken.ThrowIfCancellationRequested();
                 if (await EnsureChannelConnectedAndAuthenticated())
                 {
-                    // step 1 send prepare query and get the path in return
+                    // send the prepare query and get the path in return
                     await _channel.SendAsync("<DevInfo Action=\"UpgradeResource\"><ResourceName>Prepare</ResourceName></DevInfo>\n");
                     var response = await _channel.ReadAsync(cancellationToken);
 
@@ -1206,7 +1206,7 @@ namespace PrintSet6.Communication.Operation
                     responsePattern =
                         @"<DevInfo Action=""PACKET"" Sequence="".+</DevInfo>";
                     // Stays at int.MaxValue until the first packet reports its Total, so the end
-                    // check above cannot trigger before any packet has been parsed.
+                    // check in the loop cannot trigger before any packet has been parsed.
                     var lastSequenceInSeries = int.MaxValue;
                     var nextSequence = 1;
                     var packetSize = 0;

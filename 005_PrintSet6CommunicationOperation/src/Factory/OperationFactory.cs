@@ -130,8 +130,7 @@ namespace PrintSet6.Communication.Operation.Factory
             var serialOperation = new Operation(channel: new SerialChannel(connectionInfo: this._connectionInfo.SerialInfo), connectionInfo: this._connectionInfo);
             if (await serialOperation.EstablishAsync(cancellationToken: default))
             {
-                // This checks the key again before adding, so a serial entry added while the
-                // connection was being made does not cause an exception.
+                // An operation another call cached meanwhile is kept.
                 if (!this._operationContainer.ContainsKey(key: key))
                 {
                     this._operationContainer.TryAdd(key: key, value: serialOperation);
@@ -154,7 +153,7 @@ namespace PrintSet6.Communication.Operation.Factory
         }
 
         /// <summary>
-        /// Withes the connection information.
+        /// Sets the connection information.
         /// </summary>
         /// <param name="connectionInfo">The connection information.</param>
         /// <returns></returns>

@@ -186,7 +186,7 @@ namespace PrintSet6.Communication.Operation.Helper
             return crc;
         }
         /// <summary>
-        /// Cryss the CCITT.
+        /// Calculates the CCITT CRC.
         /// </summary>
         /// <param name="data">The data.</param>
         /// <returns></returns>
@@ -197,7 +197,7 @@ namespace PrintSet6.Communication.Operation.Helper
         }
 
         /// <summary>
-        /// Cryss the CCITT.
+        /// Calculates the CCITT CRC.
         /// </summary>
         /// <param name="data">The data.</param>
         /// <returns></returns>
@@ -216,7 +216,7 @@ namespace PrintSet6.Communication.Operation.Helper
         }
 
         /// <summary>
-        /// Cryss the CCITT16.
+        /// Calculates the 16-bit CCITT CRC.
         /// </summary>
         /// <param name="data">The data.</param>
         /// <returns></returns>

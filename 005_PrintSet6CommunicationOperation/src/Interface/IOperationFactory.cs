@@ -15,7 +15,7 @@ namespace PrintSet6.Communication.Operation.Interface
         IOperationFactory Reset();
 
         /// <summary>
-        /// Withes the connection information.
+        /// Sets the connection information.
         /// </summary>
         /// <param name="info">The information.</param>
         /// <returns></returns>
