@@ -274,7 +274,7 @@ namespace PrintSet6.Communication.Operation
                     //store to temp folder
                     if (!OperationHelper.ValidateDevInfoResponse(response))
                         throw new Exception("Unable to get device schema info");
-                    OperationHelper.WriteToFileToTempFile(FileInfoType.DeviceSchemaInfo, response);
+                    OperationHelper.WriteToTempFile(FileInfoType.DeviceSchemaInfo, response);
                     cancellationToken.ThrowIfCancellationRequested();
                     return true;
                 }
@@ -315,7 +315,7 @@ namespace PrintSet6.Communication.Operation
                     //store to temp folder
                     if (!OperationHelper.ValidateDevInfoResponse(response))
                         throw new Exception("Unable to get the system info data");
-                    OperationHelper.WriteToFileToTempFile(FileInfoType.SystemInfoData, response, true);
+                    OperationHelper.WriteToTempFile(FileInfoType.SystemInfoData, response, true);
                     cancellationToken.ThrowIfCancellationRequested();
                     return connected;
                 }
@@ -356,7 +356,7 @@ namespace PrintSet6.Communication.Operation
                     //store to temp folder
                     if (!OperationHelper.ValidateDevInfoResponse(response))
                         throw new Exception("Unable to get config info");
-                    OperationHelper.WriteToFileToTempFile(FileInfoType.ConfigInfo, response);
+                    OperationHelper.WriteToTempFile(FileInfoType.ConfigInfo, response);
                     return true;
                 }
             }
@@ -404,7 +404,7 @@ namespace PrintSet6.Communication.Operation
                         throw new Exception("Unable to get files from printer of type " +
                                             fileInfoType.GetDescription());
 
-                    OperationHelper.WriteToFileToTempFile(fileInfoType, response);
+                    OperationHelper.WriteToTempFile(fileInfoType, response);
                     cancellationToken.ThrowIfCancellationRequested();
                     return true;
                 }
@@ -446,7 +446,7 @@ namespace PrintSet6.Communication.Operation
                     //store to temp folder
                     if (!OperationHelper.ValidateDevInfoResponse(response))
                         throw new Exception("Unable to get test labels info");
-                    OperationHelper.WriteToFileToTempFile(FileInfoType.TestLabel, response);
+                    OperationHelper.WriteToTempFile(FileInfoType.TestLabel, response);
                 }
             }
             catch (Exception e)
@@ -478,7 +478,7 @@ namespace PrintSet6.Communication.Operation
                     await _channel.WithPattern(@"<DevInfo Action=""SYSTEMINFO"" Status=""OK"">.+</DevInfo>")
                         .SendAsync("<DevInfo Action=\"SYSTEMINFO\"></DevInfo>\n");
                     var systemInfoResponse = await _channel.ReadAsync(cancellationToken);
-                    OperationHelper.WriteToFileToTempFile(FileInfoType.SystemInfoData, systemInfoResponse);
+                    OperationHelper.WriteToTempFile(FileInfoType.SystemInfoData, systemInfoResponse);
                     // May recycle a network connection partway through, and the requests that
                     // follow use that new session.
                     await GetPrinterBatteryStatus(systemInfoResponse);
@@ -487,12 +487,12 @@ namespace PrintSet6.Communication.Operation
                             .SendAsync("<DevInfo Action=\"GetConfig\"><Group Name=\"Printer Settings\"></Group></DevInfo>\n");
 
                     var responseConfig = await _channel.ReadAsync(cancellationToken);
-                    OperationHelper.WriteToFileToTempFile(FileInfoType.ConfigInfo, responseConfig);
+                    OperationHelper.WriteToTempFile(FileInfoType.ConfigInfo, responseConfig);
 
                     await _channel.WithPattern(@"<DevInfo Action=""ShellCommand"" Status=""OK"">.+</DevInfo>")
                             .SendAsync("<DevInfo Action=\"ShellCommand\"><Command>testlabel list</Command></DevInfo>\n");
                     var response = await _channel.ReadAsync(cancellationToken);
-                    OperationHelper.WriteToFileToTempFile(FileInfoType.TestLabel, response);
+                    OperationHelper.WriteToTempFile(FileInfoType.TestLabel, response);
 
                     // Each GetFiles call uses skipEnsure, so it shares this session and does not
                     // close it.
@@ -559,7 +559,7 @@ namespace PrintSet6.Communication.Operation
         /// </summary>
         private async Task GetPrinterBatteryStatus(StringBuilder systemInfoResponse)
         {
-            if (!OperationHelper.GetBatteryInfo(systemInfoResponse)) return;
+            if (!OperationHelper.HasBatteryInfo(systemInfoResponse)) return;
 
             //lets recycle the connection
             if (_connectionInfo.Type == CommunicationType.Network)

@@ -97,7 +97,7 @@ namespace PrintSet6.Communication.Operation.Helper
         /// <param name="content">The content.</param>
         /// <param name="isTrimming">if set to <c>true</c> [is trimming].</param>
         /// <exception cref="System.Exception">Error on writing data to temporary file.</exception>
-        public static void WriteToFileToTempFile(FileInfoType fileInfoType, StringBuilder content, bool isTrimming = false)
+        public static void WriteToTempFile(FileInfoType fileInfoType, StringBuilder content, bool isTrimming = false)
         {
             try
             {
@@ -350,10 +350,10 @@ namespace PrintSet6.Communication.Operation.Helper
         }
 
         /// <summary>
-        /// Gets the battery information.
+        /// Tells whether the system information holds a battery value.
         /// </summary>
         /// <param name="systemInfoResponse">The system information response.</param>
-        public static bool GetBatteryInfo(StringBuilder systemInfoResponse)
+        public static bool HasBatteryInfo(StringBuilder systemInfoResponse)
         {
             try
             {
