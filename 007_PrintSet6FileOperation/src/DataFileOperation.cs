@@ -196,7 +196,7 @@ public class DataFileOperation : IDataFileOperation
     /// Setting one connection type always clears the other two, keeping exactly one ConnectionInfo
     /// source.
     /// </summary>
-    public IDataFileOperation WihtUsbInfo(FileUsbConnectionInfo usbConnectionInfo)
+    public IDataFileOperation WithUsbInfo(FileUsbConnectionInfo usbConnectionInfo)
     {
         _networkConnectionInfo = null;
         _serialConnectionInfo = null;

@@ -71,7 +71,7 @@ public class FileOperationTests
         operation = connection switch
         {
             "network" => operation.WithNetworkInfo(new FileNetworkConnectionInfo { IPAddress = "127.0.0.1", Port = 9100, Type = CommunicationType.Network }),
-            "usb" => operation.WihtUsbInfo(new FileUsbConnectionInfo { WindowsPrinterName = "LP1 (USB)", Type = CommunicationType.Usb }),
+            "usb" => operation.WithUsbInfo(new FileUsbConnectionInfo { WindowsPrinterName = "LP1 (USB)", Type = CommunicationType.Usb }),
             _ => operation.WithSerialInfo(new FileSerialConnectionInfo { PortName = "/dev/ttyS0", BaudRate = 9600, Parity = nameof(Parity.None), DataBits = 8, StopBits = nameof(StopBits.One), Handshake = nameof(Handshake.None), Type = CommunicationType.Serial })
         };
         operation.Execute();

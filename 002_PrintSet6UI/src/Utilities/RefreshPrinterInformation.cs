@@ -57,7 +57,7 @@ namespace PrintSet6.UI.Utilities
             }
             else if (_printerModel.ConnectionInfo?.UsbInfo != null)
             {
-                _dataFileOperation.WihtUsbInfo(new FileUsbConnectionInfo()
+                _dataFileOperation.WithUsbInfo(new FileUsbConnectionInfo()
                 {
                     WindowsPrinterName = _printerModel.ConnectionInfo.UsbInfo.WindowsPrinterName,
                     VidPid = _printerModel.ConnectionInfo.UsbInfo.VidPid,

@@ -10,7 +10,7 @@ public interface IDataFileOperation
     IDataFileOperation Reset();
     IDataFileOperation WithDeviceId(Guid deviceId);
     IDataFileOperation WithNetworkInfo(FileNetworkConnectionInfo info);
-    IDataFileOperation WihtUsbInfo(FileUsbConnectionInfo info);
+    IDataFileOperation WithUsbInfo(FileUsbConnectionInfo info);
     IDataFileOperation WithSerialInfo(FileSerialConnectionInfo info);
     void Execute();
     void WriteFetchPrinterData(bool isRequired);

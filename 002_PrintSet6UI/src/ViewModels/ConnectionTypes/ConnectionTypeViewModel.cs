@@ -402,7 +402,7 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
                     {
                         // Update file with new USB connection info
                         _dataFileOperation
-                        .WihtUsbInfo(new FileUsbConnectionInfo
+                        .WithUsbInfo(new FileUsbConnectionInfo
                         {
                             Cpu = string.Empty,
                             Type = CommunicationType.Usb,

@@ -965,7 +965,7 @@ namespace PrintSet6.UI.ViewModels.PrinterConfigurationSettings
                         VidPid = string.Empty
                     };
 
-                    _dataFileOperation.WihtUsbInfo(fileUsbInfo)
+                    _dataFileOperation.WithUsbInfo(fileUsbInfo)
                         .WithDeviceId(_printerModel.ConnectionInfo.DeviceId)
                         .Execute();
                 }
