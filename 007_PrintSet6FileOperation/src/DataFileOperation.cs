@@ -89,16 +89,16 @@ public class DataFileOperation : IDataFileOperation
                 _printSetXml.Element("ConnectionInfo").Remove();
             }
             
-            var usbConnInfo = new XElement("ConnectionInfo",
+            var networkConnInfo = new XElement("ConnectionInfo",
                 new XAttribute("IPAddress", _networkConnectionInfo.IPAddress),
                 new XAttribute("Port", _networkConnectionInfo.Port),
                 new XAttribute("Secure", _networkConnectionInfo.Secure),
                 new XAttribute("CommType", EnumHelper.GetDescription(_networkConnectionInfo.Type)));
-            _printSetXml.Add(usbConnInfo);
+            _printSetXml.Add(networkConnInfo);
         }
     }
 
-    private void SetSerialConnectionInfofromTempFile()
+    private void SetSerialConnectionInfoFromTempFile()
     {
         if (_serialConnectionInfo != null)
         {
@@ -106,7 +106,7 @@ public class DataFileOperation : IDataFileOperation
             {
                 _printSetXml.Element("ConnectionInfo").Remove();
             }
-            var usbConnInfo = new XElement("ConnectionInfo",
+            var serialConnInfo = new XElement("ConnectionInfo",
                 new XAttribute("PortName", _serialConnectionInfo.PortName),
                 new XAttribute("BaudRate", _serialConnectionInfo.BaudRate),
                 new XAttribute("Parity", _serialConnectionInfo.Parity),
@@ -114,7 +114,7 @@ public class DataFileOperation : IDataFileOperation
                 new XAttribute("StopBits", _serialConnectionInfo.StopBits),
                 new XAttribute("Handshake", _serialConnectionInfo.Handshake),
                 new XAttribute("CommType", EnumHelper.GetDescription(_serialConnectionInfo.Type)));
-            _printSetXml.Add(usbConnInfo);
+            _printSetXml.Add(serialConnInfo);
         }
     }
 
@@ -235,7 +235,7 @@ public class DataFileOperation : IDataFileOperation
     {
         SetNetworkConnectionInfoFromTempFile();
         SetUsbConnectionInfoFromTempFile();
-        SetSerialConnectionInfofromTempFile();
+        SetSerialConnectionInfoFromTempFile();
         UpdateConnectionInfo();
         SetSystemInfoFromTempFile();
         SetConfigFromTempFile();
@@ -616,13 +616,13 @@ public class DataFileOperation : IDataFileOperation
         {
             try
             {
-                var fontsXmlStr =  System.IO.File.ReadAllText(FileHelper.GetTempFile(FileInfoType.Alias));
-                var fontsXml = XElement.Parse(fontsXmlStr);
+                var aliasXmlStr =  System.IO.File.ReadAllText(FileHelper.GetTempFile(FileInfoType.Alias));
+                var aliasXml = XElement.Parse(aliasXmlStr);
                 if(_printSetXml.Element("Alias") != null)
                 {
                     _printSetXml.Element("Alias").Remove();
                 }
-                var fonts = new XElement("Alias", fontsXml
+                var alias = new XElement("Alias", aliasXml
                     .Descendants("File")
                     .Select(@file => new XElement("Alias", 
                         new XAttribute("Name", @file.Attribute("Path")?.Value ?? string.Empty), 
@@ -630,7 +630,7 @@ public class DataFileOperation : IDataFileOperation
                         new XAttribute("Type", @file.Attribute("Type")?.Value ?? string.Empty),
                         new XAttribute("Size", @file.Attribute("Size")?.Value ?? string.Empty),
                         new XAttribute("RemoveFromPrinter", @file.Attribute("RemoveFromPrinter")?.Value ?? "false"))));
-                _printSetXml.Add(fonts);
+                _printSetXml.Add(alias);
             }
             catch (Exception ex)
             {
