@@ -172,7 +172,7 @@ public class DataFileOperation : IDataFileOperation
                     // The type is decided only by whether the path contains "public", ignoring
                     // case. For example, "certs/Public_key.pem" gives Public; any other path gives
                     // Private.
-                    var printSetCertificates = new XElement("Certificates", certificatesList.Select(@file => new { file, filePath = @file.Attribute("Path")?.Value ?? string.Empty })
+                    var printSetCertificates = new XElement("Certificates", certificatesList.Select(file => new { file, filePath = file.Attribute("Path")?.Value ?? string.Empty })
                         .Select(e => new XElement("Certificate", new XAttribute("FilePath", e.filePath), new XAttribute("Size", e.file.Attribute("Size")?.Value ?? string.Empty), new XAttribute("Type", e.filePath.ToLower().Contains("public") ? "Public" : "Private"), new XAttribute("Location", e.file.Attribute("Location")?.Value ?? string.Empty))));
                     _printSetXml.Add(printSetCertificates);
                 }
@@ -494,25 +494,25 @@ public class DataFileOperation : IDataFileOperation
                 }
                 var fonts = new XElement("Fonts", fontsXml
                     .Descendants("File")
-                    .Select(@file => new XElement("Font", 
-                            new XAttribute("Name", @file.Attribute("Name")?.Value ?? string.Empty), 
-                            new XAttribute("FilePath", @file.Attribute("Path")?.Value ?? string.Empty), 
+                    .Select(file => new XElement("Font", 
+                            new XAttribute("Name", file.Attribute("Name")?.Value ?? string.Empty), 
+                            new XAttribute("FilePath", file.Attribute("Path")?.Value ?? string.Empty), 
                             new XAttribute("AliasName", string.Empty),
-                            new XAttribute("Type", @file.Attribute("Type")?.Value ?? string.Empty),
-                            new XAttribute("Size", @file.Attribute("Size")?.Value ?? string.Empty),
-                            new XAttribute("Location", @file.Attribute("Location")?.Value ?? string.Empty),
-                            new XAttribute("FontID", !string.IsNullOrEmpty(@file.Attribute("FontID")?.Value) ? 
-                                @file.Attribute("FontID")?.Value ?? string.Empty : 
-                                GetFontIDFromAlias(@file.Attribute("Name")?.Value)),
-                            new XAttribute("ShortName", @file.Attribute("ShortName")?.Value ?? string.Empty),
-                            new XAttribute("Language", @file.Attribute("Language")?.Value ?? string.Empty),
-                            new XAttribute("EsimPointSize", @file.Attribute("EsimPointSize")?.Value ?? string.Empty),
-                            new XAttribute("EsimWidth", @file.Attribute("EsimWidth")?.Value ?? string.Empty),
-                            new XAttribute("EsimRotate", @file.Attribute("EsimRotate")?.Value ?? string.Empty),
-                            new XAttribute("IPLPointSize", @file.Attribute("IPLPointSize")?.Value ?? string.Empty),
-                            new XAttribute("IPLHeight", @file.Attribute("IPLHeight")?.Value ?? string.Empty),
-                            new XAttribute("IPLWidth", @file.Attribute("IPLWidth")?.Value ?? string.Empty),
-                            new XAttribute("RemoveFromPrinter", @file.Attribute("RemoveFromPrinter")?.Value ?? "false"))));
+                            new XAttribute("Type", file.Attribute("Type")?.Value ?? string.Empty),
+                            new XAttribute("Size", file.Attribute("Size")?.Value ?? string.Empty),
+                            new XAttribute("Location", file.Attribute("Location")?.Value ?? string.Empty),
+                            new XAttribute("FontID", !string.IsNullOrEmpty(file.Attribute("FontID")?.Value) ? 
+                                file.Attribute("FontID")?.Value ?? string.Empty : 
+                                GetFontIDFromAlias(file.Attribute("Name")?.Value)),
+                            new XAttribute("ShortName", file.Attribute("ShortName")?.Value ?? string.Empty),
+                            new XAttribute("Language", file.Attribute("Language")?.Value ?? string.Empty),
+                            new XAttribute("EsimPointSize", file.Attribute("EsimPointSize")?.Value ?? string.Empty),
+                            new XAttribute("EsimWidth", file.Attribute("EsimWidth")?.Value ?? string.Empty),
+                            new XAttribute("EsimRotate", file.Attribute("EsimRotate")?.Value ?? string.Empty),
+                            new XAttribute("IPLPointSize", file.Attribute("IPLPointSize")?.Value ?? string.Empty),
+                            new XAttribute("IPLHeight", file.Attribute("IPLHeight")?.Value ?? string.Empty),
+                            new XAttribute("IPLWidth", file.Attribute("IPLWidth")?.Value ?? string.Empty),
+                            new XAttribute("RemoveFromPrinter", file.Attribute("RemoveFromPrinter")?.Value ?? "false"))));
                 _printSetXml.Add(fonts);
             }
             catch (Exception ex)
@@ -624,12 +624,12 @@ public class DataFileOperation : IDataFileOperation
                 }
                 var alias = new XElement("Alias", aliasXml
                     .Descendants("File")
-                    .Select(@file => new XElement("Alias", 
-                        new XAttribute("Name", @file.Attribute("Path")?.Value ?? string.Empty), 
-                        new XAttribute("FilePath", @file.Attribute("Path")?.Value ?? string.Empty), 
-                        new XAttribute("Type", @file.Attribute("Type")?.Value ?? string.Empty),
-                        new XAttribute("Size", @file.Attribute("Size")?.Value ?? string.Empty),
-                        new XAttribute("RemoveFromPrinter", @file.Attribute("RemoveFromPrinter")?.Value ?? "false"))));
+                    .Select(file => new XElement("Alias", 
+                        new XAttribute("Name", file.Attribute("Path")?.Value ?? string.Empty), 
+                        new XAttribute("FilePath", file.Attribute("Path")?.Value ?? string.Empty), 
+                        new XAttribute("Type", file.Attribute("Type")?.Value ?? string.Empty),
+                        new XAttribute("Size", file.Attribute("Size")?.Value ?? string.Empty),
+                        new XAttribute("RemoveFromPrinter", file.Attribute("RemoveFromPrinter")?.Value ?? "false"))));
                 _printSetXml.Add(alias);
             }
             catch (Exception ex)
@@ -658,13 +658,13 @@ public class DataFileOperation : IDataFileOperation
                 }
                 var images = new XElement("Images", imagesXml
                     .Descendants("File")
-                    .Select(@file => new XElement("Image", new XAttribute("Name", @file.Attribute("Name")?.Value ?? string.Empty), 
-                        new XAttribute("FilePath", @file.Attribute("Path")?.Value ?? string.Empty), 
+                    .Select(file => new XElement("Image", new XAttribute("Name", file.Attribute("Name")?.Value ?? string.Empty), 
+                        new XAttribute("FilePath", file.Attribute("Path")?.Value ?? string.Empty), 
                         new XAttribute("AliasName", string.Empty),
-                        new XAttribute("Type", @file.Attribute("Type")?.Value ?? string.Empty),
-                        new XAttribute("Size", @file.Attribute("Size")?.Value ?? string.Empty),
-                        new XAttribute("Location", @file.Attribute("Location")?.Value ?? string.Empty),
-                        new XAttribute("RemoveFromPrinter", @file.Attribute("RemoveFromPrinter")?.Value ?? "false"))));
+                        new XAttribute("Type", file.Attribute("Type")?.Value ?? string.Empty),
+                        new XAttribute("Size", file.Attribute("Size")?.Value ?? string.Empty),
+                        new XAttribute("Location", file.Attribute("Location")?.Value ?? string.Empty),
+                        new XAttribute("RemoveFromPrinter", file.Attribute("RemoveFromPrinter")?.Value ?? "false"))));
                 _printSetXml.Add(images);
             }
             catch (Exception ex)
