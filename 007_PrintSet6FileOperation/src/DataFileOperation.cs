@@ -435,7 +435,7 @@ public class DataFileOperation : IDataFileOperation
         var devInfoPattern = "<DevInfo[^>]*>|</DevInfo>";
         // The text is HTML-decoded, leading whitespace before "<?xml" is dropped, and
         // newline-plus-NUL pairs are removed.
-        string cleanSchemaResponse = Regex.Replace(WebUtility.HtmlDecode(Regex.Replace(configSchemaResponse.ToString(), devInfoPattern, string.Empty)), @"^\s*<\?xml", "<?xml").Replace("\n\0", "").Trim();
+        string cleanSchemaResponse = Regex.Replace(WebUtility.HtmlDecode(Regex.Replace(configSchemaResponse, devInfoPattern, string.Empty)), @"^\s*<\?xml", "<?xml").Replace("\n\0", "").Trim();
 
         // Everything after the first "</Subsystem>" closing tag is cut off; 12 is that tag's
         // length. If the tag starts at index 100, the first 112 characters are returned. Text
