@@ -287,9 +287,9 @@ public class FileHelper
     public static string GetDeviceSchemaFilePath(Guid deviceId, bool createFile = true)
     {
         var devicesDir = System.IO.Path.Combine(ApplicationDataPath, "Devices");
-        var deviceDataFileName = "deviceSchema.xml";
+        var deviceSchemaFileName = "deviceSchema.xml";
 
-        var deviceSchemaPath = System.IO.Path.Combine(devicesDir, deviceId.ToString(), deviceDataFileName);
+        var deviceSchemaPath = System.IO.Path.Combine(devicesDir, deviceId.ToString(), deviceSchemaFileName);
         var deviceDirectory = System.IO.Path.GetDirectoryName(deviceSchemaPath);
 
         // Create directory if it doesn't exist
@@ -330,9 +330,9 @@ public class FileHelper
     public static bool IsDeviceSchemaFilePathExists(Guid deviceId)
     {
         var devicesDir = System.IO.Path.Combine(ApplicationDataPath, "Devices");
-        var deviceDataFileName = "deviceSchema.xml";
+        var deviceSchemaFileName = "deviceSchema.xml";
 
-        var deviceSchemaPath = System.IO.Path.Combine(devicesDir, deviceId.ToString(), deviceDataFileName);
+        var deviceSchemaPath = System.IO.Path.Combine(devicesDir, deviceId.ToString(), deviceSchemaFileName);
         var deviceDirectory = System.IO.Path.GetDirectoryName(deviceSchemaPath);
 
         // Check if the file exists
@@ -402,7 +402,7 @@ public class FileHelper
         var devicesDir = System.IO.Path.Combine(ApplicationDataPath, "Devices");
         filePath = System.IO.Path.Combine(filePath, "settings.xml");
 
-        var deviceSystem = new XElement("Settings",
+        var settings = new XElement("Settings",
             new XElement("DevicesWorkingDirectory", devicesDir),
             new XElement("Language", "English"),
             new XElement("ChangePrinterName", "No"),
@@ -413,7 +413,7 @@ public class FileHelper
 
         var xDocument = new XDocument(
             new XDeclaration("1.0", "utf-8", "yes"),
-            deviceSystem
+            settings
         );
 
         xDocument.Save(filePath);
