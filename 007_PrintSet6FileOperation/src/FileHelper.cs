@@ -314,7 +314,7 @@ public class FileHelper
     /// </summary>
     public static string GetFilePath(string fileName)
     {
-        var path = System.IO.Path.Combine(System.IO.Path.Combine(ApplicationDataPath),
+        var path = System.IO.Path.Combine(ApplicationDataPath,
             fileName);
         var directory = System.IO.Path.GetDirectoryName(path);
 
@@ -333,7 +333,6 @@ public class FileHelper
         var deviceSchemaFileName = "deviceSchema.xml";
 
         var deviceSchemaPath = System.IO.Path.Combine(devicesDir, deviceId.ToString(), deviceSchemaFileName);
-        var deviceDirectory = System.IO.Path.GetDirectoryName(deviceSchemaPath);
 
         // Check if the file exists
         if (System.IO.File.Exists(deviceSchemaPath))
@@ -356,8 +355,6 @@ public class FileHelper
     /// </summary>
     public static void CreateEmptyDeviceXmlFile(string filePath)
     {
-        var directory = System.IO.Path.GetDirectoryName(filePath);
-
         // 2. Form the full file path
         var baseDir = System.IO.Path.Combine(ApplicationDataPath, "Devices");
         filePath = System.IO.Path.Combine(baseDir, "devices.xml");
@@ -546,9 +543,8 @@ public class FileHelper
         // Splits only on backslash; with no backslash LastIndexOf gives -1 and the whole string is
         // returned.
         var iLastSlash = szPath.LastIndexOf("\\");
-        var szFileName = szPath.Substring(iLastSlash + 1);
 
-        return szFileName;
+        return szPath.Substring(iLastSlash + 1);
     }
 
     public static string FormatFileName(string filePath)
