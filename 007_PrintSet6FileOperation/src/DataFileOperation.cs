@@ -121,7 +121,7 @@ public class DataFileOperation : IDataFileOperation
     /// <summary>
     /// Runs after the connection setters, so the language is written onto whichever ConnectionInfo
     /// is current. That may be one kept from the existing data file when no connection info was
-    /// supplied. If Settings.xml has no Language element, an empty string is written.
+    /// supplied. If settings.xml has no Language element, an empty string is written.
     /// </summary>
     private void UpdateConnectionInfo()
     {

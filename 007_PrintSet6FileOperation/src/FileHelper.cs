@@ -355,7 +355,7 @@ public class FileHelper
     /// </summary>
     public static void CreateEmptyDeviceXmlFile(string filePath)
     {
-        // 2. Form the full file path
+        // Form the full file path
         var baseDir = System.IO.Path.Combine(ApplicationDataPath, "Devices");
         filePath = System.IO.Path.Combine(baseDir, "devices.xml");
 
@@ -550,7 +550,6 @@ public class FileHelper
     public static string FormatFileName(string filePath)
     {
         var fileName = System.IO.Path.GetFileName(filePath);
-        // Throws on an empty file name because of the index 0 access.
         return char.ToUpper(fileName[0], System.Globalization.CultureInfo.InvariantCulture) + fileName.Substring(1);
     }
 
