@@ -73,11 +73,11 @@ public class ParameterOperation : IParameterOperation
                     if (depends.FirstOrDefault() != null)
                     {
                         item.Depends = new List<FileParameterDepends>();
-                        foreach (var m in depends.Descendants("DependsField"))
+                        foreach (var dependsField in depends.Descendants("DependsField"))
                         {
                             FileParameterDepends fileParameterDepends = new FileParameterDepends();
-                            fileParameterDepends.Name = m.Attribute("Name").Value;
-                            fileParameterDepends.Value = m.Attribute("Value").Value;
+                            fileParameterDepends.Name = dependsField.Attribute("Name").Value;
+                            fileParameterDepends.Value = dependsField.Attribute("Value").Value;
                             item.Depends.Add(fileParameterDepends);
                         }
                     }
@@ -115,10 +115,10 @@ public class ParameterOperation : IParameterOperation
             return element;
         }
 
-        var n = elements.Where(g => g.Attribute("Name").Value == conditions.First()).Elements("Field");
-        if (n.FirstOrDefault() != null && conditions.Length == 2)
+        var fields = elements.Where(g => g.Attribute("Name").Value == conditions.First()).Elements("Field");
+        if (fields.FirstOrDefault() != null && conditions.Length == 2)
         {
-            element = n.FirstOrDefault(g => g.Attribute("Name").Value == conditions.Last());
+            element = fields.FirstOrDefault(f => f.Attribute("Name").Value == conditions.Last());
 
             if (element != null)
             {
