@@ -30,7 +30,6 @@ public class ParameterOperation : IParameterOperation
 
         var devicesSchema = FileHelper.ReadXmlFile(FileHelper.GetDeviceSchemaFilePath(_deviceId));
         // The description may be a comma separated path of group names ending in a field name.
-        var names = type.GetDescription().Split(',');
         var groups = devicesSchema.Descendants("Group");
         var element = GetFieldElement(groups, type.GetDescription());
         var item = new FileParameterItem();
