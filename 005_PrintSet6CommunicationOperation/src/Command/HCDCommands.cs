@@ -69,14 +69,14 @@ namespace PrintSet6.Communication.Operation.Command
 
         /// <summary>
         /// Option={0} has no quotes, so the value must be a bare token; GetPrinterLabelOption reads
-        /// Select="n" from the "result" group of PQWizardResponsePattern1.
+        /// Select="n" from the "result" group of PQWizardResponsePatternWithResult.
         /// </summary>
         public const string PQWizardRequestQuery = "<DevInfo Action=\"PrintQualityWizard\" Option={0}></DevInfo>\n";
         public const string PQWizardResponsePattern = "<DevInfo Action=\"PrintQualityWizard\".+></DevInfo>";
         /// <summary>
         /// The named group "result" holds all the attribute text after the Action.
         /// </summary>
-        public const string PQWizardResponsePattern1 = @"<DevInfo Action=""PrintQualityWizard""(?<result>.+)></DevInfo>";
+        public const string PQWizardResponsePatternWithResult = @"<DevInfo Action=""PrintQualityWizard""(?<result>.+)></DevInfo>";
 
         public const string PQWizardGetSettingsQuery = "<DevInfo Action=\"GetConfig\"><Group Name=\"Printer Settings\"><Group Name=\"Printing\"><Group Name=\"Print Quality\"><Field Name=\"Media Sensitivity\"></Field><Field Name=\"Darkness\"></Field><Field Name=\"Contrast\"></Field></Group></Group></Group></DevInfo>\n";
         public const string PQWizardGetSettingsResponse = "<DevInfo Action=\"GetConfig\" Status=\"OK\">.+</DevInfo>";
@@ -85,7 +85,7 @@ namespace PrintSet6.Communication.Operation.Command
         /// The named groups pull out status, mediaSensitivity, darkness and contrast; the Field
         /// order must match the query above.
         /// </summary>
-        public const string PQWizardGetSettingsResponsePattern1 = @"<DevInfo Action=""GetConfig"" Status=""(?<status>.+)""><Group Name=""Printer Settings""><Group Name=""Printing""><Group Name=""Print Quality""><Field Name=""Media Sensitivity"">(?<mediaSensitivity>.+)</Field><Field Name=""Darkness"">(?<darkness>.+)</Field><Field Name=""Contrast"">(?<contrast>.+)</Field></Group></Group></Group></DevInfo>";
+        public const string PQWizardGetSettingsResponsePatternWithResult = @"<DevInfo Action=""GetConfig"" Status=""(?<status>.+)""><Group Name=""Printer Settings""><Group Name=""Printing""><Group Name=""Print Quality""><Field Name=""Media Sensitivity"">(?<mediaSensitivity>.+)</Field><Field Name=""Darkness"">(?<darkness>.+)</Field><Field Name=""Contrast"">(?<contrast>.+)</Field></Group></Group></Group></DevInfo>";
 
         public const string SetLocalizationQuery = "<DevInfo Action=\"SetLocalization\"><Language>{0}</Language></DevInfo>\n";
         public const string SetLocalizationGoodResponse = "<DevInfo Action=\"SetLocalization\" Status=\"OK\"></DevInfo>";
