@@ -104,7 +104,7 @@ public class HCDDevice : IAsyncDisposable
             }
             if(queryString.Equals("testlabel list"))
             {
-                HCDOperationHelper.WriteToFileToTempFile(FileInfoType.TestLabel, hcdResponse);
+                HCDOperationHelper.WriteToTempFile(FileInfoType.TestLabel, hcdResponse);
             }
             return true;
         }
@@ -292,7 +292,7 @@ public class HCDDevice : IAsyncDisposable
                 throw new Exception("Unable to get config info");
             }
             
-            HCDOperationHelper.WriteToFileToTempFile(FileInfoType.ConfigInfo, hcdResponse);
+            HCDOperationHelper.WriteToTempFile(FileInfoType.ConfigInfo, hcdResponse);
 
             return true;
         }
@@ -483,7 +483,7 @@ public class HCDDevice : IAsyncDisposable
 
             // Written to the temp file before the cancellation check, so a cancelled call still
             // leaves the file.
-            HCDOperationHelper.WriteToFileToTempFile(fileInfoType, hcdResponse);
+            HCDOperationHelper.WriteToTempFile(fileInfoType, hcdResponse);
 
             cancellationToken.ThrowIfCancellationRequested();
 
@@ -1178,7 +1178,7 @@ public class HCDDevice : IAsyncDisposable
             stopwatch.Stop();
             Log.Debug($"Processed time for get device schema : {stopwatch.ElapsedMilliseconds}");
             
-            HCDOperationHelper.WriteToFileToTempFile(FileInfoType.DeviceSchemaDefinitions, hcdResponse);
+            HCDOperationHelper.WriteToTempFile(FileInfoType.DeviceSchemaDefinitions, hcdResponse);
 
             cancellationToken.ThrowIfCancellationRequested();
 
@@ -1243,7 +1243,7 @@ public class HCDDevice : IAsyncDisposable
             StaticDetails.SystemInfoResponse = systemInfoResponse;
 
 
-            HCDOperationHelper.WriteToFileToTempFile(FileInfoType.SystemInfo, systemInfoResponse, true);
+            HCDOperationHelper.WriteToTempFile(FileInfoType.SystemInfo, systemInfoResponse, true);
 
             cancellationToken.ThrowIfCancellationRequested();
 

@@ -53,7 +53,7 @@ namespace PrintSet6.Communication.HCDOperation.Helper
         /// Replaces the whole temp file for this info type, so only the latest reply is kept. Write
         /// errors are logged and rethrown.
         /// </summary>
-        public static void WriteToFileToTempFile(FileInfoType fileInfoType, StringBuilder content, bool isTrimming = false)
+        public static void WriteToTempFile(FileInfoType fileInfoType, StringBuilder content, bool isTrimming = false)
         {
             try
             {
@@ -247,7 +247,7 @@ namespace PrintSet6.Communication.HCDOperation.Helper
         /// Returns true only when BatteryLifePercent has some content after line breaks and spaces
         /// are stripped.
         /// </summary>
-        public static bool GetBatteryInfo(StringBuilder systemInfoResponse)
+        public static bool HasBatteryInfo(StringBuilder systemInfoResponse)
         {
             try
             {
