@@ -290,7 +290,7 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
         /// <summary>
         /// Opens secure communication modal for secure ethernet/wired networks and collects credentials if required.
         /// </summary>
-        private async Task<ConnectionInfo> OpenSecureCommunicationModel(ConnectionInfo connectionInfo)
+        private async Task<ConnectionInfo> OpenSecureCommunicationModal(ConnectionInfo connectionInfo)
         {
             // The modal receives the current event args together with the connection info it fills
             // in.
@@ -350,15 +350,15 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
 
             try
             {
-            UsbRegPrinter _printerRegUsb = new UsbRegPrinter();
+            UsbRegPrinter usbRegPrinter = new UsbRegPrinter();
             // Reading the connected USB printers runs on a worker thread so the UI stays
             // responsive during the lookup.
-            ArrayList connectedUsbPrinter = await Task.Run(() => _printerRegUsb.GetConnectedUsbDevices());
+            ArrayList connectedUsbPrinters = await Task.Run(() => usbRegPrinter.GetConnectedUsbDevices());
 
             List<UsbConnectionInfo> usbDevices = new List<UsbConnectionInfo>();
-            for (int i = 0; i < connectedUsbPrinter.Count; i++)
+            for (int i = 0; i < connectedUsbPrinters.Count; i++)
             {
-                usbDevices.Add(new UsbConnectionInfo { WindowsPrinterName = connectedUsbPrinter[i].ToString() });
+                usbDevices.Add(new UsbConnectionInfo { WindowsPrinterName = connectedUsbPrinters[i].ToString() });
             }
 
             // With no USB printers found, the progress modal is closed before the failure warning
@@ -502,18 +502,18 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
             {
                 // The port is opened with SerialPort defaults for everything except the name, and
                 // those same defaults are what get saved.
-                SerialPort _serialPort = new SerialPort(SelectedComPort);
+                SerialPort serialPort = new SerialPort(SelectedComPort);
 
                 connectionInfo = new ConnectionInfo
                 {
                     SerialInfo = new SerialConnectionInfo()
                     {
-                        PortName = _serialPort.PortName,
-                        BaudRate = _serialPort.BaudRate,
-                        Parity = _serialPort.Parity,
-                        DataBits = _serialPort.DataBits,
-                        StopBits = _serialPort.StopBits,
-                        Handshake = _serialPort.Handshake
+                        PortName = serialPort.PortName,
+                        BaudRate = serialPort.BaudRate,
+                        Parity = serialPort.Parity,
+                        DataBits = serialPort.DataBits,
+                        StopBits = serialPort.StopBits,
+                        Handshake = serialPort.Handshake
                     },
                     DeviceId = existingDeviceId,
                     Type = CommunicationType.Serial
@@ -536,12 +536,12 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
                 // Update file with new Serial connection info
                 _dataFileOperation.WithSerialInfo(new FileSerialConnectionInfo()
                 {
-                    PortName = _serialPort.PortName,
-                    BaudRate = _serialPort.BaudRate,
-                    Parity = _serialPort.Parity.ToString(),
-                    DataBits = _serialPort.DataBits,
-                    StopBits = _serialPort.StopBits.ToString(),
-                    Handshake = _serialPort.Handshake.ToString(),
+                    PortName = serialPort.PortName,
+                    BaudRate = serialPort.BaudRate,
+                    Parity = serialPort.Parity.ToString(),
+                    DataBits = serialPort.DataBits,
+                    StopBits = serialPort.StopBits.ToString(),
+                    Handshake = serialPort.Handshake.ToString(),
                     Type = CommunicationType.Serial
                 })
                 .WithDeviceId(connectionInfo.DeviceId)
@@ -604,7 +604,7 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
             string? networkip = printerNetwork.GetPrinterConfigValue(ParamType.PrinterIP)?.Printer;
             // A stored port of 0 is replaced by "9300"; a missing ConnectionInfo yields null,
             // which makes int.Parse throw inside the try and ends in the wireless failure path.
-            string? netwrokPort = _printerModel.PrintSet.ConnectionInfo?.Port == 0 ? "9300" : _printerModel.PrintSet.ConnectionInfo?.Port.ToString();
+            string? networkPort = _printerModel.PrintSet.ConnectionInfo?.Port == 0 ? "9300" : _printerModel.PrintSet.ConnectionInfo?.Port.ToString();
             // The device-existence check runs after the IP and port are read, so those lookups
             // happen even when the switch is refused.
             if (!isDeviceExists)
@@ -625,7 +625,7 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
                     NetworkInfo = new NetworkConnectionInfo
                     {
                         IPAddress = networkip,
-                        Port = int.Parse(netwrokPort!),
+                        Port = int.Parse(networkPort!),
                         Secure = snmpStatus == "Enabled" ? true : false
                     },
                     Type = CommunicationType.Network
@@ -636,7 +636,7 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
                 {
                     // ConfigureAwait(true) keeps the code after this point on the UI thread, as it
                     // sets view-model and modal properties.
-                    var tempConnectionInfo = await OpenSecureCommunicationModel(connectionInfo).ConfigureAwait(true);
+                    var tempConnectionInfo = await OpenSecureCommunicationModal(connectionInfo).ConfigureAwait(true);
                     connectionInfo = tempConnectionInfo;
                     // A cancelled dialog has closed itself: nothing is switched.
                     if (connectionInfo is null)
@@ -659,7 +659,7 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
                 .WithNetworkInfo(new FileNetworkConnectionInfo
                 {
                     IPAddress = networkip,
-                    Port = int.Parse(netwrokPort!),
+                    Port = int.Parse(networkPort!),
                     Type = CommunicationType.Network
                 })
                 .WithDeviceId(newDeviceId)
@@ -680,7 +680,7 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
                     NetworkInfo = new NetworkConnectionInfo()
                     {
                         IPAddress = networkip,
-                        Port = int.Parse(netwrokPort!),
+                        Port = int.Parse(networkPort!),
                         Secure = connectionInfo.NetworkInfo.Secure,
                         UserName = connectionInfo.NetworkInfo.UserName,
                         Password = connectionInfo.NetworkInfo.Password
@@ -734,7 +734,7 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
             string? networkip = printerNetwork.GetPrinterConfigValue(ParamType.InterfaceEthIP)?.Printer;
             // Same port rule as wireless: 0 maps to "9300", and a null port later fails int.Parse
             // inside the try.
-            string? netwrokPort = _printerModel.PrintSet.ConnectionInfo?.Port == 0 ? "9300" : _printerModel.PrintSet.ConnectionInfo?.Port.ToString();
+            string? networkPort = _printerModel.PrintSet.ConnectionInfo?.Port == 0 ? "9300" : _printerModel.PrintSet.ConnectionInfo?.Port.ToString();
             if (!isDeviceExists)
             {
                 ShowDeviceNotFoundMsg();
@@ -753,7 +753,7 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
                     NetworkInfo = new NetworkConnectionInfo
                     {
                         IPAddress = networkip,
-                        Port = int.Parse(netwrokPort!),
+                        Port = int.Parse(networkPort!),
                         Secure = snmpStatus == "Enabled" ? true : false
                     },
                     Type = CommunicationType.Network
@@ -762,7 +762,7 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
                 // Open the secure communication modal
                 if (connectionInfo.NetworkInfo.Secure)
                 {
-                    var tempConnectionInfo = await OpenSecureCommunicationModel(connectionInfo).ConfigureAwait(true);
+                    var tempConnectionInfo = await OpenSecureCommunicationModal(connectionInfo).ConfigureAwait(true);
                     connectionInfo = tempConnectionInfo;
                     if (connectionInfo is null)
                     {
@@ -784,7 +784,7 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
                 .WithNetworkInfo(new FileNetworkConnectionInfo
                 {
                     IPAddress = networkip,
-                    Port = int.Parse(netwrokPort!),
+                    Port = int.Parse(networkPort!),
                     Type = CommunicationType.Network
                 })
                 .WithDeviceId(newDeviceId);
@@ -806,7 +806,7 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
                     NetworkInfo = new NetworkConnectionInfo()
                     {
                         IPAddress = networkip,
-                        Port = int.Parse(netwrokPort!),
+                        Port = int.Parse(networkPort!),
                         Secure = snmpStatus == "Enabled" ? true : false,
                         UserName = connectionInfo.NetworkInfo.UserName,
                         Password = connectionInfo.NetworkInfo.Password
