@@ -302,7 +302,6 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
             {
                 return null!;
             }
-            _ = secureCommunicationModalViewModel._connectionInfo;
             // Closes the credential dialog before the caller continues with the connection
             // attempt.
             _modalNavigationStore.Close();
@@ -318,7 +317,6 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
             ResetRadioButton();
             _modalNavigationStore.CurrentViewModel = _warningModal;
             _warningModal.WarningMessage = PrintSetResources.Device_ID_Not_Found ?? "";
-            return;
         }
 
         /// <summary>
@@ -616,7 +614,7 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
             try
             {
                 // Query the printer's secure status over SNMP.
-                var snmpStatus = PrintSet6.AutoDiscovery.NMap.Helper.NetworkHelper.GetPrinterSecureStatus(NetworkHelper.SNMPQuery("public", networkip!));
+                var snmpStatus = NetworkHelper.GetPrinterSecureStatus(NetworkHelper.SNMPQuery("public", networkip!));
 
                 // update connection info
                 connectionInfo = new ConnectionInfo
@@ -626,7 +624,7 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
                     {
                         IPAddress = networkip,
                         Port = int.Parse(networkPort!),
-                        Secure = snmpStatus == "Enabled" ? true : false
+                        Secure = snmpStatus == "Enabled"
                     },
                     Type = CommunicationType.Network
                 };
@@ -636,8 +634,7 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
                 {
                     // ConfigureAwait(true) keeps the code after this point on the UI thread, as it
                     // sets view-model and modal properties.
-                    var tempConnectionInfo = await OpenSecureCommunicationModal(connectionInfo).ConfigureAwait(true);
-                    connectionInfo = tempConnectionInfo;
+                    connectionInfo = await OpenSecureCommunicationModal(connectionInfo).ConfigureAwait(true);
                     // A cancelled dialog has closed itself: nothing is switched.
                     if (connectionInfo is null)
                     {
@@ -754,7 +751,7 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
                     {
                         IPAddress = networkip,
                         Port = int.Parse(networkPort!),
-                        Secure = snmpStatus == "Enabled" ? true : false
+                        Secure = snmpStatus == "Enabled"
                     },
                     Type = CommunicationType.Network
                 };
@@ -762,8 +759,7 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
                 // Open the secure communication modal
                 if (connectionInfo.NetworkInfo.Secure)
                 {
-                    var tempConnectionInfo = await OpenSecureCommunicationModal(connectionInfo).ConfigureAwait(true);
-                    connectionInfo = tempConnectionInfo;
+                    connectionInfo = await OpenSecureCommunicationModal(connectionInfo).ConfigureAwait(true);
                     if (connectionInfo is null)
                     {
                         ResetRadioButton();
@@ -807,7 +803,7 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
                     {
                         IPAddress = networkip,
                         Port = int.Parse(networkPort!),
-                        Secure = snmpStatus == "Enabled" ? true : false,
+                        Secure = snmpStatus == "Enabled",
                         UserName = connectionInfo.NetworkInfo.UserName,
                         Password = connectionInfo.NetworkInfo.Password
                     },
