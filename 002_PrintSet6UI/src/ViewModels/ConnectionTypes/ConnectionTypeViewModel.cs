@@ -305,7 +305,7 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
             // Closes the credential dialog before the caller continues with the connection
             // attempt.
             _modalNavigationStore.Close();
-            return secureCommunicationModalViewModel._connectionInfo;
+            return secureCommunicationModalViewModel.ConnectionInfo;
         }
 
 

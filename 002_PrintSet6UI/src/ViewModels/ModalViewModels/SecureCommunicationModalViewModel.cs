@@ -12,7 +12,7 @@ namespace PrintSet6.UI.ViewModels.ModalViewModels
     {
         private readonly PrinterConnectedEventArgs _eventArgs;
 
-        public ConnectionInfo _connectionInfo;
+        public ConnectionInfo ConnectionInfo { get; }
 
         private string _userName;
         public string UserName
@@ -30,14 +30,14 @@ namespace PrintSet6.UI.ViewModels.ModalViewModels
 
         public SecureCommunicationModalViewModel(ModalNavigationStore modalNavigationStore, ConnectionInfo connectionInfo, PrinterConnectedEventArgs eventArgs) : base(modalNavigationStore)
         {
-            _connectionInfo = connectionInfo;
+            ConnectionInfo = connectionInfo;
             _eventArgs = eventArgs;
         }
 
         protected override void OnOk()
         {
-            _connectionInfo.NetworkInfo.UserName = UserName;
-            _connectionInfo.NetworkInfo.Password = Password;
+            ConnectionInfo.NetworkInfo.UserName = UserName;
+            ConnectionInfo.NetworkInfo.Password = Password;
             _eventArgs.Username = UserName;
             _eventArgs.Password = Password;
         }
