@@ -43,7 +43,7 @@ namespace PrintSet6.UI.ViewModels.PrinterConfigurationSettings
     {
         private readonly ILog _log = LogManager.GetLogger(typeof(ConfigurationViewModel));
         private readonly CustomTreeViewOperations _customTreeViewOperations;
-        private readonly UIBuilder _uIBuilder;
+        private readonly UIBuilder _uiBuilder;
         private readonly IDataFileOperation _dataFileOperation = new DataFileOperation();
         private readonly IFillXmlData _fillXmlData = new FillXmlData();
         private readonly ImportExportConfigurationSettings _importExportConfigurationSettings;
@@ -144,7 +144,7 @@ namespace PrintSet6.UI.ViewModels.PrinterConfigurationSettings
             _navigationStore = navigationStore;
             _customTreeViewOperations = new CustomTreeViewOperations(printerModel);
 
-            _uIBuilder = new UIBuilder(this, _customTreeViewOperations, printerModel);
+            _uiBuilder = new UIBuilder(this, _customTreeViewOperations, printerModel);
 
             DynamicControlsPanel = new ObservableCollection<UIElement>();
 
@@ -291,9 +291,9 @@ namespace PrintSet6.UI.ViewModels.PrinterConfigurationSettings
                 _treeNode.LastElements.ForEach(t => t.IsDirty = false);
 
                 var fieldNodes = _customTreeViewOperations.GetFieldNodes(_treeNode);
-                var grid = _uIBuilder.CreateGrid(fieldNodes.Count, 3);
+                var grid = _uiBuilder.CreateGrid(fieldNodes.Count, 3);
 
-                _uIBuilder.AddFieldsToGrid(fieldNodes, grid, textBoxToChange, comboBoxToChange, passwordBoxToChange, _treeNode, _changedTextBoxValue, _comboBoxChangedSelectedValue, _changedPasswordBoxValue);
+                _uiBuilder.AddFieldsToGrid(fieldNodes, grid, textBoxToChange, comboBoxToChange, passwordBoxToChange, _treeNode, _changedTextBoxValue, _comboBoxChangedSelectedValue, _changedPasswordBoxValue);
                 DynamicControlsPanel.Add(grid);
 
                 // Closing the modal here also closes the save progress modal when a save ends
@@ -367,9 +367,9 @@ namespace PrintSet6.UI.ViewModels.PrinterConfigurationSettings
                         try
                         {
                             var fieldNodes = _customTreeViewOperations.GetFieldNodes(_treeNode);
-                            var grid = _uIBuilder.CreateGrid(fieldNodes.Count, 3);
+                            var grid = _uiBuilder.CreateGrid(fieldNodes.Count, 3);
 
-                            _uIBuilder.AddFieldsToGrid(fieldNodes, grid, textBoxToChange, comboBoxToChange, passwordBoxToChange, _treeNode, _changedTextBoxValue, _comboBoxChangedSelectedValue, _changedPasswordBoxValue);
+                            _uiBuilder.AddFieldsToGrid(fieldNodes, grid, textBoxToChange, comboBoxToChange, passwordBoxToChange, _treeNode, _changedTextBoxValue, _comboBoxChangedSelectedValue, _changedPasswordBoxValue);
                             DynamicControlsPanel.Add(grid);
 
                             // Raised explicitly in addition to the collection's own change
@@ -520,12 +520,12 @@ namespace PrintSet6.UI.ViewModels.PrinterConfigurationSettings
         /// </summary>
         private XElement TraverseNodesAndBuildGroups(TreeNode node)
         {
-            bool hasTrueValues = node.LastElements.Any(e => e.IsDirty);
+            bool hasDirtyFields = node.LastElements.Any(e => e.IsDirty);
             // Children are traversed here only to decide emptiness, and again below to build their
             // groups, so each subtree is visited twice at every level.
-            bool hasTrueChildren = node.Children.Any(c => TraverseNodesAndBuildGroups(c) != null);
+            bool hasDirtyChildren = node.Children.Any(c => TraverseNodesAndBuildGroups(c) != null);
 
-            if (hasTrueValues || hasTrueChildren)
+            if (hasDirtyFields || hasDirtyChildren)
             {
                 XElement groupElement = new XElement("Group", new XAttribute("Name", node.Name));
 
@@ -1124,12 +1124,12 @@ namespace PrintSet6.UI.ViewModels.PrinterConfigurationSettings
                 var newLanguageValue = (keyValuePair.Key.SelectedItem as EnumerationItem)?.Value;
                 var oldLanguageValue = string.Empty;
 
-                string commandLanguageParameterValue = "Printer Settings,System Settings,General,Command Language";
+                string commandLanguageParameterName = "Printer Settings,System Settings,General,Command Language";
 
                 var deviceDataParameterElement = XDocument.Load(
                         FileHelper.GetDeviceDataFilePath(_printerModel.ConnectionInfo.DeviceId, true))
                     ?.Descendants("Parameter")
-                    .FirstOrDefault(x => (string)x.Attribute("Name") == commandLanguageParameterValue);
+                    .FirstOrDefault(x => (string)x.Attribute("Name") == commandLanguageParameterName);
 
                 if (deviceDataParameterElement != null)
                 {
@@ -1137,18 +1137,18 @@ namespace PrintSet6.UI.ViewModels.PrinterConfigurationSettings
                 }
 
                 var xDocumentDeviceSchema = XDocument.Load(FileHelper.GetDeviceSchemaFilePath(_printerModel.ConnectionInfo.DeviceId, true));
-                var commandLanguageFields = xDocumentDeviceSchema
+                var commandLanguageField = xDocumentDeviceSchema
                     ?.Descendants("Field")
                     .FirstOrDefault(x => (string)x.Attribute("Name") == "Command Language");
 
                 var oldEnumeration = string.Empty;
 
-                if (commandLanguageFields != null)
+                if (commandLanguageField != null)
                 {
-                    var enumerations = commandLanguageFields.Elements("Enumeration").FirstOrDefault(x => (string)x.Attribute("Position") == oldLanguageValue);
-                    if (enumerations != null)
+                    var enumeration = commandLanguageField.Elements("Enumeration").FirstOrDefault(x => (string)x.Attribute("Position") == oldLanguageValue);
+                    if (enumeration != null)
                     {
-                        oldEnumeration = enumerations.Attribute("Value")?.Value;
+                        oldEnumeration = enumeration.Attribute("Value")?.Value;
                     }
                 }
 
