@@ -22,11 +22,11 @@ namespace PrintSet6.UI.Behavior
         /// <summary>
         /// Gets the placement target.
         /// </summary>
-        /// <param name="elmt">The elmt.</param>
+        /// <param name="element">The element.</param>
         /// <returns></returns>
-        public static FrameworkElement GetPlacementTarget(FrameworkElement elmt)
+        public static FrameworkElement GetPlacementTarget(FrameworkElement element)
         {
-            return (FrameworkElement)elmt.GetValue(PlacementTargetProperty);
+            return (FrameworkElement)element.GetValue(PlacementTargetProperty);
         }
 
         /// <summary>
