@@ -112,7 +112,7 @@ namespace PrintSet6.UI.ViewModels
 
             BackCommand = new RelayCommand(BackClick, null);
             NextCommand = new RelayCommand(OpenFactoryResetModal, CanExecuteCommand);
-            CancelCommand = new RelayCommand(CancelSearch, null);
+            CancelCommand = new RelayCommand(CancelRestoring, null);
         }
         #endregion
 
@@ -305,7 +305,7 @@ namespace PrintSet6.UI.ViewModels
         /// <summary>
         /// Only clears the busy flag. It does not stop a reset call that is already running.
         /// </summary>
-        private void CancelSearch()
+        private void CancelRestoring()
         { 
             IsRestoring = false;
         }
