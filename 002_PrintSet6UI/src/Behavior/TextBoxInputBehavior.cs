@@ -72,8 +72,6 @@ namespace PrintSet6.UI.Behavior
 
             if ((bool)eventArgs.NewValue)
             {
-                // The handlers are static and the same delegate each time, so removing them later
-                // detaches exactly what was added here.
                 textBox.PreviewTextInput += TextBox_PreviewTextInput;
 
                 DataObject.AddPastingHandler(textBox, OnPaste);
@@ -95,8 +93,6 @@ namespace PrintSet6.UI.Behavior
         {
             TextBox textBox = sender as TextBox;
 
-            // Each typed chunk is checked on its own, not the resulting text, so "1.2.3" passes
-            // when dots are allowed and nothing limits the length.
             eventArgs.Handled = !IsTextAllowed(eventArgs.Text, textBox);
         }
 
@@ -117,7 +113,6 @@ namespace PrintSet6.UI.Behavior
 
                 if (!IsTextAllowed(text, textBox))
                 {
-                    // A paste is all or nothing: "12a" is rejected whole, not trimmed to "12".
                     eventArgs.CancelCommand();
                 }
             }
@@ -137,8 +132,6 @@ namespace PrintSet6.UI.Behavior
         /// </returns>
         private static bool IsTextAllowed(string text, TextBox textBox)
         {
-            // Reads IsDotAllowed at input time, so a later change to it takes effect on the next
-            // keystroke or paste.
             if (GetIsDotAllowed(textBox))
             {
                 Regex dotRegex = new Regex("[^0-9.]+");

@@ -91,8 +91,6 @@ namespace PrintSet6.UI.Behavior
             // Maps this element's top-centre into the target's coordinates; the measured X already
             // includes the current offset.
             Point targetPoint = frameworkElement.TranslatePoint(middleToolTip, placementElement);
-            // The correction is added to it: target width 100 and mapped centre at 30 gives X = 20.
-            // Measuring again with that offset applied maps to 50 and adds 0, so X stays 20.
             translateTransform.X += placementElement.ActualWidth / 2 - targetPoint.X;
         }
     }

@@ -21,8 +21,6 @@ namespace PrintSet6.UI.Converters
 
             // Calculate circumference
             double circumference = Math.PI * diameter;
-            // Example: diameter 30 and thickness 3 give circumference 94.25. Visible is 63.15 / 3
-            // = 21.05, and gap is 31.10 / 3 = 10.37.
             double visibleLength = circumference * 0.67; // 67% visible
             double gapLength = circumference - visibleLength; // 33% gap
 

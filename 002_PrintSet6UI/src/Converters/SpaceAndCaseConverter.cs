@@ -21,13 +21,9 @@ namespace PrintSet6.UI.Converters
 
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            // A null or non-string value becomes empty, so the result is empty text rather than an
-            // error.
             string originalString = value as string ?? string.Empty;
             string[] parameters = (parameter as string ?? string.Empty).Split(',');
 
-            // A missing parameter, or anything other than exactly one comma, throws. Spaces around
-            // the parts are not trimmed, so "true, upper" does not match.
             if (parameters.Length != 2)
             {
                 throw new ArgumentException("Invalid number of parameters. Expected two parameters: [spacing, case]");
@@ -37,8 +33,6 @@ namespace PrintSet6.UI.Converters
             originalString = string.Equals(parameters[0], bool.TrueString, StringComparison.InvariantCultureIgnoreCase) ?
                 string.Join(" ", originalString.ToCharArray()) : originalString;
 
-            // ToUpper and ToLower use the current thread culture, not the binding's culture
-            // argument.
             return CaseConverters.TryGetValue(parameters[1].ToLowerInvariant(), out var converter) ?
                 converter(originalString) : originalString;
 

@@ -15,11 +15,6 @@ namespace PrintSet6.UI.Converters
     /// </summary>
     public class TypeToNameConverter : IValueConverter
     {
-        /// <summary>
-        /// Lookup is by exact runtime type, so a subclass of a listed view model falls through to
-        /// the fallback. Resource strings are read once, when the class is first used, so a later
-        /// language change is not reflected here.
-        /// </summary>
         private static readonly Dictionary<Type, BreadCrumbItem> ViewModelNames = new Dictionary<Type, BreadCrumbItem>
     {
         { typeof(PrintersListViewModel), new BreadCrumbItem(Resources.PrintSetResources.MainPage_Tree_Printers, true) },
@@ -43,7 +38,6 @@ namespace PrintSet6.UI.Converters
             // Check if the value is a ViewModel
             if (value is ViewModelBase viewModel && ViewModelNames.TryGetValue(viewModel.GetType(), out var displayName))
             {
-                // The text shown is whatever BreadCrumbItem.ToString returns.
                 return displayName.ToString();
             }
             // Fallback: Return type name if not found

@@ -15,11 +15,7 @@ namespace PrintSet6.UI.ViewModels.PrinterTestLabelAndInformation
         public CommonLabelViewModel(PrinterModel printerModel, List<TestLabelAndInformationItem> testLabelAndInformationItems)
         {
             _printerModel = printerModel;
-            // The list's elements are copied into a new collection, so items added to or removed
-            // from the caller's list later are not shown, though the item objects themselves are
-            // shared.
             TestLabelAndInformationItems = new ObservableCollection<TestLabelAndInformationItem>(testLabelAndInformationItems);
-            // The null second argument is passed as the command's other delegate.
             SelectAllCommand = new RelayCommand(ExecuteSelectAllCommand, null);
         }
 
@@ -27,8 +23,6 @@ namespace PrintSet6.UI.ViewModels.PrinterTestLabelAndInformation
         {
             foreach (var testLabelAndInformationItem in TestLabelAndInformationItems)
             {   
-                // This only sets the flag; it never clears one, so running it twice changes
-                // nothing.
                 testLabelAndInformationItem.IsChecked = true;
             }
         }
