@@ -198,8 +198,6 @@ namespace PrintSet6.UI.ViewModels
                 // is refreshed.
                 LoadingText = PrintSetResources.FactoryReset_RebootingPrinter;
                 await Task.Delay(1000);
-                // The fetched data must be written to file before Fill reads it back into
-                // PrintSet, so these two lines keep this order.
                 _dataFileOperation.WithDeviceId(_printerModel.ConnectionInfo.DeviceId).WriteFetchPrinterData(true);
                 _printerModel.PrintSet = _fillXmlData.WithDeviceId(_printerModel.ConnectionInfo.DeviceId).Fill();
             }

@@ -384,8 +384,6 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
                     // Attempt to establish new connection using usb info
                     var operations = await OperationFactory.Instance.Reset().WithConnectionInfo(connectionInfo).GetOperation();
 
-                    // A null operation on any device ends the whole search at once, without trying
-                    // the remaining USB printers.
                     if (operations is null)
                     {
                         HandleUSBConnectionFailure();
@@ -469,7 +467,6 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
         {
             ResetRadioButton();
             _modalNavigationStore.CurrentViewModel = _warningModal;
-            // The USB failure text is two resource strings joined with ".\n".
             _warningModal.WarningMessage = PrintSetResources.Connection_Switch_String_USB_Fail + ".\n" + PrintSetResources.Connect_USB_No_InterDriver_Failed;
 
         }
@@ -600,11 +597,7 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
             printerNetwork.WithDeviceId(_printerModel.ConnectionInfo.DeviceId);
 
             string? networkip = printerNetwork.GetPrinterConfigValue(ParamType.PrinterIP)?.Printer;
-            // A stored port of 0 is replaced by "9300"; a missing ConnectionInfo yields null,
-            // which makes int.Parse throw inside the try and ends in the wireless failure path.
             string? networkPort = _printerModel.PrintSet.ConnectionInfo?.Port == 0 ? "9300" : _printerModel.PrintSet.ConnectionInfo?.Port.ToString();
-            // The device-existence check runs after the IP and port are read, so those lookups
-            // happen even when the switch is refused.
             if (!isDeviceExists)
             {
                 ShowDeviceNotFoundMsg();
@@ -729,8 +722,6 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
             printerNetwork.WithDeviceId(_printerModel.ConnectionInfo.DeviceId);
 
             string? networkip = printerNetwork.GetPrinterConfigValue(ParamType.InterfaceEthIP)?.Printer;
-            // Same port rule as wireless: 0 maps to "9300", and a null port later fails int.Parse
-            // inside the try.
             string? networkPort = _printerModel.PrintSet.ConnectionInfo?.Port == 0 ? "9300" : _printerModel.PrintSet.ConnectionInfo?.Port.ToString();
             if (!isDeviceExists)
             {
@@ -872,8 +863,6 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
             // text.
             XElement systemInfo = new XElement("SystemInfo",
                     result.Elements().Select(e => new XElement(e.Name, e.Value)));
-            // Returns null when the device reported no SerialNumber element; callers then compare
-            // null against the stored serial number.
             return systemInfo.Element("SerialNumber")?.Value;
         }
 
@@ -944,8 +933,6 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
             get { return _isEthernetHasValue; }
             set
             {
-                // OnPropertyChanged is raised again after SetProperty, so listeners are notified
-                // even when the value is unchanged.
                 SetProperty(ref _isEthernetHasValue, value);
                 OnPropertyChanged(nameof(IsEthernetHasValue));
             }

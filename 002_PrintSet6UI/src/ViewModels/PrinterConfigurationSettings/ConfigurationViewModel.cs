@@ -300,15 +300,12 @@ namespace PrintSet6.UI.ViewModels.PrinterConfigurationSettings
                 // through this method.
                 _modalNavigationStore.Close();
 
-                // The maps are cleared only after AddFieldsToGrid has received them.
                 _changedTextBoxValue.Clear();
                 _comboBoxChangedSelectedValue.Clear();
                 _changedPasswordBoxValue.Clear();
                 ControlValidationStates.Clear();
             }
 
-            // The restyling loops run only when the maps were not cleared above, which happens
-            // when the node has no field elements.
             foreach (var item in _changedTextBoxValue)
             {
                 item.Key.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFFF"));
@@ -320,8 +317,6 @@ namespace PrintSet6.UI.ViewModels.PrinterConfigurationSettings
                 item.Key.Style = (Style)Application.Current.FindResource("ComboBoxStyle");
             }
 
-            // This is false whenever the branch above ran, because that branch empties all three
-            // maps.
             AreThereChanges = _changedTextBoxValue.Any() || _comboBoxChangedSelectedValue.Any() || _changedPasswordBoxValue.Any();
         }
 
@@ -355,8 +350,6 @@ namespace PrintSet6.UI.ViewModels.PrinterConfigurationSettings
                 if (_treeNode == null || !_treeNode.LastElements.Any())
                     return;
 
-                // Acts only when the header node and the DataContext node have the same name. The
-                // comparison is ordinal and case-sensitive.
                 if (_treeNode.Name.Equals(((TreeNode)treeViewItem.DataContext).Name, StringComparison.Ordinal))
                 {
                     _treeNode.IsSelected = true;
@@ -372,8 +365,6 @@ namespace PrintSet6.UI.ViewModels.PrinterConfigurationSettings
                             _uiBuilder.AddFieldsToGrid(fieldNodes, grid, textBoxToChange, comboBoxToChange, passwordBoxToChange, _treeNode, _changedTextBoxValue, _comboBoxChangedSelectedValue, _changedPasswordBoxValue);
                             DynamicControlsPanel.Add(grid);
 
-                            // Raised explicitly in addition to the collection's own change
-                            // notifications.
                             OnPropertyChanged(nameof(DynamicControlsPanel));
                         }
                         catch (Exception ex)
@@ -521,8 +512,6 @@ namespace PrintSet6.UI.ViewModels.PrinterConfigurationSettings
         private XElement TraverseNodesAndBuildGroups(TreeNode node)
         {
             bool hasDirtyFields = node.LastElements.Any(e => e.IsDirty);
-            // Children are traversed here only to decide emptiness, and again below to build their
-            // groups, so each subtree is visited twice at every level.
             bool hasDirtyChildren = node.Children.Any(c => TraverseNodesAndBuildGroups(c) != null);
 
             if (hasDirtyFields || hasDirtyChildren)
@@ -531,8 +520,6 @@ namespace PrintSet6.UI.ViewModels.PrinterConfigurationSettings
 
                 foreach (var lastElement in node.LastElements.Where(e => e.IsDirty))
                 {
-                    // One field can produce a Field element from each of the three maps if
-                    // controls of different kinds share the normalized name.
                     foreach (var item in _changedTextBoxValue)
                     {
                         if (item.Key.Name == NormalizeNameForControls(lastElement.Name.Replace(" ", "")))
@@ -680,8 +667,6 @@ namespace PrintSet6.UI.ViewModels.PrinterConfigurationSettings
 
                 await operation.SetConfigAsync(new StringBuilder(groupElement.ToString()));
 
-                // Membership is decided by control name, so any pending CommandLanguage edit
-                // triggers the reboot path whatever value was chosen.
                 var isCommandLanguageChanged = _comboBoxChangedSelectedValue.Any(c => c.Key.Name == "CommandLanguage");
 
                 if (isCommandLanguageChanged)
@@ -797,8 +782,6 @@ namespace PrintSet6.UI.ViewModels.PrinterConfigurationSettings
 
                     var isAccepted = await warningModalViewModel.ShowDialogAsync();
 
-                    // On cancel _isCommandLanguageChanged is already true, so ExecuteSave returns
-                    // without closing the warning.
                     if(!isAccepted)
                         return;
 
@@ -817,9 +800,6 @@ namespace PrintSet6.UI.ViewModels.PrinterConfigurationSettings
                         var deviceToRemove = deviceSystem.Devices
                             .FirstOrDefault(d => d.DeviceId == _printerModel.ConnectionInfo.DeviceId);
 
-                        // Remove with a null argument is a no-op on a List, so a device missing
-                        // from either list is skipped. If deviceSystem is null, the serializer
-                        // receives null.
                         deviceSystem.RootGroup.DeviceRefs.Remove(deviceRefToRemove);
                         deviceSystem.Devices.Remove(deviceToRemove);
                     }
