@@ -64,7 +64,7 @@ namespace PrintSet6.UI.Utilities
             }
 
             var printSet = new FillXmlData().WithDeviceId(connectionInfo.DeviceId).Fill();
-            // ConnectionTypeViewModel finds the printer in devices.xml by its name: keep it current.
+            // The name recorded in devices.xml follows the printer's.
             var device = deviceSystem.Devices?.FirstOrDefault(d => d.DeviceId == connectionInfo.DeviceId);
             if (device != null && device.Name != printSet?.SystemInfo?.PrinterName)
             {
@@ -109,7 +109,7 @@ namespace PrintSet6.UI.Utilities
             var printerModel = new PrinterModel { ConnectionInfo = connectionInfo };
             await new RefreshPrinterInformation(printerModel).GetNewDataFromThePrinter(false, null);
 
-            // ConnectionTypeViewModel finds the printer in devices.xml by its name.
+            // Recorded among the known printers under the printer's name.
             var name = printerModel.PrintSet?.SystemInfo?.PrinterName;
             (deviceSystem.Devices ??= new List<Device>()).Add(new Device { Name = name, DeviceId = connectionInfo.DeviceId });
             (deviceSystem.RootGroup.DeviceRefs ??= new List<DeviceRef>()).Add(new DeviceRef { DeviceId = connectionInfo.DeviceId });

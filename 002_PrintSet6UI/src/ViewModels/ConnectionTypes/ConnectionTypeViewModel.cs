@@ -853,7 +853,7 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
         /// <returns>Serial number as string, or null if not found.</returns>
         private async Task<string?> GetSerialNumberAsync(IOperation operations)
         {
-            // try opertion first before write - important
+            // try operation first before write - important
             await operations.GetSystemInfo(CancellationToken.None);
 
             // Read the temporary file and parse its XML content to retrieve system information
@@ -866,7 +866,7 @@ namespace PrintSet6.UI.ViewModels.ConnectionTypes
             return systemInfo.Element("SerialNumber")?.Value;
         }
 
-        #region Radio Button and Properies
+        #region Radio Button and Properties
 
         private bool _isShiftToSerial;
         /// <summary>Indicates if user attempts to shift to SERIAL</summary>
