@@ -1010,10 +1010,10 @@ namespace PrintSet6.UI.ViewModels.PrinterConfigurationSettings
                         })
                         .Descendants("Value");
 
-                    List<string> value = valueElements?.Select(value => value.Value)?.ToList();
+                    List<string> values = valueElements?.Select(element => element.Value)?.ToList();
 
                     // The stored value is an enumeration position, not the label.
-                    int position = Convert.ToInt32(value[0]);
+                    int position = Convert.ToInt32(values[0]);
 
                     return fieldNode.Enumeration
                         .FirstOrDefault(x => x.Position == position).Value == "Enable";
