@@ -36,9 +36,9 @@ namespace PrintSet6.UI.Converters
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             // Check if the value is a ViewModel
-            if (value is ViewModelBase viewModel && ViewModelNames.TryGetValue(viewModel.GetType(), out var displayName))
+            if (value is ViewModelBase viewModel && ViewModelNames.TryGetValue(viewModel.GetType(), out var breadCrumbItem))
             {
-                return displayName.ToString();
+                return breadCrumbItem.ToString();
             }
             // Fallback: Return type name if not found
             return value?.GetType().Name ?? "Unknown";
