@@ -573,7 +573,7 @@ namespace PrintSet6.Communication.Operation
             OperationHelper.UpdateBatteryInfo(await _channel.ReadAsync(CancellationToken.None));
         }
 
-        public async Task<bool> ShellCommand(string queryString, int timeOutConstant = 60)
+        public async Task<bool> ShellCommand(string queryString, int timeOutInSeconds = 60)
         {
             var status = false;
             try
@@ -584,7 +584,7 @@ namespace PrintSet6.Communication.Operation
                         $"<DevInfo Action=\"ShellCommand\"><Command>{EscapeText(queryString)}</Command></DevInfo>\n";
                     await _channel.SendAsync(query);
                     //have to wait until the device responds within the given constant, otherwise time out it self.
-                    var response = await _channel.ReadAsync(CancellationToken.None, timeOutConstant);
+                    var response = await _channel.ReadAsync(CancellationToken.None, timeOutInSeconds);
 
                     // A response that contains "error" in any letter case counts as a failure,
                     // even when the DevInfo status is valid.

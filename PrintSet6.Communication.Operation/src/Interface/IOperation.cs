@@ -125,9 +125,9 @@ namespace PrintSet6.Communication.Operation.Interface
         /// Shells the command.
         /// </summary>
         /// <param name="queryString">The query string.</param>
-        /// <param name="timeOutConstant">The time out constant.</param>
+        /// <param name="timeOutInSeconds">How long to wait for the reply, in seconds.</param>
         /// <returns></returns>
-        Task<bool> ShellCommand(string queryString, int timeOutConstant = 60);
+        Task<bool> ShellCommand(string queryString, int timeOutInSeconds = 60);
 
         /// <summary>
         /// Installs the font file on printer.
