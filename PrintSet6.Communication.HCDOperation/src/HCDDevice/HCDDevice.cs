@@ -81,13 +81,13 @@ public class HCDDevice : IAsyncDisposable
         return await Channel.ReadAsync(CancellationToken.None, hcdResponseTimeout);
     }
 
-    public async Task<bool> ShellCommand(string queryString, int timeOutConstant = 60)
+    public async Task<bool> ShellCommand(string queryString, int timeOutInSeconds = 60)
     {
         if (await ConnectHCD())
         {
             var hcdResponse =
                 await ExecuteHCDCommand(
-                    $"<DevInfo Action=\"ShellCommand\"><Command>{queryString}</Command></DevInfo>\n", "", timeOutConstant);
+                    $"<DevInfo Action=\"ShellCommand\"><Command>{queryString}</Command></DevInfo>\n", "", timeOutInSeconds);
             // A reply is rejected if it contains "error" anywhere, in any case, even when it is
             // well formed.
             if (!HCDOperationHelper.ValidateDevInfoResponse(hcdResponse)
@@ -757,12 +757,12 @@ public class HCDDevice : IAsyncDisposable
             var count = 1;
             // Example: a 10,000-byte file with a 4,096-byte packet size gives 3 packets, and the
             // last one is 1,808 bytes.
-            var ttlPackets = (int)Math.Ceiling(fileInfo.Length / (double)packetSize);
-            long readOffset = 0;
+            var totalPackets = (int)Math.Ceiling(fileInfo.Length / (double)packetSize);
+            long packetOffset = 0;
             var readSize = packetSize;
             byte[]? writeBytes = null;
-            _log.Debug($"Total TTL Packets to transfer: {ttlPackets}");
-            while (count <= ttlPackets)
+            _log.Debug($"Total TTL Packets to transfer: {totalPackets}");
+            while (count <= totalPackets)
             {
                 // Counts packets sent, including resends, so progress can rise while count stays
                 // the same.
@@ -770,21 +770,21 @@ public class HCDDevice : IAsyncDisposable
 
                 // The reader starts at packet count's offset, so a packet not yet acknowledged is
                 // sent again with its own bytes.
-                readOffset = (count - 1L) * packetSize;
-                reader.BaseStream.Position = readOffset;
+                packetOffset = (count - 1L) * packetSize;
+                reader.BaseStream.Position = packetOffset;
 
                 // Only the last packet is shortened to the bytes that remain.
-                if ((readOffset + packetSize) > fileSize) readSize = (int)(fileSize - readOffset);
+                if ((packetOffset + packetSize) > fileSize) readSize = (int)(fileSize - packetOffset);
                 writeBytes = new byte[readSize];
 
                 reader.ReadBytes(readSize).CopyTo(writeBytes, 0);
 
                 var crc = HCDOperationHelper.CalculateCRC(writeBytes);
 
-                _log.Debug($"TTL Packets transferred: {count} out of {ttlPackets}");
+                _log.Debug($"TTL Packets transferred: {count} out of {totalPackets}");
                 var crcText = crc.ToString("X");
 
-                var headerString = string.Format(queryFormatSendPackage, count, ttlPackets, readSize, crcText);
+                var headerString = string.Format(queryFormatSendPackage, count, totalPackets, readSize, crcText);
                 
                 cancellationToken.ThrowIfCancellationRequested();
                 await sendPacket(writeBytes, headerString, queryFormatPackageEnding, pattern);
@@ -792,7 +792,7 @@ public class HCDDevice : IAsyncDisposable
                 // When canCompleteProgress is false, progress is capped at 90 so the caller can
                 // report the remainder.
                 var maxPercentage = canCompleteProgress ? 100 : 90;
-                var percentage = (int)((double)packetsSent / ttlPackets * maxPercentage);
+                var percentage = (int)((double)packetsSent / totalPackets * maxPercentage);
 
                 progress?.Report(percentage);
                 cancellationToken.ThrowIfCancellationRequested();
@@ -811,7 +811,7 @@ public class HCDDevice : IAsyncDisposable
                 }
 
                 else if (ackResponse != null && ackResponse.ToString().Contains
-                             ("<DevInfo Action=\"UploadFile\" Status=\"OK\"></DevInfo>") && count == ttlPackets)
+                             ("<DevInfo Action=\"UploadFile\" Status=\"OK\"></DevInfo>") && count == totalPackets)
                 {
                     hcdResponse.IsSuccess = true;
                     break;
